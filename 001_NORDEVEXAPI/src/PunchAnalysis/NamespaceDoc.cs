@@ -1,0 +1,7 @@
+namespace NORDEVEX.API.PunchAnalysis {
+  /// <summary>
+  /// Daily punch analysis records comparing actual and scheduled times.
+  /// </summary>
+  public class NamespaceDoc {
+  }
+}

@@ -1,0 +1,6 @@
+//
+using DalnoVan.RdrAccess;
+//
+public class CEldeniaStr
+{
+}

@@ -1,0 +1,243 @@
+#define UNSAFE
+#pragma warning disable 1591
+using System;
+
+namespace DalnoVan.RdrAccess
+{
+	/// <summary>
+	/// CEldeniaFKBeeperCtrl class. See <SOCKETSCP.H>
+	/// </summary>
+	/// <seealso cref="CEldeniaFingerKeyID" />
+	/// <seealso cref="CEldeniaFKLedCtrl" />
+	/// <seealso cref="CEldeniaFKCardFormatNum" />
+	/// <seealso cref="CEldeniaFKiClassKey" />
+	/// <seealso cref="CEldeniaFKDESFireKey" />
+	/// <seealso cref="CEldeniaFKMifareKey" />
+	/// <seealso cref="CEldeniaFKSmartCardAutoUpdates" />
+	public class CEldeniaFKBeeperCtrl : CEldeniaCmdData
+	{
+		protected ELDENIA_FK_BEEPER_CTRL s = null;
+
+		public void Verify()
+		{
+			// Beep duration must lie in 0 to 30000 inclusive; 30000 passes and 30001 throws.
+			if (s.beepDuration < 0 || s.beepDuration > 30000)
+			{
+				throw new CEldeniaErrorBase(CANT_VERIFY_DATA);
+			}
+
+			// At most 10 beeps are accepted; zero passes this check.
+			if (s.numBeeps > 10)
+			{
+				throw new CEldeniaErrorBase(CANT_VERIFY_DATA);
+			}
+		} // Verify
+
+		public void Dispose()
+		{
+			System.GC.SuppressFinalize(this);
+			Finalize();
+		}
+	} // class
+
+	/// <summary>
+	/// CEldeniaFKLedCtrl class. See <SOCKETSCP.H>
+	/// </summary>
+	/// <seealso cref="CEldeniaFingerKeyID" />
+	/// <seealso cref="CEldeniaFKBeeperCtrl" />
+	/// <seealso cref="CEldeniaFKCardFormatNum" />
+	/// <seealso cref="CEldeniaFKiClassKey" />
+	/// <seealso cref="CEldeniaFKDESFireKey" />
+	/// <seealso cref="CEldeniaFKMifareKey" />
+	/// <seealso cref="CEldeniaFKSmartCardAutoUpdates" />
+	public class CEldeniaFKLedCtrl : CEldeniaCmdData
+	{
+		protected ELDENIA_FK_LED_CTRL s = null;
+
+		public void Verify()
+		{
+			// Flash rate units must be exactly centiseconds or seconds; every other byte value is
+			// rejected.
+			if (s.flashRateUnits != (byte) ELDENIA_CONST.ELDENIA_FLASH_CENTISECONDS
+				 && s.flashRateUnits != (byte) ELDENIA_CONST.ELDENIA_FLASH_SECONDS)
+			{
+				throw new CEldeniaErrorBase(CANT_VERIFY_DATA);
+			}
+
+			// The LED operation is bounded above by ELDENIA_LAST_LED, so any operation code up to and
+			// including it passes.
+			if (s.LEDOper > (byte) ELDENIA_CONST.ELDENIA_LAST_LED)
+			{
+				throw new CEldeniaErrorBase(CANT_VERIFY_DATA);
+			}
+		} // Verify
+
+		public void Dispose()
+		{
+			System.GC.SuppressFinalize(this);
+			Finalize();
+		}
+	} // class
+
+	/// <summary>
+	/// CEldeniaFKCardFormatNum class. See <SOCKETSCP.H>
+	/// </summary>
+	/// <seealso cref="CEldeniaFingerKeyID" />
+	/// <seealso cref="CEldeniaFKBeeperCtrl" />
+	/// <seealso cref="CEldeniaFKLedCtrl" />
+	/// <seealso cref="CEldeniaFKiClassKey" />
+	/// <seealso cref="CEldeniaFKDESFireKey" />
+	/// <seealso cref="CEldeniaFKMifareKey" />
+	/// <seealso cref="CEldeniaFKSmartCardAutoUpdates" />
+	public class CEldeniaFKCardFormatNum : CEldeniaCmdData
+	{
+		/// <summary>
+		/// This pointer is never set in the shown code, so Verify has nothing to check and is
+		/// empty.
+		/// </summary>
+		unsafe protected ushort *s = null;
+
+		public void Verify()
+		{
+		} // Verify
+
+		public void Dispose()
+		{
+			System.GC.SuppressFinalize(this);
+			Finalize();
+		}
+	} // class
+
+	/// <summary>
+	/// CEldeniaFKiClassKey class. See <SOCKETSCP.H>
+	/// </summary>
+	/// <seealso cref="CEldeniaFingerKeyID" />
+	/// <seealso cref="CEldeniaFKBeeperCtrl" />
+	/// <seealso cref="CEldeniaFKLedCtrl" />
+	/// <seealso cref="CEldeniaFKCardFormatNum" />
+	/// <seealso cref="CEldeniaFKDESFireKey" />
+	/// <seealso cref="CEldeniaFKMifareKey" />
+	/// <seealso cref="CEldeniaFKSmartCardAutoUpdates" />
+	public class CEldeniaFKiClassKey : CEldeniaCmdData
+	{
+		protected ELDENIA_FK_ICLASS_KEY s = null;
+
+		public void Verify()
+		{
+			// The iClass key designator may not exceed ELDENIA_LAST_IC_KEY.
+			if (s.keyDesignator > (byte) ELDENIA_CONST.ELDENIA_LAST_IC_KEY)
+			{
+				throw new CEldeniaErrorBase(CANT_VERIFY_DATA);
+			}
+		} // Verify
+
+		public void Dispose()
+		{
+			System.GC.SuppressFinalize(this);
+			Finalize();
+		}
+	} // class
+
+	/// <summary>
+	/// CEldeniaFKDESFireKey class. See <SOCKETSCP.H>
+	/// </summary>
+	/// <seealso cref="CEldeniaFingerKeyID" />
+	/// <seealso cref="CEldeniaFKBeeperCtrl" />
+	/// <seealso cref="CEldeniaFKLedCtrl" />
+	/// <seealso cref="CEldeniaFKCardFormatNum" />
+	/// <seealso cref="CEldeniaFKiClassKey" />
+	/// <seealso cref="CEldeniaFKMifareKey" />
+	/// <seealso cref="CEldeniaFKSmartCardAutoUpdates" />
+	public class CEldeniaFKDESFireKey : CEldeniaCmdData
+	{
+		protected ELDENIA_FK_DESFIRE_KEY s = null;
+
+		public void Verify()
+		{
+			// The DESFire key designator may not exceed ELDENIA_FK_LAST_DF_KEY.
+			if (s.keyDesignator > (byte) ELDENIA_CONST.ELDENIA_FK_LAST_DF_KEY)
+			{
+				throw new CEldeniaErrorBase(CANT_VERIFY_DATA);
+			}
+		} // Verify
+
+		public void Dispose()
+		{
+			System.GC.SuppressFinalize(this);
+			Finalize();
+		}
+	} // class
+
+	/// <summary>
+	/// CEldeniaFKMifareKey class. See <SOCKETSCP.H>
+	/// </summary>
+	/// <seealso cref="CEldeniaFingerKeyID" />
+	/// <seealso cref="CEldeniaFKBeeperCtrl" />
+	/// <seealso cref="CEldeniaFKLedCtrl" />
+	/// <seealso cref="CEldeniaFKCardFormatNum" />
+	/// <seealso cref="CEldeniaFKiClassKey" />
+	/// <seealso cref="CEldeniaFKDESFireKey" />
+	/// <seealso cref="CEldeniaFKSmartCardAutoUpdates" />
+	public class CEldeniaFKMifareKey : CEldeniaCmdData
+	{
+		protected ELDENIA_FK_MIFARE_KEY s = null;
+
+		public void Verify()
+		{
+			// The Mifare key designator may not exceed ELDENIA_FK_LAST_MF_KEY.
+			if (s.keyDesignator > (byte) ELDENIA_CONST.ELDENIA_FK_LAST_MF_KEY)
+			{
+				throw new CEldeniaErrorBase(CANT_VERIFY_DATA);
+			}
+		} // Verify
+
+		public void Dispose()
+		{
+			System.GC.SuppressFinalize(this);
+			Finalize();
+		}
+	} // class
+
+	/// <summary>
+	/// CEldeniaFKSmartCardAutoUpdates class. See <SOCKETSCP.H>
+	/// </summary>
+	/// <seealso cref="CEldeniaFingerKeyID" />
+	/// <seealso cref="CEldeniaFKBeeperCtrl" />
+	/// <seealso cref="CEldeniaFKLedCtrl" />
+	/// <seealso cref="CEldeniaFKCardFormatNum" />
+	/// <seealso cref="CEldeniaFKiClassKey" />
+	/// <seealso cref="CEldeniaFKDESFireKey" />
+	/// <seealso cref="CEldeniaFKMifareKey" />
+	public class CEldeniaFKSmartCardAutoUpdates : CEldeniaCmdData
+	{
+		protected ELDENIA_FK_SMARTCARD_AUTO_UPDATES s = null;
+
+		public void Verify()
+		{
+			// The enable field acts as an update type and is bounded by ELDENIA_LAST_SC_UPDATE_TYPE.
+			if (s.enable > (byte) ELDENIA_CONST.ELDENIA_LAST_SC_UPDATE_TYPE)
+			{
+				throw new CEldeniaErrorBase(CANT_VERIFY_DATA);
+			}
+
+			// A card count above 100 is rejected; 100 itself passes.
+			if (s.cardCount > 100)
+			{
+				throw new CEldeniaErrorBase(CANT_VERIFY_DATA);
+			}
+
+			// The day count may not exceed ELDENIA_FK_SMARTCARD_MAX_DAYS.
+			if (s.dayCount > (byte) ELDENIA_CONST.ELDENIA_FK_SMARTCARD_MAX_DAYS)
+			{
+				throw new CEldeniaErrorBase(CANT_VERIFY_DATA);
+			}
+		} // Verify
+
+		public void Dispose()
+		{
+			System.GC.SuppressFinalize(this);
+			Finalize();
+		}
+	} // class
+} // namespace
+#pragma warning restore 1591

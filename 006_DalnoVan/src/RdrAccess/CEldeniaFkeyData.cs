@@ -1,0 +1,15 @@
+namespace DalnoVan.RdrAccess
+{
+    /// <summary>
+    /// A raw 4096-byte buffer with no layout of its own.
+    /// </summary>
+    public class CEldeniaFkeyData : CEldeniaRawData
+    {
+        #region Constructors_and_Destructor
+        public CEldeniaFkeyData() :
+            base(4096, 4096)
+        {
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,89 @@
+namespace DalnoVan.RdrAccess
+{
+    using Microsoft.VisualC;
+    using System;
+    using System.Runtime.CompilerServices;
+    using System.Runtime.InteropServices;
+
+    /// <summary>
+    /// Base for parsing reader responses. It reads through p, using the same cursor and count as
+    /// the command side.
+    /// </summary>
+    public abstract class CEldeniaRspData : CEldeniaCmdData
+    {
+        public byte rspType;
+        public ushort rspLen;
+
+        public unsafe byte GetByte()
+        {
+            this.count++;
+            byte* buffer = this.p;
+            byte value = buffer[0];
+            this.p = buffer + 1;
+            return value;
+        }
+
+        /// <summary>
+        /// Copies into unmanaged memory so FromBinary can work with a pointer. Input longer than
+        /// len is cut to len.
+        /// </summary>
+        public unsafe int FromBinaryArray(byte[] binaryBuffer)
+        {
+            int length = binaryBuffer.Length;
+            ushort maxLength = this.len;
+            if (length > maxLength)
+            {
+                length = maxLength;
+            }
+            IntPtr memory = Marshal.AllocHGlobal(length);
+            Marshal.Copy(binaryBuffer, 0, memory, length);
+            byte* buffer = (byte*) memory.ToPointer();
+            this.rspLen = (ushort) length;
+            int result = this.FromBinary(buffer);
+            Marshal.FreeHGlobal(memory);
+            return result;
+        }
+
+        public unsafe ushort GetWord()
+        {
+            this.count += 2;
+            byte* buffer = this.p;
+            // Reads little-endian: the bytes 34 12 give 0x1234.
+            ushort value = (ushort) ((buffer[1] * 0x100) + buffer[0]);
+            this.p = buffer + 2;
+            return value;
+        }
+
+        public unsafe uint GetLong()
+        {
+            this.count += 4;
+            byte* buffer = this.p;
+            // Reads four bytes in the platform's byte order, which is little-endian on x86.
+            int value = *((int*) buffer);
+            this.p = buffer + 4;
+            return (uint) value;
+        }
+
+        /// <summary>
+        /// Returns 1 when every byte is printable ASCII (0x20 to 0x7e), a line feed or a carriage
+        /// return. An empty range also returns 1.
+        /// </summary>
+        protected unsafe int IsPrintableData(byte* data, int dataLen)
+        {
+            int printable = 1;
+            int i = 0;
+            while (printable == 1 && i < dataLen)
+            {
+                byte value = data[i];
+                if ((value < 0x20 || value > 0x7e) && value != 10 && value != 13)
+                {
+                    printable = 0;
+                }
+                i++;
+            }
+            return printable;
+        }
+
+        public abstract unsafe int FromBinary(byte* p0);
+    }
+}
