@@ -244,7 +244,7 @@ namespace ExcelExtensions
 
         public static XSSFCellStyle BackColor (this  XSSFCellStyle style, System.Drawing.Color color)
         {
-            style.FillForegroundXSSFColor = new XSSFColor(color);
+            style.FillForegroundXSSFColor = new XSSFColor(new byte[] { color.R, color.G, color.B });
             style.FillPattern = FillPattern.SolidForeground;
             return style;
         }
@@ -294,7 +294,6 @@ namespace ExcelExtensions
                     newCell.SetCellFormula (oldCell.CellFormula);
                     break;
                 case CellType.Blank:
-                    newCell.SetCellValue (oldCell.StringCellValue);
                     break;
                 case CellType.Boolean:
                     newCell.SetCellValue (oldCell.BooleanCellValue);

@@ -41,10 +41,6 @@ namespace NORDEVEX.API.Definitions.Policies
         public double WeekMax { get; set; }
     }
 
-    public class NamespaceDoc
-    {
-    }
-
 }
 
 
