@@ -13,8 +13,10 @@ namespace Example
             switch (part)
             {
                 case "excel": return ExcelExample.Run(rest);
+                case "clock": return ClockExample.Run(rest);
                 default:
                     Console.Error.WriteLine("usage: Example.exe excel <in.csv> <out.xls> [delimiter]");
+                    Console.Error.WriteLine("       Example.exe clock <host> <port> [password]");
                     return 2;
             }
         }

@@ -176,7 +176,7 @@ namespace SolsaVex
         {
             var method = settings == null
                                    ? string.Format(CultureInfo.InvariantCulture, "{0}", MethodBase.GetCurrentMethod().Name)
-                                   : string.Format(CultureInfo.InvariantCulture, "{0}?settings={1}", MethodBase.GetCurrentMethod().Name, string.Join(",", new List<string>(settings).ToArray()));
+                                   : string.Format(CultureInfo.InvariantCulture, "{0}?settings={1}", MethodBase.GetCurrentMethod().Name, string.Join(",", new List<string>(settings).ConvertAll(Uri.EscapeDataString).ToArray()));
             
             return JsonConvert.DeserializeObject<Dictionary<string, string>>(DownloadString(method));
         }
