@@ -144,9 +144,9 @@ namespace ClockDevice
                 case "Restart":
                     log.Add(new JObject { ["Date"] = Now, ["Action"] = Bool(q, "device") ? "RestartDevice" : "RestartProgram" });
                     return "";
-                case "GetSerialNumber": return serialNumber;
+                case "GetSerialNumber": return new JValue(serialNumber);
                 case "SetSerialNumber": serialNumber = Arg(q, "sn"); return "";
-                case "GetVersion": return typeof(ClockServer).Assembly.GetName().Version.ToString();
+                case "GetVersion": return new JValue(typeof(ClockServer).Assembly.GetName().Version.ToString());
                 case "GetDeviceInfo":
                     return new JObject
                     {
@@ -205,7 +205,7 @@ namespace ClockDevice
                 case "GetSettings":
                     if (!q.ContainsKey("settings"))
                         return settings;
-                    return q["settings"].Split(',').Select(Uri.UnescapeDataString).Where(settings.ContainsKey)
+                    return q["settings"].Split(',').Select(n => Uri.UnescapeDataString(n.Replace('+', ' '))).Where(settings.ContainsKey)
                                         .ToDictionary(n => n, n => settings[n]);
                 case "SetSettings":
                     foreach (var pair in JsonConvert.DeserializeObject<Dictionary<string, string>>(Encoding.UTF8.GetString(input)))
