@@ -157,6 +157,15 @@ namespace NORDEVEX.Tests
         }
 
         [Fact]
+        public void UnixTicksAreMillisecondsSince1970()
+        {
+            Assert.Equal(86400500L, DateTimeExtensions.ToUnixTicks(new DateTime(1970, 1, 2, 0, 0, 0, 500)));
+            Assert.Equal("86400500", DateTimeExtensions.ToUnixTicks((DateTime?)new DateTime(1970, 1, 2, 0, 0, 0, 500)));
+            Assert.Equal("", DateTimeExtensions.ToUnixTicks((DateTime?)null));
+            Assert.Equal(new DateTime(2024, 6, 1, 8, 0, 0), DateTimeExtensions.FromUnixTicks(1717228800000L));
+        }
+
+        [Fact]
         public void WrongPasswordSurfacesAsTheDeviceMessage()
         {
             var other = new NordevexClockConnector("127.0.0.1", (ushort)port, 1);
