@@ -734,7 +734,7 @@ namespace NORDEVEX.API
 				{
 					foreach (var pair in queryString)
 					{
-						webClient.QueryString.Add(pair.Key, pair.Value);
+						webClient.QueryString.Add(pair.Key, Uri.EscapeDataString(pair.Value));
 					}
 				}
 
