@@ -389,7 +389,7 @@ namespace ApiServerStub
         // Each day's punches paired in time order into in/out lines; a lone last punch gives a line missing its out
         List<JObject> Timecards(Call c, bool showAbsences, bool lite, bool withWage) => Employees(c.Ids).Select(e =>
         {
-            var employee = Definitions("Employee")[e];
+            var employee = Definitions("Employee")[Employee(e)];
             var lines = new List<JObject>();
             var days = Days(c, e).ToDictionary(g => g.Key, g => g.ToList());
             for (var day = c.Date("startDate").Date; day <= c.Date("endDate").Date; day = day.AddDays(1))
