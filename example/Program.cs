@@ -14,9 +14,11 @@ namespace Example
             {
                 case "excel": return ExcelExample.Run(rest);
                 case "clock": return ClockExample.Run(rest);
+                case "api": return ApiExample.Run(rest);
                 default:
                     Console.Error.WriteLine("usage: Example.exe excel <in.csv> <out.xls> [delimiter]");
                     Console.Error.WriteLine("       Example.exe clock <host> <port> [password]");
+                    Console.Error.WriteLine("       Example.exe api <host> <port> <user> <password>");
                     return 2;
             }
         }
