@@ -13,8 +13,10 @@ namespace Example
             switch (part)
             {
                 case "excel": return ExcelExample.Run(rest);
+                case "report": return ReportExample.Run(rest);
                 default:
                     Console.Error.WriteLine("usage: Example.exe excel <in.csv> <out.xls> [delimiter]");
+                    Console.Error.WriteLine("       Example.exe report [department]");
                     return 2;
             }
         }
