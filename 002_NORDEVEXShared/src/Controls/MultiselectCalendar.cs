@@ -98,6 +98,8 @@ namespace NORDEVEX.Shared.Controls
 				contextMenuStrip1.Items[i].Tag = i + 1;
 			}
 			GlobalSettings.TranslateContextMenu(contextMenuStrip1);
+			// The label was set from the "J/F/M..." placeholders above; show the renamed month.
+			label_Month.Text = contextMenuStrip1.Items[this.CurrentMonth.Month - 1].Text;
 		}
 
 		public event EventHandler CurrentMonthChaged;

@@ -93,8 +93,8 @@ namespace NORDEVEX.Shared.Desktop
 			comboBox_AtPayPeriodPolicy.DataSource =
 				new List<IPolicyContainer>(GlobalSettings.LoadPolicies(true).Values);
 
-			comboBox_DateRange.SelectedItem = reportDate.Period;
-			comboBox_AtPayPeriodPolicy.SelectedItem = reportDate.PayPeriodPolicyId;
+			comboBox_DateRange.SelectedItem = ((List<EnumVisualizer<En_ReportPeriods>>) comboBox_DateRange.DataSource).Find(v => v.Value == reportDate.Period);
+			comboBox_AtPayPeriodPolicy.SelectedItem = ((List<IPolicyContainer>) comboBox_AtPayPeriodPolicy.DataSource).Find(p => p.id == reportDate.PayPeriodPolicyId) ?? comboBox_AtPayPeriodPolicy.SelectedItem;
 			numericUpDown_AtPayPeriodBack.Value = reportDate.PayPeriodBack;
 			dateTimePicker_Start.Value = reportDate.CustomDateStart;
 			dateTimePicker_End.Value = reportDate.CustomDateEnd;
@@ -347,7 +347,7 @@ namespace NORDEVEX.Shared.Desktop
 			this.tableLayoutPanel2.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 50F));
 			this.tableLayoutPanel2.ColumnStyles.Add(new ColumnStyle());
 			this.tableLayoutPanel2.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 50F));
-			this.tableLayoutPanel2.Controls.Add(this.label_PayDateStart, 0, 0);
+			this.tableLayoutPanel2.Controls.Add(this.label_PayDateStart, 1, 0);
 			this.tableLayoutPanel2.Controls.Add(this.label_start, 0, 0);
 			this.tableLayoutPanel2.Controls.Add(this.label_end, 2, 0);
 			this.tableLayoutPanel2.Controls.Add(this.label_PayDateEnd, 3, 0);

@@ -75,7 +75,7 @@ namespace NORDEVEX.API.Definitions.Policies
         public WeeklyOvertimeOptions Weekly { get; set; }
     }
 
-    public class Policy : BaseDefinition
+    public class Policy : BaseDefinition, NORDEVEX.Shared.Interfaces.IPolicyContainer
     {
         public Policy()
         {
@@ -116,6 +116,16 @@ namespace NORDEVEX.API.Definitions.Policies
         public int SemimonthlyDays { get; set; }
         public double StickyRoundEnd { get; set; }
         public double StickyRoundStart { get; set; }
+
+        int NORDEVEX.Shared.Interfaces.IPolicyContainer.id
+        {
+            get { return Id; }
+        }
+
+        public override string ToString()
+        {
+            return Name;
+        }
     }
 
 }
