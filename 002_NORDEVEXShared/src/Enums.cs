@@ -49,9 +49,9 @@ namespace NORDEVEX.Shared
     /// </summary>
     public enum En_PayPeriod
     {
-        Weekly = 0,
-        Biweekly = 1,
-        Semimonthly = 2,
-        Monthly = 3
+        Weekly = 1,
+        Biweekly = 2,
+        Semimonthly = 3,
+        Monthly = 4
     }
 }
