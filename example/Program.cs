@@ -13,9 +13,11 @@ namespace Example
             switch (part)
             {
                 case "excel": return ExcelExample.Run(rest);
+                case "api": return ApiExample.Run(rest);
                 case "report": return ReportExample.Run(rest);
                 default:
                     Console.Error.WriteLine("usage: Example.exe excel <in.csv> <out.xls> [delimiter]");
+                    Console.Error.WriteLine("       Example.exe api <host> <port> <user> <password>");
                     Console.Error.WriteLine("       Example.exe report [department]");
                     return 2;
             }
