@@ -14,9 +14,11 @@ namespace Example
             {
                 case "excel": return ExcelExample.Run(rest);
                 case "api": return ApiExample.Run(rest);
+                case "forms": return FormsExample.Run(rest);
                 default:
                     Console.Error.WriteLine("usage: Example.exe excel <in.csv> <out.xls> [delimiter]");
                     Console.Error.WriteLine("       Example.exe api <host> <port> <user> <password>");
+                    Console.Error.WriteLine("       Example.exe forms <host> <port> <user> <password>");
                     return 2;
             }
         }
