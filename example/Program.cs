@@ -16,11 +16,13 @@ namespace Example
                 case "clock": return ClockExample.Run(rest);
                 case "api": return ApiExample.Run(rest);
                 case "report": return ReportExample.Run(rest);
+                case "forms": return FormsExample.Run(rest);
                 default:
                     Console.Error.WriteLine("usage: Example.exe excel <in.csv> <out.xls> [delimiter]");
                     Console.Error.WriteLine("       Example.exe clock <host> <port> [password]");
                     Console.Error.WriteLine("       Example.exe api <host> <port> <user> <password>");
                     Console.Error.WriteLine("       Example.exe report [department]");
+                    Console.Error.WriteLine("       Example.exe forms <host> <port> <user> <password>");
                     return 2;
             }
         }
