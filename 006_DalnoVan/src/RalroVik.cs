@@ -6,7 +6,7 @@ namespace RdrAccess {
 
 //==========
 // CEldeniaComHandle
-public class CEldeniaComHandle : CEldeniaComBase
+public partial class CEldeniaComHandle : CEldeniaComBase
 {
 	protected unsafe void* m_hComm;
 	protected uint rxFailSafeTimeout;
@@ -109,7 +109,7 @@ public class CEldeniaComHandle : CEldeniaComBase
 		return(1);
 	}
 	//
-	protected override int CancelIo()
+	protected internal override int CancelIo()
 	{
 		// Only signals the cancel event; in-flight I/O must watch that event for this to take
 		// effect.
@@ -167,7 +167,7 @@ public class CEldeniaComHandle : CEldeniaComBase
 		events[0] = m_pEvent;
 		events[1] = m_pCancel;
 		//
-		mp_ovl = (_OVERLAPPED*)Marshal.AllocHGlobal(20).ToPointer();
+		mp_ovl = (_OVERLAPPED*)Marshal.AllocHGlobal(sizeof(_OVERLAPPED)).ToPointer();
 		// Both directions default to a 30-second timeout. This is a virtual call made during
 		// construction, so a derived override such as CEldeniaComSerial.SetRxTimeout runs before the
 		// derived constructor body.

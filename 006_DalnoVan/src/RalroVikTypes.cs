@@ -141,7 +141,7 @@ public class ELDENIA_DATALOG
 /**
 * @brief Reader Ethernet related settings for communications between reader and host.
 */
-public class ELDENIA_IP_ADDR
+public partial class ELDENIA_IP_ADDR
 {
 	/// <summary>
 	/// An IPv4 address is always four bytes; IsEquivalentTo compares exactly this many.

@@ -28,6 +28,21 @@ namespace DalnoVan.RdrAccess
         }
 
         /// <summary>
+        /// Stores year (2 bytes, high first), month, day, hour, minute, second and day of week.
+        /// </summary>
+        public unsafe void SetDateTime(DateTime dt)
+        {
+            this.pArray[0] = (byte) (dt.Year >> 8);
+            this.pArray[1] = (byte) dt.Year;
+            this.pArray[2] = (byte) dt.Month;
+            this.pArray[3] = (byte) dt.Day;
+            this.pArray[4] = (byte) dt.Hour;
+            this.pArray[5] = (byte) dt.Minute;
+            this.pArray[6] = (byte) dt.Second;
+            this.pArray[7] = (byte) dt.DayOfWeek;
+        }
+
+        /// <summary>
         /// Gives the copy its own native buffer, so disposing either object leaves the other
         /// untouched.
         /// </summary>
@@ -429,6 +444,28 @@ namespace DalnoVan.RdrAccess
         public byte MifareUseMAD;
         public ushort lockOpenTimeout;
         public unsafe byte* raw;
+
+        /// <summary>
+        /// Creates the passwords, ready string, IP addresses, card formats, screens and the
+        /// 256-byte raw buffer, so no member is null.
+        /// </summary>
+        public unsafe ELDENIA_FK_SETUP()
+        {
+            this.setupDataLen = ELDENIA_FK_LEN_SETUP;
+            this.passwords = new ELDENIA_FK_PASSWORD[ELDENIA_FK_PASSWORD.ELDENIA_FK_MAX_PASSWORDS];
+            for (int i = 0; i < ELDENIA_FK_PASSWORD.ELDENIA_FK_MAX_PASSWORDS; i++)
+            {
+                this.passwords[i] = new ELDENIA_FK_PASSWORD();
+            }
+            this.readyStr = new ELDENIA_FK_READY_STRING();
+            this.ipAddress = new ELDENIA_IP_ADDR();
+            this.subnetMask = new ELDENIA_IP_ADDR();
+            this.pGatewayAddr = new ELDENIA_IP_ADDR();
+            this.pCardInFmts = new ELDENIA_FK_CARD_IN_FMT_ARRAY();
+            this.piClassApp16Screen = new ELDENIA_FK_ICLASS_APP_SCREEN16();
+            this.piClassApp2Screen = new ELDENIA_FK_ICLASS_APP_SCREEN2();
+            this.raw = (byte*) Rdrdef.@new(ELDENIA_FK_LEN_SETUP);
+        }
 
         /// <summary>
         /// Compares the five passwords first, then every setting in turn. setupDataLen and raw take

@@ -16,6 +16,20 @@ namespace DalnoVan.RdrAccess
         public int result;
         public unsafe byte* p;
 
+        public CEldeniaCmdData()
+        {
+        }
+
+        /// <summary>
+        /// sLen is the payload length GetLen reports; a command is one fragment of one.
+        /// </summary>
+        protected CEldeniaCmdData(ushort sLen)
+        {
+            this.len = sLen;
+            this.mTotalFragments = 1;
+            this.mFragmentNum = 1;
+        }
+
         public virtual ushort GetLen()
         {
             return this.len;
@@ -104,6 +118,53 @@ namespace DalnoVan.RdrAccess
             *this.p = b;
             this.p++;
             this.count += 1;
+        }
+
+        /// <summary>
+        /// Big-endian, as the finger readers expect: 0x1234 becomes the bytes 12 34.
+        /// </summary>
+        public void PutBE(ushort w)
+        {
+            this.Put((byte) (w >> 8));
+            this.Put((byte) w);
+        }
+
+        public void PutBE(uint dw)
+        {
+            this.PutBE((ushort) (dw >> 16));
+            this.PutBE((ushort) dw);
+        }
+
+        /// <summary>
+        /// Copies n bytes from src; a null src writes n zero bytes.
+        /// </summary>
+        public unsafe void Put(byte* src, int n)
+        {
+            for (int i = 0; i < n; i++)
+            {
+                this.Put(src == null ? (byte) 0 : src[i]);
+            }
+        }
+
+        public void Put(byte[] src)
+        {
+            foreach (byte b in src)
+            {
+                this.Put(b);
+            }
+        }
+
+        /// <summary>
+        /// Six bytes: second, minute, hour, day, month, year.
+        /// </summary>
+        public void Put(ELDENIA_TIME_DATE td)
+        {
+            this.Put(td.second);
+            this.Put(td.minute);
+            this.Put(td.hour);
+            this.Put(td.day);
+            this.Put(td.month);
+            this.Put(td.year);
         }
 
         /// <summary>

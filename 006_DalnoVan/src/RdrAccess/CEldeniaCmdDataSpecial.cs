@@ -185,6 +185,44 @@ namespace DalnoVan.RdrAccess
         #region CEldeniaAsciiRsp_virtual_methods 
 
          /// <summary>
+         /// Writes the valid field: a byte, a word (big-endian when asked), a dword, len bytes of
+         /// the pointer, or the bytes of the object (template, ID or byte array).
+         /// </summary>
+         public override unsafe int ToBinary(byte* b)
+         {
+                 this.Init(b);
+                 switch (this.dataType)
+                 {
+                     case ELDENIA_SPECIAL_DATA_TYPE.ELDENIA_BYTE:
+                         this.Put(this.byteData);
+                         break;
+                     case ELDENIA_SPECIAL_DATA_TYPE.ELDENIA_WORD:
+                         if (this.mbBigEndean)
+                             this.PutBE(this.wordData);
+                         else
+                             this.Put(this.wordData);
+                         break;
+                     case ELDENIA_SPECIAL_DATA_TYPE.ELDENIA_DWORD:
+                         this.Put(this.dwordData);
+                         break;
+                     case ELDENIA_SPECIAL_DATA_TYPE.ELDENIA_VOIDP:
+                         this.Put((byte*) this.data, this.len);
+                         break;
+                     case ELDENIA_SPECIAL_DATA_TYPE.ELDENIA_OBJECT:
+                         if (this.@object is ELDENIA_TEMPLATE)
+                             this.Put(((ELDENIA_TEMPLATE) this.@object).str, this.len);
+                         else if (this.@object is ELDENIA_ID)
+                             this.Put(((ELDENIA_ID) this.@object).pBCD, this.len);
+                         else if (this.@object is byte[])
+                             this.Put((byte[]) this.@object);
+                         else
+                             this.Skip(this.len);
+                         break;
+                 }
+                 return 1;
+         }
+
+         /// <summary>
          /// This type only carries outgoing data, so parsing reads nothing and returns 0.
          /// </summary>
          public override unsafe int FromBinary(byte* buf)

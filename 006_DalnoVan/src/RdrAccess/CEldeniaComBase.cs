@@ -447,7 +447,7 @@ namespace DalnoVan.RdrAccess {
 	    {
 	    }
 
-	    protected virtual int CancelIo()
+	    protected internal virtual int CancelIo()
 	    {
 		    return(1);
 	    }

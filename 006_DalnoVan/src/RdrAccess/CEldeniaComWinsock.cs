@@ -280,8 +280,8 @@ namespace DalnoVan.RdrAccess
 		private unsafe int Startup()
 		{
 		  int returnValue = 0;
-		  // Allocated with 400 bytes, enough to hold the WSAData block WSAStartup fills.
-		  wsaData = (WSAData *)Module1.@new(400);
+		  // Sized to the WSAData block WSAStartup fills.
+		  wsaData = (WSAData *)Module1.@new((uint)sizeof(WSAData));
 		  
           
 		  // Requests Winsock 2.2 (514 is 0x0202) and accepts only if both the low byte and the

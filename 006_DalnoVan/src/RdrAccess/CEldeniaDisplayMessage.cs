@@ -7,6 +7,38 @@ namespace DalnoVan.RdrAccess
     {
         protected ELDENIA_DISPLAY_MESSAGE s;
 
+        public CEldeniaDisplayMessage(ELDENIA_DISPLAY_MESSAGE _s)
+            : base(1 + 5 + ELDENIA_MESSAGE_TEXT.ELDENIA_LEN_MESSAGE)
+        {
+            this.s = _s;
+        }
+
+        /// <summary>
+        /// The user-specific flag, the 5-byte union (the user's BCD ID when user-specific, else
+        /// the display time in half seconds and 4 zero bytes), then the 32-byte text: 38 bytes.
+        /// </summary>
+        public override unsafe int ToBinary(byte* b)
+        {
+            this.Init(b);
+            if (this.s == null)
+            {
+                this.Skip(this.len);
+                return 1;
+            }
+            this.Put((byte) (this.s.userSpecific != 0 ? 1 : 0));
+            if (this.s.userSpecific != 0)
+            {
+                this.Put(this.s.pUserSpecificUnion.pID.pBCD, 5);
+            }
+            else
+            {
+                this.Put(this.s.pUserSpecificUnion.halfsecs);
+                this.Skip(4);
+            }
+            this.Put(this.s.pMsg.str, ELDENIA_MESSAGE_TEXT.ELDENIA_LEN_MESSAGE);
+            return 1;
+        }
+
         /// <summary>
         /// Performs no checks.
         /// </summary>

@@ -6,7 +6,7 @@ namespace DalnoVan.RdrAccess
   /// <summary>  Implements FCS check and computation
   /// 
   /// </summary>
-  public class CEldeniaFCS
+  public partial class CEldeniaFCS
   {
     /// <summary>
     /// Both values start at zero and go back to zero after Clear.

@@ -18,6 +18,23 @@ namespace DalnoVan.RdrAccess
 	{
 		protected ELDENIA_FK_BEEPER_CTRL s = null;
 
+		public CEldeniaFKBeeperCtrl(ELDENIA_FK_BEEPER_CTRL _s)
+			: base(ELDENIA_FK_BEEPER_CTRL.ELDENIA_LEN_FK_BEEPER_CTRL)
+		{
+			this.s = _s;
+		}
+
+		/// <summary>
+		/// beep duration, number of beeps.
+		/// </summary>
+		public override unsafe int ToBinary(byte* b)
+		{
+			this.Init(b);
+			this.Put(s == null ? (byte) 0 : s.beepDuration);
+			this.Put(s == null ? (byte) 0 : s.numBeeps);
+			return 1;
+		}
+
 		public void Verify()
 		{
 			// Beep duration must lie in 0 to 30000 inclusive; 30000 passes and 30001 throws.
@@ -36,7 +53,6 @@ namespace DalnoVan.RdrAccess
 		public void Dispose()
 		{
 			System.GC.SuppressFinalize(this);
-			Finalize();
 		}
 	} // class
 
@@ -54,6 +70,24 @@ namespace DalnoVan.RdrAccess
 	{
 		protected ELDENIA_FK_LED_CTRL s = null;
 
+		public CEldeniaFKLedCtrl(ELDENIA_FK_LED_CTRL _s)
+			: base(ELDENIA_FK_LED_CTRL.ELDENIA_LEN_FK_LED_CTRL)
+		{
+			this.s = _s;
+		}
+
+		/// <summary>
+		/// LED operation, flash rate units, maximum duration.
+		/// </summary>
+		public override unsafe int ToBinary(byte* b)
+		{
+			this.Init(b);
+			this.Put(s == null ? (byte) 0 : (byte) s.LEDOper);
+			this.Put(s == null ? (byte) 0 : s.flashRateUnits);
+			this.Put(s == null ? (byte) 0 : s.maxDurationSec);
+			return 1;
+		}
+
 		public void Verify()
 		{
 			// Flash rate units must be exactly centiseconds or seconds; every other byte value is
@@ -66,7 +100,7 @@ namespace DalnoVan.RdrAccess
 
 			// The LED operation is bounded above by ELDENIA_LAST_LED, so any operation code up to and
 			// including it passes.
-			if (s.LEDOper > (byte) ELDENIA_CONST.ELDENIA_LAST_LED)
+			if ((byte) s.LEDOper > (byte) ELDENIA_CONST.ELDENIA_LAST_LED)
 			{
 				throw new CEldeniaErrorBase(CANT_VERIFY_DATA);
 			}
@@ -75,7 +109,6 @@ namespace DalnoVan.RdrAccess
 		public void Dispose()
 		{
 			System.GC.SuppressFinalize(this);
-			Finalize();
 		}
 	} // class
 
@@ -97,6 +130,23 @@ namespace DalnoVan.RdrAccess
 		/// </summary>
 		unsafe protected ushort *s = null;
 
+		public unsafe CEldeniaFKCardFormatNum(ushort formatNum)
+			: base(2)
+		{
+			this.s = (ushort*) Rdrdef.@new(2);
+			*this.s = formatNum;
+		}
+
+		/// <summary>
+		/// The format number, big-endian.
+		/// </summary>
+		public override unsafe int ToBinary(byte* b)
+		{
+			this.Init(b);
+			this.PutBE(s == null ? (ushort) 0 : *s);
+			return 1;
+		}
+
 		public void Verify()
 		{
 		} // Verify
@@ -104,7 +154,6 @@ namespace DalnoVan.RdrAccess
 		public void Dispose()
 		{
 			System.GC.SuppressFinalize(this);
-			Finalize();
 		}
 	} // class
 
@@ -122,6 +171,28 @@ namespace DalnoVan.RdrAccess
 	{
 		protected ELDENIA_FK_ICLASS_KEY s = null;
 
+		public CEldeniaFKiClassKey(ELDENIA_FK_ICLASS_KEY _s)
+			: base(ELDENIA_FK_ICLASS_KEY.ELDENIA_FK_LEN_ICLASS_KEY)
+		{
+			this.s = _s;
+		}
+
+		/// <summary>
+		/// designator, 8-byte key value.
+		/// </summary>
+		public override unsafe int ToBinary(byte* b)
+		{
+			this.Init(b);
+			if (s == null)
+			{
+				this.Skip(this.len);
+				return 1;
+			}
+			this.Put(s.keyDesignator);
+			this.Put(s.pKeyValue.pArray);
+			return 1;
+		}
+
 		public void Verify()
 		{
 			// The iClass key designator may not exceed ELDENIA_LAST_IC_KEY.
@@ -134,7 +205,6 @@ namespace DalnoVan.RdrAccess
 		public void Dispose()
 		{
 			System.GC.SuppressFinalize(this);
-			Finalize();
 		}
 	} // class
 
@@ -152,6 +222,29 @@ namespace DalnoVan.RdrAccess
 	{
 		protected ELDENIA_FK_DESFIRE_KEY s = null;
 
+		public CEldeniaFKDESFireKey(ELDENIA_FK_DESFIRE_KEY _s)
+			: base(ELDENIA_FK_DESFIRE_KEY.ELDENIA_FK_LEN_DESFIRE_KEY)
+		{
+			this.s = _s;
+		}
+
+		/// <summary>
+		/// designator, level, 16-byte key value.
+		/// </summary>
+		public override unsafe int ToBinary(byte* b)
+		{
+			this.Init(b);
+			if (s == null)
+			{
+				this.Skip(this.len);
+				return 1;
+			}
+			this.Put(s.keyDesignator);
+			this.Put(s.keyLevel);
+			this.Put(s.pKeyValue.pArray);
+			return 1;
+		}
+
 		public void Verify()
 		{
 			// The DESFire key designator may not exceed ELDENIA_FK_LAST_DF_KEY.
@@ -164,7 +257,6 @@ namespace DalnoVan.RdrAccess
 		public void Dispose()
 		{
 			System.GC.SuppressFinalize(this);
-			Finalize();
 		}
 	} // class
 
@@ -182,6 +274,29 @@ namespace DalnoVan.RdrAccess
 	{
 		protected ELDENIA_FK_MIFARE_KEY s = null;
 
+		public CEldeniaFKMifareKey(ELDENIA_FK_MIFARE_KEY _s)
+			: base(ELDENIA_FK_MIFARE_KEY.ELDENIA_FK_LEN_MIFARE_KEY)
+		{
+			this.s = _s;
+		}
+
+		/// <summary>
+		/// designator, key type, 6-byte key value.
+		/// </summary>
+		public override unsafe int ToBinary(byte* b)
+		{
+			this.Init(b);
+			if (s == null)
+			{
+				this.Skip(this.len);
+				return 1;
+			}
+			this.Put(s.keyDesignator);
+			this.Put((byte) s.keyType);
+			this.Put(s.pKeyValue.pArray);
+			return 1;
+		}
+
 		public void Verify()
 		{
 			// The Mifare key designator may not exceed ELDENIA_FK_LAST_MF_KEY.
@@ -194,7 +309,6 @@ namespace DalnoVan.RdrAccess
 		public void Dispose()
 		{
 			System.GC.SuppressFinalize(this);
-			Finalize();
 		}
 	} // class
 
@@ -211,6 +325,29 @@ namespace DalnoVan.RdrAccess
 	public class CEldeniaFKSmartCardAutoUpdates : CEldeniaCmdData
 	{
 		protected ELDENIA_FK_SMARTCARD_AUTO_UPDATES s = null;
+
+		public CEldeniaFKSmartCardAutoUpdates(ELDENIA_FK_SMARTCARD_AUTO_UPDATES _s)
+			: base(ELDENIA_FK_SMARTCARD_AUTO_UPDATES.ELDENIA_FK_LEN_SMARTCARD_AUTO_UPDATES)
+		{
+			this.s = _s;
+		}
+
+		/// <summary>
+		/// enable, card count, day count; the counts big-endian.
+		/// </summary>
+		public override unsafe int ToBinary(byte* b)
+		{
+			this.Init(b);
+			if (s == null)
+			{
+				this.Skip(this.len);
+				return 1;
+			}
+			this.Put(s.enable);
+			this.PutBE(s.cardCount);
+			this.PutBE(s.dayCount);
+			return 1;
+		}
 
 		public void Verify()
 		{
@@ -236,7 +373,6 @@ namespace DalnoVan.RdrAccess
 		public void Dispose()
 		{
 			System.GC.SuppressFinalize(this);
-			Finalize();
 		}
 	} // class
 } // namespace

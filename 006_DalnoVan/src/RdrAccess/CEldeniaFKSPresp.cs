@@ -44,6 +44,24 @@ namespace DalnoVan.RdrAccess
 		/// Returns an empty wrapper whose payload is null; fill it before calling members that read
 		/// s.
 		/// </summary>
+		/// <summary>
+		/// exposure, row, col: three little-endian words.
+		/// </summary>
+		public override unsafe int FromBinary(byte* p0)
+		{
+			this.Init(p0);
+			ushort exposure = this.GetWord();
+			short row = (short) this.GetWord();
+			short col = (short) this.GetWord();
+			if (s != null)
+			{
+				s.exposure = exposure;
+				s.row = row;
+				s.col = col;
+			}
+			return 1;
+		}
+
 		public static CEldeniaCalibrationData GetNewInstance() {
 			return new CEldeniaCalibrationData(null);
 		}
@@ -51,7 +69,6 @@ namespace DalnoVan.RdrAccess
 		public void Dispose()
 		{
 			System.GC.SuppressFinalize(this);
-			Finalize();
 		}
 	} // class
 
@@ -89,6 +106,21 @@ namespace DalnoVan.RdrAccess
 			}
 		} // CEldeniaLastTemplate
 
+		/// <summary>
+		/// score, then the 9-byte template.
+		/// </summary>
+		public override unsafe int FromBinary(byte* p0)
+		{
+			this.Init(p0);
+			ushort score = this.GetWord();
+			if (s != null)
+			{
+				s.score = score;
+				this.Get(s.pTemplateVector.str, ELDENIA_TEMPLATE.ELDENIA_LEN_TEMPLATE);
+			}
+			return 1;
+		}
+
 		public static CEldeniaLastTemplate GetNewInstance() {
 			return new CEldeniaLastTemplate(null);
 		}
@@ -96,7 +128,6 @@ namespace DalnoVan.RdrAccess
 		public void Dispose()
 		{
 			System.GC.SuppressFinalize(this);
-			Finalize();
 		}
 	} // class
 
@@ -133,6 +164,17 @@ namespace DalnoVan.RdrAccess
 			}
 		} // CEldeniaOemCode
 
+		public override unsafe int FromBinary(byte* p0)
+		{
+			this.Init(p0);
+			ushort oem = this.GetWord();
+			if (s != null)
+			{
+				s.oem = oem;
+			}
+			return 1;
+		}
+
 		public static CEldeniaOemCode GetNewInstance() {
 			return new CEldeniaOemCode(null);
 		}
@@ -140,7 +182,6 @@ namespace DalnoVan.RdrAccess
 		public void Dispose()
 		{
 			System.GC.SuppressFinalize(this);
-			Finalize();
 		}
 	} // class
 
@@ -177,6 +218,20 @@ namespace DalnoVan.RdrAccess
 			}
 		} // CEldeniaResults
 
+		/// <summary>
+		/// The 5 BCD ID bytes, then the score.
+		/// </summary>
+		public override unsafe int FromBinary(byte* p0)
+		{
+			this.Init(p0);
+			if (s != null)
+			{
+				this.Get(s.pID.pBCD, 5);
+				s.score = this.GetWord();
+			}
+			return 1;
+		}
+
 		public static CEldeniaResults GetNewInstance() {
 			return new CEldeniaResults(null);
 		}
@@ -184,7 +239,6 @@ namespace DalnoVan.RdrAccess
 		public void Dispose()
 		{
 			System.GC.SuppressFinalize(this);
-			Finalize();
 		}
 	} // class
 
@@ -225,6 +279,38 @@ namespace DalnoVan.RdrAccess
 			}
 		} // CEldeniaFKStatus
 
+		/// <summary>
+		/// Refuses a reply that does not echo the command this status answers; then sysStat0..2,
+		/// whose bits give the flags in declared order (sysStat0 bits 0..7, cmd_bsy sysStat1 bit 0).
+		/// </summary>
+		public override unsafe int FromBinary(byte* p0)
+		{
+			if (this.rspType != this.mRequiredResponseType)
+			{
+				return 0;
+			}
+			this.Init(p0);
+			byte s0 = this.GetByte();
+			byte s1 = this.GetByte();
+			byte s2 = this.GetByte();
+			if (s != null)
+			{
+				s.sysStat0 = s0;
+				s.sysStat1 = s1;
+				s.sysStat2 = s2;
+				s.fpt_coldBoot = (s0 & 0x01) != 0;
+				s.fpt_hostLocked = (s0 & 0x02) != 0;
+				s.tamper = (s0 & 0x04) != 0;
+				s.dbase_full = (s0 & 0x08) != 0;
+				s.dbase_empty = (s0 & 0x10) != 0;
+				s.user_rec_mod = (s0 & 0x20) != 0;
+				s.duress_detected = (s0 & 0x40) != 0;
+				s.setups_modified = (s0 & 0x80) != 0;
+				s.cmd_bsy = (s1 & 0x01) != 0;
+			}
+			return 1;
+		}
+
 		public static CEldeniaFKStatus GetNewInstance() {
 			// A zero command type marks an instance built before any command is known.
 			return new CEldeniaFKStatus(null, 0);
@@ -233,7 +319,6 @@ namespace DalnoVan.RdrAccess
 		public void Dispose()
 		{
 			System.GC.SuppressFinalize(this);
-			Finalize();
 		}
 	} // class
 } // namespace

@@ -35,6 +35,22 @@ namespace DalnoVan.RdrAccess
 	        }
 
         /// <summary>
+        /// The reply, rspLen bytes at most mDataLength, goes to mpData.
+        /// </summary>
+        public override unsafe int FromBinary(byte* p0)
+        {
+            int n = this.rspLen < this.mDataLength ? this.rspLen : this.mDataLength;
+            Buffer.MemoryCopy(p0, this.mpData, this.mDataLength, n);
+            return 1;
+        }
+
+        public override unsafe int ToBinary(byte* b)
+        {
+            Buffer.MemoryCopy(this.mpData, b, this.mDataLength, this.mDataLength);
+            return 1;
+        }
+
+        /// <summary>
         /// This method hides the base Dispose instead of overriding it, so a call made through a
         /// base-class reference does not free mpData.
         /// </summary>

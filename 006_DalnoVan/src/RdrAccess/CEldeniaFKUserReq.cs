@@ -24,6 +24,40 @@ namespace DalnoVan.RdrAccess
         #endregion
 
         #region public_methods
+        public CEldeniaFKUserReq(ELDENIA_FK_ID sID, int sHeaderOnly, int sGetNext)
+        {
+            Ctor(sID, sHeaderOnly, 0, sGetNext, null);
+        }
+
+        public CEldeniaFKUserReq(ELDENIA_FK_ID sID, int sHeaderOnly, int sModifiedOnly, int sGetNext, ELDENIA_FK_USER sUser)
+        {
+            Ctor(sID, sHeaderOnly, sModifiedOnly, sGetNext, sUser);
+        }
+
+        /// <summary>
+        /// Fragment 1 only, big-endian. Get user: the 26 ID bytes and the algorithm. Get next: the
+        /// sequence number of sUser's header (0xFFFF without one) and 1 for modified users only.
+        /// </summary>
+        public override unsafe int ToBinary(byte* b)
+        {
+            this.Init(b);
+            if (1 != this.mFragmentNum)
+            {
+                return 1;
+            }
+            if (!mbGetNext)
+            {
+                this.Put(mID == null ? null : mID.pStr, ELDENIA_FK_ID.ELDENIA_FK_LEN_ID);
+                this.Put(mID == null ? (byte) 0 : mID.algorithm);
+            }
+            else
+            {
+                this.PutBE(mUser == null ? (ushort) 0xFFFF : mUser.pUserHeader.seqNum);
+                this.Put((byte) (mbModifiedOnly ? 1 : 0));
+            }
+            return 1;
+        }
+
         /// <summary>
         /// Only fragment 1 carries command bytes: 27 for a get-user request, 3 for a get-next
         /// request. Every later fragment has length 0.

@@ -22,6 +22,23 @@ namespace DalnoVan.RdrAccess
 		/// </summary>
 		protected ELDENIA_FK_ID s = null;
 
+		public CEldeniaFingerKeyID(ELDENIA_FK_ID _s)
+			: base(ELDENIA_FK_ID.ELDENIA_FK_LEN_ID + 1)
+		{
+			this.s = _s;
+		}
+
+		/// <summary>
+		/// The 26 ID bytes, then the algorithm: 27 bytes.
+		/// </summary>
+		public override unsafe int ToBinary(byte* b)
+		{
+			this.Init(b);
+			this.Put(s == null ? null : s.pStr, ELDENIA_FK_ID.ELDENIA_FK_LEN_ID);
+			this.Put(s == null ? (byte) 0 : s.algorithm);
+			return 1;
+		}
+
 		public void Verify()
 		{
 			// Only an upper bound is checked here, so a null s throws on access rather than being
@@ -35,7 +52,6 @@ namespace DalnoVan.RdrAccess
 		public void Dispose()
 		{
 			System.GC.SuppressFinalize(this);
-			Finalize();
 		}
 	} // class
 } // namespace

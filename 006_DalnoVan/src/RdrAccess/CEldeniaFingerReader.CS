@@ -4,7 +4,7 @@ using System.Runtime.CompilerServices;
 
 namespace DalnoVan.RdrAccess
 {
-	public class CEldeniaFingerReader : CEldeniaFingerCommands
+	public partial class CEldeniaFingerReader : CEldeniaFingerCommands
 	{
 		public enum FK_SCAN_STATE
 		{

@@ -111,7 +111,6 @@ namespace DalnoVan.RdrAccess
 
 		public void Attach(CEldeniaReader aReader)
 		{
-			this.units[(int)this.numUnits] = aReader;
 			int num = 0;
 			uint num1 = this.numUnits + 1;
 			this.numUnits = num1;
@@ -133,6 +132,7 @@ namespace DalnoVan.RdrAccess
 				}
 				this.units = eldeniaReaderArray;
 			}
+			this.units[(int)this.numUnits - 1] = aReader;
 			aReader.xk(this);
 		}
 
@@ -223,7 +223,7 @@ namespace DalnoVan.RdrAccess
 		public int LibCancelCommand(uint timeout)
 		{
 			this.com.CancelIo();
-			return (this.CancelWaiting(timeout) != 0 ? 0 : 1);
+			return (this.CancelWaiting(timeout) == 1 ? 1 : 0);
 		}
 
 		public CEldeniaReader LibGetCurrentOwner()

@@ -57,6 +57,26 @@ namespace DalnoVan.RdrAccess
 			return userCmdLen;
 		}
 
+		/// <summary>
+		/// Copies the reply, rspLen bytes at most mMaxBufLen, into data.
+		/// </summary>
+		public override unsafe int FromBinary(byte* p0)
+		{
+			int n = this.rspLen < this.mMaxBufLen ? this.rspLen : this.mMaxBufLen;
+			Buffer.MemoryCopy(p0, this.data, this.mMaxBufLen, n);
+			return 1;
+		}
+
+		/// <summary>
+		/// Sends the first GetLen bytes of data.
+		/// </summary>
+		public override unsafe int ToBinary(byte* b)
+		{
+			int n = this.GetLen() < this.mMaxBufLen ? this.GetLen() : this.mMaxBufLen;
+			Buffer.MemoryCopy(this.data, b, n, n);
+			return 1;
+		}
+
 		public unsafe void Reset()
 		{
 			this.p = this.data;
@@ -177,7 +197,6 @@ namespace DalnoVan.RdrAccess
 		public void Dispose()
 		{
 			System.GC.SuppressFinalize(this);
-			Finalize();
 		}
 	} // class
 } // namespace

@@ -9,7 +9,7 @@ namespace DalnoVan.RdrAccess
     /// Base for one reader: holds its address, network, retries, data rate, name, family and the
     /// mutex that serialises access to it.
     /// </summary>
-    public abstract class CEldeniaReader : CEldeniaErrorBase
+    public abstract partial class CEldeniaReader : CEldeniaErrorBase
     {
         #region member_variables
         public int exceptions;

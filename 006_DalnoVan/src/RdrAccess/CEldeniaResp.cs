@@ -60,6 +60,53 @@ namespace DalnoVan.RdrAccess
 		{
 		} // Verify
 
+		private static int Bit(byte b, ELDENIA_MONSTAT mask)
+		{
+			return (b & (int) mask) != 0 ? 1 : 0;
+		}
+
+		/// <summary>
+		/// sysStat0, sysStat1 and monStat, then each flag from its bit (ELDENIA_MONSTAT).
+		/// </summary>
+		public override unsafe int FromBinary(byte* p0)
+		{
+			this.Init(p0);
+			byte s0 = this.GetByte();
+			byte s1 = this.GetByte();
+			byte mon = this.GetByte();
+			if (s != null)
+			{
+				s.sysStat0 = s0;
+				s.sysStat1 = s1;
+				s.monStat = mon;
+				s.h_read = Bit(s0, ELDENIA_MONSTAT.ELDENIA_SYS_STAT0_H_READ);
+				s.led1 = Bit(s0, ELDENIA_MONSTAT.ELDENIA_SYS_STAT0_LED1);
+				s.led2 = Bit(s0, ELDENIA_MONSTAT.ELDENIA_SYS_STAT0_LED2);
+				s.led3 = Bit(s0, ELDENIA_MONSTAT.ELDENIA_SYS_STAT0_LED3);
+				s.led4 = Bit(s0, ELDENIA_MONSTAT.ELDENIA_SYS_STAT0_LED4);
+				s.any_key = Bit(s0, ELDENIA_MONSTAT.ELDENIA_SYS_STAT0_ANY_KEY);
+				s.aux_out1 = Bit(s0, ELDENIA_MONSTAT.ELDENIA_SYS_STAT0_AUX_OUT1);
+				s.aux_out2 = Bit(s0, ELDENIA_MONSTAT.ELDENIA_SYS_STAT0_AUX_OUT2);
+				s.res_sys = Bit(s1, ELDENIA_MONSTAT.ELDENIA_SYS_STAT1_RES_SYS);
+				s.verify_rdy = Bit(s1, ELDENIA_MONSTAT.ELDENIA_SYS_STAT1_VERIFY_RDY);
+				s.rslts_rdy = Bit(s1, ELDENIA_MONSTAT.ELDENIA_SYS_STAT1_RSLTS_RDY);
+				s.failed_cmd = Bit(s1, ELDENIA_MONSTAT.ELDENIA_SYS_STAT1_FAILED_CMD);
+				s.dlog_rdy = Bit(s1, ELDENIA_MONSTAT.ELDENIA_SYS_STAT1_DLOG_RDY);
+				s.id_nim = Bit(s1, ELDENIA_MONSTAT.ELDENIA_SYS_STAT1_ID_NIM);
+				s.cmd_bsy = Bit(s1, ELDENIA_MONSTAT.ELDENIA_SYS_STAT1_CMD_BSY);
+				s.kp_id = Bit(s1, ELDENIA_MONSTAT.ELDENIA_SYS_STAT1_KP_ID);
+				s.tmpr_st = Bit(mon, ELDENIA_MONSTAT.ELDENIA_MON_STAT_TMPR_ST);
+				s.aux_in2 = Bit(mon, ELDENIA_MONSTAT.ELDENIA_MON_STAT_AUX_IN2);
+				s.door_st = Bit(mon, ELDENIA_MONSTAT.ELDENIA_MON_STAT_DOOR_ST);
+				s.aux_st = Bit(mon, ELDENIA_MONSTAT.ELDENIA_MON_STAT_AUX_ST);
+				s.aux_in1 = Bit(mon, ELDENIA_MONSTAT.ELDENIA_MON_STAT_AUX_IN1);
+				s.rex_st = Bit(mon, ELDENIA_MONSTAT.ELDENIA_MON_STAT_REX_ST);
+				s.auxo_st = Bit(mon, ELDENIA_MONSTAT.ELDENIA_MON_STAT_AUXO_ST);
+				s.lock_st = Bit(mon, ELDENIA_MONSTAT.ELDENIA_MON_STAT_LOCK_ST);
+			}
+			return 1;
+		}
+
 		public static CEldeniaStatus GetNewInstance() {
 			return new CEldeniaStatus(null);
 		}
@@ -67,7 +114,6 @@ namespace DalnoVan.RdrAccess
 		public void Dispose()
 		{
 			System.GC.SuppressFinalize(this);
-			Finalize();
 		}
 	} // class
 
@@ -126,6 +172,55 @@ namespace DalnoVan.RdrAccess
 		{
 		} // Verify
 
+		/// <summary>
+		/// tID, then the 18-byte datalog of CEldeniaDatalog.
+		/// </summary>
+		public override unsafe int FromBinary(byte* p0)
+		{
+			this.Init(p0);
+			ushort tID = this.GetWord();
+			ELDENIA_DATALOG d = new ELDENIA_DATALOG();
+			new CEldeniaDatalog(d).FromBinary(this.p);
+			if (s != null)
+			{
+				s.tID = tID;
+				s.address = d.address;
+				s.pTimestamp = d.pTimestamp;
+				s.format = d.format;
+				s.pRawData1 = d.pRawData1;
+				s.pRawData2 = d.pRawData2;
+				s.pOperand = d.pOperand;
+				s.pOperator = d.pOperator;
+				s.newThreshold = d.newThreshold;
+				s.taCode = d.taCode;
+				s.pDepartment = d.pDepartment;
+				s.pMenuData = d.pMenuData;
+				s.bitNumber = d.bitNumber;
+				s.languageChanged = d.languageChanged;
+				s.dateFormatChanged = d.dateFormatChanged;
+				s.linePowerLost = d.linePowerLost;
+				s.linePowerRestored = d.linePowerRestored;
+				s.switchedToDaylightSavings = d.switchedToDaylightSavings;
+				s.switchedFromDaylightSavings = d.switchedFromDaylightSavings;
+				s.unitWasReset = d.unitWasReset;
+				s.pResetCause = d.pResetCause;
+				s.forcedColdBoot = d.forcedColdBoot;
+				s.forcedWarmBoot = d.forcedWarmBoot;
+				s.forcedReboot = d.forcedReboot;
+				s.warmBoot = d.warmBoot;
+				s.coldBoot = d.coldBoot;
+				s.bootStatus = d.bootStatus;
+				s.auxIn1Asserted = d.auxIn1Asserted;
+				s.auxIn2Asserted = d.auxIn2Asserted;
+				s.globalRestrictionsTurnedOn = d.globalRestrictionsTurnedOn;
+				s.globalRestrictionsTurnedOff = d.globalRestrictionsTurnedOff;
+				s.userDatabaseSaved = d.userDatabaseSaved;
+				s.userDatabaseRestored = d.userDatabaseRestored;
+				s.lockSetupChanged = d.lockSetupChanged;
+			}
+			return 1;
+		}
+
 		public static CEldeniaPDatalog GetNewInstance() {
 			return new CEldeniaPDatalog(null);
 		}
@@ -133,7 +228,6 @@ namespace DalnoVan.RdrAccess
 		public void Dispose()
 		{
 			System.GC.SuppressFinalize(this);
-			Finalize();
 		}
 	} // class
 
@@ -192,6 +286,19 @@ namespace DalnoVan.RdrAccess
 		{
 		} // Verify
 
+		public override unsafe int FromBinary(byte* p0)
+		{
+			this.Init(p0);
+			byte pushStat = this.GetByte();
+			byte lastError = this.GetByte();
+			if (s != null)
+			{
+				s.pushStat = pushStat;
+				s.lastError = lastError;
+			}
+			return 1;
+		}
+
 		public static CEldeniaPStatus GetNewInstance() {
 			return new CEldeniaPStatus(null);
 		}
@@ -199,7 +306,6 @@ namespace DalnoVan.RdrAccess
 		public void Dispose()
 		{
 			System.GC.SuppressFinalize(this);
-			Finalize();
 		}
 	} // class
 
@@ -258,6 +364,29 @@ namespace DalnoVan.RdrAccess
 		{
 		} // Verify
 
+		/// <summary>
+		/// The same 11 bytes as CEldeniaPushHostInfo.
+		/// </summary>
+		public override unsafe int FromBinary(byte* p0)
+		{
+			this.Init(p0);
+			if (s == null)
+			{
+				return 1;
+			}
+			s.pushEnable = this.GetByte();
+			s.pushHostIPaddr1 = this.GetByte();
+			s.pushHostIPaddr2 = this.GetByte();
+			s.pushHostIPaddr3 = this.GetByte();
+			s.pushHostIPaddr4 = this.GetByte();
+			s.pushHostPort = this.GetWord();
+			s.pushFrequency = this.GetByte();
+			s.pushACKTimeout = this.GetByte();
+			s.pushRetryPeriod = this.GetByte();
+			s.pushTransportProtocol = this.GetByte();
+			return 1;
+		}
+
 		public static CEldeniaCaret GetNewInstance() {
 			return new CEldeniaCaret(null);
 		}
@@ -265,7 +394,6 @@ namespace DalnoVan.RdrAccess
 		public void Dispose()
 		{
 			System.GC.SuppressFinalize(this);
-			Finalize();
 		}
 	} // class
 
@@ -324,6 +452,19 @@ namespace DalnoVan.RdrAccess
 		{
 		} // Verify
 
+		public override unsafe int FromBinary(byte* p0)
+		{
+			this.Init(p0);
+			ushort head = this.GetWord();
+			ushort tail = this.GetWord();
+			if (s != null)
+			{
+				s.head = head;
+				s.tail = tail;
+			}
+			return 1;
+		}
+
 		public static CEldeniaGetDatalogIndex GetNewInstance() {
 			return new CEldeniaGetDatalogIndex(null);
 		}
@@ -331,7 +472,6 @@ namespace DalnoVan.RdrAccess
 		public void Dispose()
 		{
 			System.GC.SuppressFinalize(this);
-			Finalize();
 		}
 	} // class
 
@@ -390,6 +530,181 @@ namespace DalnoVan.RdrAccess
 		{
 		} // Verify
 
+		/// <summary>
+		/// Which fields the 10-byte union carries for a format: 1 operand and operator IDs, 2
+		/// operand, T&amp;A code and its 4-digit data, 3 operand and threshold or score, 4 the bit
+		/// number, 5 the event flags, reset cause and boot status, 0 the two raw values.
+		/// </summary>
+		private static int UnionKind(ELDENIA_DATALOG_FORMAT f)
+		{
+			switch (f)
+			{
+				case ELDENIA_DATALOG_FORMAT.ELDENIA_DLF_USER_ENROLLED:
+				case ELDENIA_DATALOG_FORMAT.ELDENIA_DLF_USER_REMOVED:
+				case ELDENIA_DATALOG_FORMAT.ELDENIA_DLF_SUPERVISOR_OVERRIDE:
+				case ELDENIA_DATALOG_FORMAT.ELDENIA_DLF_USER_ADDED_FROM_CARD:
+				case ELDENIA_DATALOG_FORMAT.ELDENIA_DLF_REJ_OVERRIDE_CHANGED:
+				case ELDENIA_DATALOG_FORMAT.ELDENIA_DLF_AUTH_LEVEL_CHANGED:
+				case ELDENIA_DATALOG_FORMAT.ELDENIA_DLF_USER_TIME_ZONE_CHANGED:
+					return 1;
+				case ELDENIA_DATALOG_FORMAT.ELDENIA_DLF_IDENTITY_UNKNOWN:
+				case ELDENIA_DATALOG_FORMAT.ELDENIA_DLF_EXIT_GRANTED:
+				case ELDENIA_DATALOG_FORMAT.ELDENIA_DLF_ACCESS_DENIED:
+				case ELDENIA_DATALOG_FORMAT.ELDENIA_DLF_IDENTITY_VERIFIED:
+				case ELDENIA_DATALOG_FORMAT.ELDENIA_DLF_AMNESTY_PUNCH_GRANTED:
+				case ELDENIA_DATALOG_FORMAT.ELDENIA_DLF_ACCESS_REFUSED_TZ:
+				case ELDENIA_DATALOG_FORMAT.ELDENIA_DLF_DURESS_ALARM:
+					return 2;
+				case ELDENIA_DATALOG_FORMAT.ELDENIA_DLF_SCORE_IS:
+				case ELDENIA_DATALOG_FORMAT.ELDENIA_DLF_REJECT_THRESHOLD_SET:
+					return 3;
+				case ELDENIA_DATALOG_FORMAT.ELDENIA_DLF_AUX_INPUT_ON:
+				case ELDENIA_DATALOG_FORMAT.ELDENIA_DLF_AUX_OUTPUT_ON:
+				case ELDENIA_DATALOG_FORMAT.ELDENIA_DLF_AUX_OUTPUT_OFF:
+					return 4;
+				case ELDENIA_DATALOG_FORMAT.ELDENIA_DLF_EXT_DATALOGS:
+					return 5;
+				default:
+					return 0;
+			}
+		}
+
+		/// <summary>
+		/// The event flags as bits 0 to 18, in declared order.
+		/// </summary>
+		private uint EventMask()
+		{
+			int[] flags = { s.languageChanged, s.dateFormatChanged, s.linePowerLost, s.linePowerRestored,
+				s.switchedToDaylightSavings, s.switchedFromDaylightSavings, s.unitWasReset, s.forcedColdBoot,
+				s.forcedWarmBoot, s.forcedReboot, s.warmBoot, s.coldBoot, s.auxIn1Asserted, s.auxIn2Asserted,
+				s.globalRestrictionsTurnedOn, s.globalRestrictionsTurnedOff, s.userDatabaseSaved,
+				s.userDatabaseRestored, s.lockSetupChanged };
+			uint mask = 0;
+			for (int i = 0; i < flags.Length; i++)
+			{
+				if (flags[i] != 0)
+				{
+					mask |= 1u << i;
+				}
+			}
+			return mask;
+		}
+
+		private void SetEvents(uint m)
+		{
+			s.languageChanged = (int) (m & 1);
+			s.dateFormatChanged = (int) (m >> 1 & 1);
+			s.linePowerLost = (int) (m >> 2 & 1);
+			s.linePowerRestored = (int) (m >> 3 & 1);
+			s.switchedToDaylightSavings = (int) (m >> 4 & 1);
+			s.switchedFromDaylightSavings = (int) (m >> 5 & 1);
+			s.unitWasReset = (int) (m >> 6 & 1);
+			s.forcedColdBoot = (int) (m >> 7 & 1);
+			s.forcedWarmBoot = (int) (m >> 8 & 1);
+			s.forcedReboot = (int) (m >> 9 & 1);
+			s.warmBoot = (int) (m >> 10 & 1);
+			s.coldBoot = (int) (m >> 11 & 1);
+			s.auxIn1Asserted = (int) (m >> 12 & 1);
+			s.auxIn2Asserted = (int) (m >> 13 & 1);
+			s.globalRestrictionsTurnedOn = (int) (m >> 14 & 1);
+			s.globalRestrictionsTurnedOff = (int) (m >> 15 & 1);
+			s.userDatabaseSaved = (int) (m >> 16 & 1);
+			s.userDatabaseRestored = (int) (m >> 17 & 1);
+			s.lockSetupChanged = (int) (m >> 18 & 1);
+		}
+
+		/// <summary>
+		/// address, time (6), format, then the 10-byte union chosen by the format: 18 bytes.
+		/// </summary>
+		public override unsafe int FromBinary(byte* p0)
+		{
+			this.Init(p0);
+			if (s == null)
+			{
+				return 1;
+			}
+			s.address = this.GetByte();
+			this.Get(s.pTimestamp);
+			s.format = (ELDENIA_DATALOG_FORMAT) this.GetByte();
+			switch (UnionKind(s.format))
+			{
+				case 1:
+					this.Get(s.pOperand.pBCD, 5);
+					this.Get(s.pOperator.pBCD, 5);
+					break;
+				case 2:
+					this.Get(s.pOperand.pBCD, 5);
+					s.taCode = this.GetByte();
+					this.Get(s.taCode == (byte) ELDENIA_DATALOG_DATA_TYPE.ELDENIA_DATA_DEPARTMENT ? s.pDepartment.pBCD : s.pMenuData.pBCD, 4);
+					break;
+				case 3:
+					this.Get(s.pOperand.pBCD, 5);
+					s.newThreshold = this.GetWord();
+					this.Get(null, 3);
+					break;
+				case 4:
+					s.bitNumber = this.GetByte();
+					this.Get(null, 9);
+					break;
+				case 5:
+					this.SetEvents(this.GetLong());
+					this.Get(s.pResetCause.pBCD, 4);
+					s.bootStatus = this.GetByte();
+					this.Get(null, 1);
+					break;
+				default:
+					this.Get(s.pRawData1.pBCD, 5);
+					this.Get(s.pRawData2.pBCD, 5);
+					break;
+			}
+			return 1;
+		}
+
+		public override unsafe int ToBinary(byte* b)
+		{
+			this.Init(b);
+			if (s == null)
+			{
+				this.Skip(18);
+				return 1;
+			}
+			this.Put(s.address);
+			this.Put(s.pTimestamp);
+			this.Put((byte) s.format);
+			switch (UnionKind(s.format))
+			{
+				case 1:
+					this.Put(s.pOperand.pBCD, 5);
+					this.Put(s.pOperator.pBCD, 5);
+					break;
+				case 2:
+					this.Put(s.pOperand.pBCD, 5);
+					this.Put(s.taCode);
+					this.Put(s.taCode == (byte) ELDENIA_DATALOG_DATA_TYPE.ELDENIA_DATA_DEPARTMENT ? s.pDepartment.pBCD : s.pMenuData.pBCD, 4);
+					break;
+				case 3:
+					this.Put(s.pOperand.pBCD, 5);
+					this.Put(s.newThreshold);
+					this.Skip(3);
+					break;
+				case 4:
+					this.Put(s.bitNumber);
+					this.Skip(9);
+					break;
+				case 5:
+					this.Put(this.EventMask());
+					this.Put(s.pResetCause.pBCD, 4);
+					this.Put(s.bootStatus);
+					this.Skip(1);
+					break;
+				default:
+					this.Put(s.pRawData1.pBCD, 5);
+					this.Put(s.pRawData2.pBCD, 5);
+					break;
+			}
+			return 1;
+		}
+
 		public static CEldeniaDatalog GetNewInstance() {
 			return new CEldeniaDatalog(null);
 		}
@@ -397,7 +712,6 @@ namespace DalnoVan.RdrAccess
 		public void Dispose()
 		{
 			System.GC.SuppressFinalize(this);
-			Finalize();
 		}
 	} // class
 
@@ -486,6 +800,139 @@ namespace DalnoVan.RdrAccess
 			}
 		} // Verify
 
+		/// <summary>
+		/// The aux event flags as one word, a bit each (ELDENIA_AUX_EVENT_FLAG_MAP order).
+		/// </summary>
+		private static ushort AuxMask(ELDENIA_AUX_EVENT_FLAGS f)
+		{
+			int[] flags = { f.tamper, f.tzviol, f.idref, f.duress, f.auxin1, f.auxin2, f.door, f.tryagain,
+				f.f1key, f.f2key, f.power, f.unlock, f.auxkpd };
+			int mask = 0;
+			for (int i = 0; i < flags.Length; i++)
+			{
+				if (flags[i] != 0)
+				{
+					mask |= 1 << i;
+				}
+			}
+			return (ushort) mask;
+		}
+
+		private static void SetAux(ELDENIA_AUX_EVENT_FLAGS f, ushort m)
+		{
+			f.tamper = m & 1;
+			f.tzviol = m >> 1 & 1;
+			f.idref = m >> 2 & 1;
+			f.duress = m >> 3 & 1;
+			f.auxin1 = m >> 4 & 1;
+			f.auxin2 = m >> 5 & 1;
+			f.door = m >> 6 & 1;
+			f.tryagain = m >> 7 & 1;
+			f.f1key = m >> 8 & 1;
+			f.f2key = m >> 9 & 1;
+			f.power = m >> 10 & 1;
+			f.unlock = m >> 11 & 1;
+			f.auxkpd = m >> 12 & 1;
+		}
+
+		private void PutAux(ELDENIA_AUX_OUTPUT_SETUP a)
+		{
+			this.Put(AuxMask(a.pFlags));
+			this.Put(a.time);
+			this.Put((byte) a.pClear.onverified);
+			this.Put(a.tz);
+		}
+
+		private void GetAux(ELDENIA_AUX_OUTPUT_SETUP a)
+		{
+			SetAux(a.pFlags, this.GetWord());
+			a.time = this.GetWord();
+			a.pClear.onverified = this.GetByte();
+			a.tz = this.GetByte();
+		}
+
+		/// <summary>
+		/// Fields in declared order (51 bytes), the rest of the 128 reserved; raw keeps the whole
+		/// reply.
+		/// </summary>
+		public override unsafe int FromBinary(byte* p0)
+		{
+			this.Init(p0);
+			if (s == null)
+			{
+				return 1;
+			}
+			if (s.raw != null)
+			{
+				Buffer.MemoryCopy(p0, s.raw, 128, 128);
+			}
+			this.Get(s.pReadyStr.str, ELDENIA_READY_STRING.ELDENIA_LEN_READY_STR);
+			s.serMode = this.GetByte();
+			SetAux(s.pAux0Flags, this.GetWord());
+			this.GetAux(s.pAux1);
+			this.GetAux(s.pAux2);
+			s.hpDlogFlag = this.GetByte();
+			s.timeScale = this.GetByte();
+			s.auxKpdCtrl = this.GetByte();
+			s.langType = (ELDENIA_LANGUAGE) this.GetByte();
+			s.dateFmt = (ELDENIA_DATE_FORMAT) this.GetByte();
+			s.ringCount = this.GetByte();
+			s.ringTimeout = this.GetByte();
+			s.ringDelay = this.GetByte();
+			s.defFKMasks = this.GetWord();
+			s.ruleFlag = this.GetByte();
+			s.enableTAStandoff = this.GetByte();
+			s.enable_PwL5Menu = this.GetByte();
+			s.out4C1 = this.GetByte();
+			s.out4C2 = this.GetByte();
+			s.out4C3 = this.GetByte();
+			s.taSO1 = this.GetByte();
+			s.taSO2 = this.GetByte();
+			s.taSO3 = this.GetByte();
+			s.taBC1 = this.GetByte();
+			s.taBC2 = this.GetByte();
+			s.taBC3 = this.GetByte();
+			return 1;
+		}
+
+		public override unsafe int ToBinary(byte* b)
+		{
+			this.Init(b);
+			if (s == null)
+			{
+				this.Skip(128);
+				return 1;
+			}
+			this.Put(s.pReadyStr.str, ELDENIA_READY_STRING.ELDENIA_LEN_READY_STR);
+			this.Put(s.serMode);
+			this.Put(AuxMask(s.pAux0Flags));
+			this.PutAux(s.pAux1);
+			this.PutAux(s.pAux2);
+			this.Put((byte) s.hpDlogFlag);
+			this.Put(s.timeScale);
+			this.Put(s.auxKpdCtrl);
+			this.Put((byte) s.langType);
+			this.Put((byte) s.dateFmt);
+			this.Put(s.ringCount);
+			this.Put(s.ringTimeout);
+			this.Put(s.ringDelay);
+			this.Put(s.defFKMasks);
+			this.Put(s.ruleFlag);
+			this.Put(s.enableTAStandoff);
+			this.Put(s.enable_PwL5Menu);
+			this.Put(s.out4C1);
+			this.Put(s.out4C2);
+			this.Put(s.out4C3);
+			this.Put(s.taSO1);
+			this.Put(s.taSO2);
+			this.Put(s.taSO3);
+			this.Put(s.taBC1);
+			this.Put(s.taBC2);
+			this.Put(s.taBC3);
+			this.Skip((ushort) (128 - this.count));
+			return 1;
+		}
+
 		public static CEldeniaExtSetup GetNewInstance() {
 			return new CEldeniaExtSetup(null);
 		}
@@ -493,7 +940,6 @@ namespace DalnoVan.RdrAccess
 		public void Dispose()
 		{
 			System.GC.SuppressFinalize(this);
-			Finalize();
 		}
 	} // class
 
@@ -686,6 +1132,102 @@ namespace DalnoVan.RdrAccess
 			}
 		} // Verify
 
+		/// <summary>
+		/// Fields in declared order, flags as one byte each, the five passwords last (104 bytes);
+		/// the rest of the 128 is reserved and raw keeps the whole reply.
+		/// </summary>
+		public override unsafe int FromBinary(byte* p0)
+		{
+			this.Init(p0);
+			if (s == null)
+			{
+				return 1;
+			}
+			if (s.raw != null)
+			{
+				Buffer.MemoryCopy(p0, s.raw, 128, 128);
+			}
+			s.threshold = this.GetWord();
+			s.auxFlag = this.GetByte();
+			s.auxTimeout = this.GetWord();
+			s.printFlag = this.GetByte();
+			s.statusFlag = this.GetByte();
+			s.auxAlarmFlagD = this.GetByte();
+			s.auxAlarmFlagA = this.GetByte();
+			s.auxAlarmFlagI = this.GetByte();
+			s.auxAlarmFlagT = this.GetByte();
+			s.auxAlarmFlagP = this.GetByte();
+			s.lockTime = this.GetWord();
+			s.shuntTime = this.GetWord();
+			s.networkBaudIndex = (ELDENIA_BAUD) this.GetByte();
+			s.printerBaudIndex = (ELDENIA_BAUD) this.GetByte();
+			s.readerAddress = this.GetByte();
+			s.facilityCode = this.GetWord();
+			s.operatingMode = (ELDENIA_OPERATING_MODE) this.GetByte();
+			s.outputMode = (ELDENIA_OUTPUT_MODE) this.GetByte();
+			s.beeperFlag = this.GetByte();
+			s.idLength = this.GetByte();
+			s.accountingMode = this.GetByte();
+			s.unlockTimeZone = this.GetByte();
+			s.auxTimeZone = this.GetByte();
+			s.auxDuressFlag = this.GetByte();
+			s.duressCharacter = this.GetByte();
+			s.numberOfTries = this.GetByte();
+			this.Get(s.pDlsOn);
+			this.Get(s.pDlsOff);
+			s.display12Hour = this.GetByte();
+			for (int i = 0; i < 5; i++)
+			{
+				this.Get(s.passwords[i].pwd, ELDENIA_PASSWORD.ELDENIA_LEN_PASSWORD);
+			}
+			return 1;
+		}
+
+		public override unsafe int ToBinary(byte* b)
+		{
+			this.Init(b);
+			if (s == null)
+			{
+				this.Skip(128);
+				return 1;
+			}
+			this.Put(s.threshold);
+			this.Put((byte) s.auxFlag);
+			this.Put(s.auxTimeout);
+			this.Put((byte) s.printFlag);
+			this.Put((byte) s.statusFlag);
+			this.Put((byte) s.auxAlarmFlagD);
+			this.Put((byte) s.auxAlarmFlagA);
+			this.Put((byte) s.auxAlarmFlagI);
+			this.Put((byte) s.auxAlarmFlagT);
+			this.Put((byte) s.auxAlarmFlagP);
+			this.Put(s.lockTime);
+			this.Put(s.shuntTime);
+			this.Put((byte) s.networkBaudIndex);
+			this.Put((byte) s.printerBaudIndex);
+			this.Put(s.readerAddress);
+			this.Put(s.facilityCode);
+			this.Put((byte) s.operatingMode);
+			this.Put((byte) s.outputMode);
+			this.Put((byte) s.beeperFlag);
+			this.Put(s.idLength);
+			this.Put(s.accountingMode);
+			this.Put(s.unlockTimeZone);
+			this.Put(s.auxTimeZone);
+			this.Put((byte) s.auxDuressFlag);
+			this.Put(s.duressCharacter);
+			this.Put(s.numberOfTries);
+			this.Put(s.pDlsOn);
+			this.Put(s.pDlsOff);
+			this.Put((byte) s.display12Hour);
+			for (int i = 0; i < 5; i++)
+			{
+				this.Put(s.passwords[i].pwd, ELDENIA_PASSWORD.ELDENIA_LEN_PASSWORD);
+			}
+			this.Skip((ushort) (128 - this.count));
+			return 1;
+		}
+
 		public static CEldeniaSetup GetNewInstance() {
 			return new CEldeniaSetup(null);
 		}
@@ -693,7 +1235,6 @@ namespace DalnoVan.RdrAccess
 		public void Dispose()
 		{
 			System.GC.SuppressFinalize(this);
-			Finalize();
 		}
 	} // class
 
@@ -773,6 +1314,49 @@ namespace DalnoVan.RdrAccess
 			} // for
 		} // Verify
 
+		/// <summary>
+		/// 60 zones x 4 intervals x (start, stop, days of week): 720 bytes. Holidays are not sent.
+		/// </summary>
+		public override unsafe int FromBinary(byte* p0)
+		{
+			this.Init(p0);
+			for (int i = 0; i < 60; ++i)
+			{
+				for (int j = 0; j < 4; ++j)
+				{
+					byte start = this.GetByte();
+					byte stop = this.GetByte();
+					byte dow = this.GetByte();
+					if (s != null)
+					{
+						s.timeZone[i].SetInterval(j + 1, start, stop, dow);
+					}
+				}
+			}
+			return 1;
+		}
+
+		public override unsafe int ToBinary(byte* b)
+		{
+			this.Init(b);
+			if (s == null)
+			{
+				this.Skip(720);
+				return 1;
+			}
+			for (int i = 0; i < 60; ++i)
+			{
+				for (int j = 0; j < 4; ++j)
+				{
+					ELDENIA_TIME_ZONE_INTERVAL sInt = s.timeZone[i].ptzInterval[j];
+					this.Put(sInt.start);
+					this.Put(sInt.stop);
+					this.Put(sInt.dowMask);
+				}
+			}
+			return 1;
+		}
+
 		public static CEldeniaTimeZoneTable GetNewInstance() {
 			return new CEldeniaTimeZoneTable(null);
 		}
@@ -780,7 +1364,6 @@ namespace DalnoVan.RdrAccess
 		public void Dispose()
 		{
 			System.GC.SuppressFinalize(this);
-			Finalize();
 		}
 	} // class
 
@@ -850,7 +1433,7 @@ namespace DalnoVan.RdrAccess
 			}
 
 			// The authority level may not exceed ELDENIA_LAST_AUTHORITY.
-			if (s.authorityLevel > (byte) ELDENIA_CONST.ELDENIA_LAST_AUTHORITY)
+			if ((byte) s.authorityLevel > (byte) ELDENIA_CONST.ELDENIA_LAST_AUTHORITY)
 			{
 				throw new CEldeniaErrorBase(CANT_VERIFY_DATA);
 			}
@@ -863,6 +1446,38 @@ namespace DalnoVan.RdrAccess
 			}
 		} // Verify
 
+		/// <summary>
+		/// ID (5 BCD), template (9), authority level, time zone: 16 bytes.
+		/// </summary>
+		public override unsafe int FromBinary(byte* p0)
+		{
+			this.Init(p0);
+			if (s == null)
+			{
+				return 1;
+			}
+			this.Get(s.pID.pBCD, 5);
+			this.Get(s.pTemplateVector.str, 9);
+			s.authorityLevel = (ELDENIA_AUTHORITY_LEVEL) this.GetByte();
+			s.timeZone = this.GetByte();
+			return 1;
+		}
+
+		public override unsafe int ToBinary(byte* b)
+		{
+			this.Init(b);
+			if (s == null)
+			{
+				this.Skip(16);
+				return 1;
+			}
+			this.Put(s.pID.pBCD, 5);
+			this.Put(s.pTemplateVector.str, 9);
+			this.Put((byte) s.authorityLevel);
+			this.Put(s.timeZone);
+			return 1;
+		}
+
 		public static CEldeniaUserRecord GetNewInstance() {
 			return new CEldeniaUserRecord(null);
 		}
@@ -870,7 +1485,6 @@ namespace DalnoVan.RdrAccess
 		public void Dispose()
 		{
 			System.GC.SuppressFinalize(this);
-			Finalize();
 		}
 	} // class
 
@@ -926,6 +1540,24 @@ namespace DalnoVan.RdrAccess
 		{
 		} // Verify
 
+		public override unsafe int FromBinary(byte* p0)
+		{
+			this.Init(p0);
+			ushort head = this.GetWord();
+			if (s != null)
+			{
+				s.head = head;
+			}
+			return 1;
+		}
+
+		public override unsafe int ToBinary(byte* b)
+		{
+			this.Init(b);
+			this.Put(s == null ? (ushort) 0 : s.head);
+			return 1;
+		}
+
 		public static CEldeniaSetDatalogIndex GetNewInstance() {
 			return new CEldeniaSetDatalogIndex(null);
 		}
@@ -933,7 +1565,6 @@ namespace DalnoVan.RdrAccess
 		public void Dispose()
 		{
 			System.GC.SuppressFinalize(this);
-			Finalize();
 		}
 	} // class
 
@@ -989,6 +1620,50 @@ namespace DalnoVan.RdrAccess
 		{
 		} // Verify
 
+		/// <summary>
+		/// enable, IP x4, port, frequency, ACK timeout, retry period, protocol: 11 bytes.
+		/// </summary>
+		public override unsafe int FromBinary(byte* p0)
+		{
+			this.Init(p0);
+			if (s == null)
+			{
+				return 1;
+			}
+			s.pushEnable = this.GetByte();
+			s.pushHostIPaddr1 = this.GetByte();
+			s.pushHostIPaddr2 = this.GetByte();
+			s.pushHostIPaddr3 = this.GetByte();
+			s.pushHostIPaddr4 = this.GetByte();
+			s.pushHostPort = this.GetWord();
+			s.pushFrequency = this.GetByte();
+			s.pushACKTimeout = this.GetByte();
+			s.pushRetryPeriod = this.GetByte();
+			s.pushTransportProtocol = this.GetByte();
+			return 1;
+		}
+
+		public override unsafe int ToBinary(byte* b)
+		{
+			this.Init(b);
+			if (s == null)
+			{
+				this.Skip(11);
+				return 1;
+			}
+			this.Put(s.pushEnable);
+			this.Put(s.pushHostIPaddr1);
+			this.Put(s.pushHostIPaddr2);
+			this.Put(s.pushHostIPaddr3);
+			this.Put(s.pushHostIPaddr4);
+			this.Put(s.pushHostPort);
+			this.Put(s.pushFrequency);
+			this.Put(s.pushACKTimeout);
+			this.Put(s.pushRetryPeriod);
+			this.Put(s.pushTransportProtocol);
+			return 1;
+		}
+
 		public static CEldeniaPushHostInfo GetNewInstance() {
 			return new CEldeniaPushHostInfo(null);
 		}
@@ -996,7 +1671,6 @@ namespace DalnoVan.RdrAccess
 		public void Dispose()
 		{
 			System.GC.SuppressFinalize(this);
-			Finalize();
 		}
 	} // class
 
@@ -1070,6 +1744,23 @@ namespace DalnoVan.RdrAccess
 			}
 		} // Verify
 
+		/// <summary>
+		/// second, minute, hour, day, month, year: 6 bytes, the same for hand and finger readers.
+		/// </summary>
+		public override unsafe int FromBinary(byte* p0)
+		{
+			this.Init(p0);
+			this.Get(s == null ? new ELDENIA_TIME_DATE() : s);
+			return 1;
+		}
+
+		public override unsafe int ToBinary(byte* b)
+		{
+			this.Init(b);
+			this.Put(s == null ? new ELDENIA_TIME_DATE() : s);
+			return 1;
+		}
+
 		public static CEldeniaTimeDate GetNewInstance() {
 			return new CEldeniaTimeDate(null);
 		}
@@ -1077,7 +1768,6 @@ namespace DalnoVan.RdrAccess
 		public void Dispose()
 		{
 			System.GC.SuppressFinalize(this);
-			Finalize();
 		}
 	} // class
 
@@ -1136,6 +1826,43 @@ namespace DalnoVan.RdrAccess
 		{
 		} // Verify
 
+		/// <summary>
+		/// Big-endian fields in order (113 bytes, the rest reserved). A shorter reply reads as if
+		/// padded with zeros.
+		/// </summary>
+		public override unsafe int FromBinary(byte* p0)
+		{
+			byte* buf = stackalloc byte[256];
+			int n = (this.rspLen == 0 || this.rspLen > 256) ? 256 : this.rspLen;
+			Buffer.MemoryCopy(p0, buf, 256, n);
+			this.Init(buf);
+			if (s == null)
+			{
+				return 1;
+			}
+			s.readerInfoLen = this.GetWordBE();
+			s.fkModel = (ELDENIA_FK_MODEL) this.GetByte();
+			s.memoryConfig = (ELDENIA_FK_MEM_CONFIG) this.GetByte();
+			this.Get(s.pPromDate.pStr, ELDENIA_FK_PROM_DATE.ELDENIA_FK_PROM_DATE_LEN);
+			this.Get(s.pfkModelName.pStr, ELDENIA_FK_MODEL_NAME.ELDENIA_FK_MODEL_NAME_LEN);
+			s.serialNumber = this.GetLongBE();
+			s.userCapacity = this.GetWordBE();
+			s.usersEnrolled = this.GetWordBE();
+			s.sensorType = (ELDENIA_FK_SENSOR_TYPE) this.GetByte();
+			s.maxUserTemplateCount = this.GetByte();
+			s.templateSize = this.GetWordBE();
+			s.sensorMemoryConfig = (ELDENIA_FK_SENSOR_MEMORY_CONFIG) this.GetByte();
+			this.Get(s.pSensorFirmwareVersion.pStr, ELDENIA_FK_VERSION_ID.ELDENIA_FK_VERSION_ID_LEN);
+			this.Get(s.pMACAddress.pAddr, ELDENIA_FK_MAC_ADDR.ELDENIA_FK_MAC_ADDR_LEN);
+			s.boardRevison = this.GetByte();
+			s.userDatabaseVersion = this.GetWordBE();
+			s.ethernetEnabled = this.GetByte();
+			this.Get(s.pBootLoaderVersion.pStr, ELDENIA_FK_VERSION_ID.ELDENIA_FK_VERSION_ID_LEN);
+			s.language = (ELDENIA_LANGUAGE) this.GetByte();
+			s.accessOuputType = (ELDENIA_FK_ACCESS_OUTPUT_TYPE) this.GetByte();
+			return 1;
+		}
+
 		public static CEldeniaFKReaderInfo GetNewInstance() {
 			return new CEldeniaFKReaderInfo(null);
 		}
@@ -1143,7 +1870,6 @@ namespace DalnoVan.RdrAccess
 		public void Dispose()
 		{
 			System.GC.SuppressFinalize(this);
-			Finalize();
 		}
 	} // class
 
@@ -1202,6 +1928,39 @@ namespace DalnoVan.RdrAccess
 		{
 		} // Verify
 
+		/// <summary>
+		/// Keeps the whole 102 bytes in raw, then the fields in order; the bytes after UNumExtByte
+		/// are reserved.
+		/// </summary>
+		public override unsafe int FromBinary(byte* p0)
+		{
+			this.Init(p0);
+			if (s == null)
+			{
+				return 1;
+			}
+			if (s.raw != null)
+			{
+				Buffer.MemoryCopy(p0, s.raw, 102, 102);
+			}
+			s.model = (ELDENIA_MODEL) this.GetByte();
+			s.memory = (ELDENIA_MEMORY_OPTIONS) this.GetByte();
+			this.Get(s.pPromDate.str, ELDENIA_PROM_DATE.ELDENIA_LEN_PROM_DATE);
+			this.Get(s.pPromName.str, ELDENIA_PROM_NAME.ELDENIA_LEN_PROM_NAME);
+			s.sn = this.GetLong();
+			s.snp = this.GetByte();
+			s.userCap = this.GetWord();
+			s.dlogCap = this.GetWord();
+			s.usersEnrolled = this.GetWord();
+			s.dlogsPresent = this.GetWord();
+			this.Get(s.pConfig.str, ELDENIA_CONFIG_TEXT.ELDENIA_LEN_CONFIG_TEXT);
+			s.adaptorType = (ELDENIA_ADAPTOR_TYPE) this.GetByte();
+			s.altProm = this.GetByte();
+			s.UCapExtByte = this.GetByte();
+			s.UNumExtByte = this.GetByte();
+			return 1;
+		}
+
 		public static CEldeniaReaderInfo GetNewInstance() {
 			return new CEldeniaReaderInfo(null);
 		}
@@ -1209,7 +1968,6 @@ namespace DalnoVan.RdrAccess
 		public void Dispose()
 		{
 			System.GC.SuppressFinalize(this);
-			Finalize();
 		}
 	} // class
 
@@ -1302,7 +2060,7 @@ namespace DalnoVan.RdrAccess
 				throw new CEldeniaErrorBase(CANT_VERIFY_DATA);
 			}
 
-			if (s.secondaryFingerMode > (byte) ELDENIA_CONST.ELDENIA_FK_LAST_2ND_M)
+			if ((byte) s.secondaryFingerMode > (byte) ELDENIA_CONST.ELDENIA_FK_LAST_2ND_M)
 			{
 				throw new CEldeniaErrorBase(CANT_VERIFY_DATA);
 			}
@@ -1322,17 +2080,17 @@ namespace DalnoVan.RdrAccess
 				throw new CEldeniaErrorBase(CANT_VERIFY_DATA);
 			}
 
-			if (s.beeperEnable > (byte) ELDENIA_CONST.ELDENIA_ENABLED)
+			if ((byte) s.beeperEnable > (byte) ELDENIA_CONST.ELDENIA_ENABLED)
 			{
 				throw new CEldeniaErrorBase(CANT_VERIFY_DATA);
 			}
 
-			if (s.extLED > (byte) ELDENIA_CONST.ELDENIA_LAST_FUNC1)
+			if ((byte) s.extLED > (byte) ELDENIA_CONST.ELDENIA_LAST_FUNC1)
 			{
 				throw new CEldeniaErrorBase(CANT_VERIFY_DATA);
 			}
 
-			if (s.extBell > (byte) ELDENIA_CONST.ELDENIA_LAST_FUNC1)
+			if ((byte) s.extBell > (byte) ELDENIA_CONST.ELDENIA_LAST_FUNC1)
 			{
 				throw new CEldeniaErrorBase(CANT_VERIFY_DATA);
 			}
@@ -1342,12 +2100,12 @@ namespace DalnoVan.RdrAccess
 				throw new CEldeniaErrorBase(CANT_VERIFY_DATA);
 			}
 
-			if (s.commType > (byte) ELDENIA_CONST.ELDENIA_FK_LAST_COMM)
+			if ((byte) s.commType > (byte) ELDENIA_CONST.ELDENIA_FK_LAST_COMM)
 			{
 				throw new CEldeniaErrorBase(CANT_VERIFY_DATA);
 			}
 
-			if (s.baudRate > (byte) ELDENIA_CONST.ELDENIA_BAUD_230400)
+			if ((byte) s.baudRate > (byte) ELDENIA_CONST.ELDENIA_BAUD_230400)
 			{
 				throw new CEldeniaErrorBase(CANT_VERIFY_DATA);
 			}
@@ -1394,7 +2152,7 @@ namespace DalnoVan.RdrAccess
 				throw new CEldeniaErrorBase(CANT_VERIFY_DATA);
 			}
 
-			if (s.outputMode > (byte) ELDENIA_CONST.ELDENIA_FK_LAST_OM)
+			if ((byte) s.outputMode > (byte) ELDENIA_CONST.ELDENIA_FK_LAST_OM)
 			{
 				throw new CEldeniaErrorBase(CANT_VERIFY_DATA);
 			}
@@ -1432,6 +2190,136 @@ namespace DalnoVan.RdrAccess
 			}
 		} // Verify
 
+		/// <summary>
+		/// Big-endian fields in declared order (168 bytes) and 88 reserved: 256 bytes; raw keeps
+		/// the whole reply.
+		/// </summary>
+		public override unsafe int FromBinary(byte* p0)
+		{
+			this.Init(p0);
+			if (s == null)
+			{
+				return 1;
+			}
+			if (s.raw != null)
+			{
+				Buffer.MemoryCopy(p0, s.raw, 256, 256);
+			}
+			s.setupDataLen = this.GetWordBE();
+			for (int i = 0; i < 5; i++)
+			{
+				this.Get(s.passwords[i].pwd, ELDENIA_FK_PASSWORD.ELDENIA_FK_LEN_PASSWORD);
+			}
+			s.threshold = this.GetWordBE();
+			s.idLength = this.GetByte();
+			s.secondaryFingerMode = (ELDENIA_SEC_FINGER_MODE) this.GetByte();
+			s.numberOfTries = this.GetByte();
+			s.autoResumeTimeout = this.GetWordBE();
+			this.Get(s.readyStr.str, ELDENIA_FK_READY_STRING.ELDENIA_FK_LEN_READY_STR);
+			s.beeperEnable = (ELDENIA_BEEPER_ENABLE_TYPE) this.GetByte();
+			s.extLED = (ELDENIA_EXT_LED_TYPE) this.GetByte();
+			s.extBell = (ELDENIA_EXT_BELL_TYPE) this.GetByte();
+			s.readerAddr = this.GetByte();
+			s.commType = (ELDENIA_FK_COMM_TYPE) this.GetByte();
+			s.baudRate = (ELDENIA_FK_BAUD_TYPE) this.GetByte();
+			this.Get(s.ipAddress.ipAddr, ELDENIA_IP_ADDR.ELDENIA_LEN_IP_ADDR);
+			this.Get(s.subnetMask.ipAddr, ELDENIA_IP_ADDR.ELDENIA_LEN_IP_ADDR);
+			s.facilityCode = this.GetWordBE();
+			s.outputMode = (ELDENIA_FK_OUTPUT_MODE_TYPE) this.GetByte();
+			s.cardSynthFmt = this.GetWordBE();
+			s.cardOutFmt = this.GetWordBE();
+			for (int i = 0; i < ELDENIA_FK_CARD_IN_FMT_ARRAY.ELDENIA_FK_CARD_FMT_ARRAY_LEN; i++)
+			{
+				s.pCardInFmts.pCardFmt[i] = this.GetWordBE();
+			}
+			s.idOverflowOption = this.GetByte();
+			s.idUnknownOption = this.GetByte();
+			s.bioRejectOption = this.GetByte();
+			s.duressOption = this.GetByte();
+			s.idUnknownValue = this.GetWordBE();
+			s.bioRejectValue = this.GetWordBE();
+			s.duressValue = this.GetWordBE();
+			this.Get(s.pGatewayAddr.ipAddr, ELDENIA_IP_ADDR.ELDENIA_LEN_IP_ADDR);
+			s.siteCode = this.GetWordBE();
+			s.companyCode = this.GetWordBE();
+			s.expiry = this.GetLongBE();
+			s.issueCode = this.GetWordBE();
+			s.iClassFormat = this.GetByte();
+			s.iClassCompression = this.GetByte();
+			this.Get(s.piClassApp16Screen.pScreen);
+			this.Get(s.piClassApp2Screen.pScreen);
+			s.DESFireCompression = (ELDENIA_FK_DESFIRE_COMPRESSION) this.GetByte();
+			s.DESFireCommunication = (ELDENIA_FK_DESFIRE_COMMUNICATION) this.GetByte();
+			s.DESFireCardType = (ELDENIA_FK_DESFIRE_CARDTYPE) this.GetByte();
+			s.DX2400Type = (ELDENIA_FK_MIFARE_TYPE) this.GetByte();
+			s.MifareStdCompression = (ELDENIA_FK_MIFARESTD_COMPRESSION) this.GetByte();
+			s.MifareUseMAD = this.GetByte();
+			s.lockOpenTimeout = this.GetWordBE();
+			return 1;
+		}
+
+		public override unsafe int ToBinary(byte* b)
+		{
+			this.Init(b);
+			if (s == null)
+			{
+				this.Skip(256);
+				return 1;
+			}
+			this.PutBE(s.setupDataLen);
+			for (int i = 0; i < 5; i++)
+			{
+				this.Put(s.passwords[i].pwd, ELDENIA_FK_PASSWORD.ELDENIA_FK_LEN_PASSWORD);
+			}
+			this.PutBE(s.threshold);
+			this.Put(s.idLength);
+			this.Put((byte) s.secondaryFingerMode);
+			this.Put(s.numberOfTries);
+			this.PutBE(s.autoResumeTimeout);
+			this.Put(s.readyStr.str, ELDENIA_FK_READY_STRING.ELDENIA_FK_LEN_READY_STR);
+			this.Put((byte) s.beeperEnable);
+			this.Put((byte) s.extLED);
+			this.Put((byte) s.extBell);
+			this.Put(s.readerAddr);
+			this.Put((byte) s.commType);
+			this.Put((byte) s.baudRate);
+			this.Put(s.ipAddress.ipAddr, ELDENIA_IP_ADDR.ELDENIA_LEN_IP_ADDR);
+			this.Put(s.subnetMask.ipAddr, ELDENIA_IP_ADDR.ELDENIA_LEN_IP_ADDR);
+			this.PutBE(s.facilityCode);
+			this.Put((byte) s.outputMode);
+			this.PutBE(s.cardSynthFmt);
+			this.PutBE(s.cardOutFmt);
+			for (int i = 0; i < ELDENIA_FK_CARD_IN_FMT_ARRAY.ELDENIA_FK_CARD_FMT_ARRAY_LEN; i++)
+			{
+				this.PutBE(s.pCardInFmts.pCardFmt[i]);
+			}
+			this.Put(s.idOverflowOption);
+			this.Put(s.idUnknownOption);
+			this.Put(s.bioRejectOption);
+			this.Put(s.duressOption);
+			this.PutBE(s.idUnknownValue);
+			this.PutBE(s.bioRejectValue);
+			this.PutBE(s.duressValue);
+			this.Put(s.pGatewayAddr.ipAddr, ELDENIA_IP_ADDR.ELDENIA_LEN_IP_ADDR);
+			this.PutBE(s.siteCode);
+			this.PutBE(s.companyCode);
+			this.PutBE(s.expiry);
+			this.PutBE(s.issueCode);
+			this.Put(s.iClassFormat);
+			this.Put(s.iClassCompression);
+			this.Put(s.piClassApp16Screen.pScreen);
+			this.Put(s.piClassApp2Screen.pScreen);
+			this.Put((byte) s.DESFireCompression);
+			this.Put((byte) s.DESFireCommunication);
+			this.Put((byte) s.DESFireCardType);
+			this.Put((byte) s.DX2400Type);
+			this.Put((byte) s.MifareStdCompression);
+			this.Put(s.MifareUseMAD);
+			this.PutBE(s.lockOpenTimeout);
+			this.Skip(ELDENIA_FK_SETUP.ELDENIA_FK_LEN_SETUP_RESERVED);
+			return 1;
+		}
+
 		public static CEldeniaFKSetup GetNewInstance() {
 			return new CEldeniaFKSetup(null);
 		}
@@ -1439,7 +2327,6 @@ namespace DalnoVan.RdrAccess
 		public void Dispose()
 		{
 			System.GC.SuppressFinalize(this);
-			Finalize();
 		}
 	} // class
 
@@ -1498,6 +2385,44 @@ namespace DalnoVan.RdrAccess
 		{
 		} // Verify
 
+		/// <summary>
+		/// Big-endian: format number, name (21), flags, bit count, grid (84), mapping (84), one
+		/// reserved byte: 194 bytes.
+		/// </summary>
+		public override unsafe int FromBinary(byte* p0)
+		{
+			this.Init(p0);
+			if (s == null)
+			{
+				return 1;
+			}
+			s.formatNum = this.GetWordBE();
+			this.Get(s.pFormatName.pStr, ELDENIA_FK_VERSION_ID.ELDENIA_FK_VERSION_ID_LEN);
+			s.flags = this.GetByte();
+			s.bitCount = this.GetByte();
+			this.Get(s.grid, ELDENIA_FK_WIEGAND_FORMAT.ELDENIA_MAX_WIEGAND_FORMAT_LEN);
+			this.Get(s.mapping, ELDENIA_FK_WIEGAND_FORMAT.ELDENIA_MAX_WIEGAND_FORMAT_LEN);
+			return 1;
+		}
+
+		public override unsafe int ToBinary(byte* b)
+		{
+			this.Init(b);
+			if (s == null)
+			{
+				this.Skip(194);
+				return 1;
+			}
+			this.PutBE(s.formatNum);
+			this.Put(s.pFormatName.pStr, ELDENIA_FK_VERSION_ID.ELDENIA_FK_VERSION_ID_LEN);
+			this.Put(s.flags);
+			this.Put(s.bitCount);
+			this.Put(s.grid, ELDENIA_FK_WIEGAND_FORMAT.ELDENIA_MAX_WIEGAND_FORMAT_LEN);
+			this.Put(s.mapping, ELDENIA_FK_WIEGAND_FORMAT.ELDENIA_MAX_WIEGAND_FORMAT_LEN);
+			this.Skip(1);
+			return 1;
+		}
+
 		public static CEldeniaFKWiegandFormat GetNewInstance() {
 			return new CEldeniaFKWiegandFormat(null);
 		}
@@ -1505,7 +2430,6 @@ namespace DalnoVan.RdrAccess
 		public void Dispose()
 		{
 			System.GC.SuppressFinalize(this);
-			Finalize();
 		}
 	} // class
 } // namespace

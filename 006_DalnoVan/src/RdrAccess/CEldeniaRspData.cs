@@ -14,6 +14,20 @@ namespace DalnoVan.RdrAccess
         public byte rspType;
         public ushort rspLen;
 
+        /// <summary>
+        /// sLen is the payload length of the reply; a reply is one fragment of one.
+        /// </summary>
+        protected CEldeniaRspData(ushort sLen)
+        {
+            this.len = sLen;
+            this.mTotalFragments = 1;
+            this.mFragmentNum = 1;
+        }
+
+        protected CEldeniaRspData() : this(0)
+        {
+        }
+
         public unsafe byte GetByte()
         {
             this.count++;
@@ -25,13 +39,13 @@ namespace DalnoVan.RdrAccess
 
         /// <summary>
         /// Copies into unmanaged memory so FromBinary can work with a pointer. Input longer than
-        /// len is cut to len.
+        /// len is cut to len; a len of 0 (no fixed size) takes the whole input.
         /// </summary>
         public unsafe int FromBinaryArray(byte[] binaryBuffer)
         {
             int length = binaryBuffer.Length;
             ushort maxLength = this.len;
-            if (length > maxLength)
+            if (maxLength != 0 && length > maxLength)
             {
                 length = maxLength;
             }
@@ -62,6 +76,57 @@ namespace DalnoVan.RdrAccess
             int value = *((int*) buffer);
             this.p = buffer + 4;
             return (uint) value;
+        }
+
+        /// <summary>
+        /// Big-endian, as the finger readers send: the bytes 12 34 give 0x1234.
+        /// </summary>
+        public ushort GetWordBE()
+        {
+            int hi = this.GetByte();
+            return (ushort) ((hi << 8) | this.GetByte());
+        }
+
+        public uint GetLongBE()
+        {
+            uint hi = this.GetWordBE();
+            return (hi << 16) | this.GetWordBE();
+        }
+
+        /// <summary>
+        /// Copies the next n bytes to dst; a null dst only passes over them.
+        /// </summary>
+        public unsafe void Get(byte* dst, int n)
+        {
+            for (int i = 0; i < n; i++)
+            {
+                byte b = this.GetByte();
+                if (dst != null)
+                {
+                    dst[i] = b;
+                }
+            }
+        }
+
+        public void Get(byte[] dst)
+        {
+            for (int i = 0; i < dst.Length; i++)
+            {
+                dst[i] = this.GetByte();
+            }
+        }
+
+        /// <summary>
+        /// Six bytes: second, minute, hour, day, month, year.
+        /// </summary>
+        public void Get(ELDENIA_TIME_DATE td)
+        {
+            td.second = this.GetByte();
+            td.minute = this.GetByte();
+            td.hour = this.GetByte();
+            td.day = this.GetByte();
+            td.month = this.GetByte();
+            td.year = this.GetByte();
         }
 
         /// <summary>

@@ -41,6 +41,23 @@ namespace DalnoVan.RdrAccess
 		{
 		} // Verify
 
+		/// <summary>
+		/// The 24 bytes of the field as they are held.
+		/// </summary>
+		public override unsafe int FromBinary(byte* p0)
+		{
+			this.Init(p0);
+			this.Get(s == null ? null : s.pData, ELDENIA_UDF.ELDENIA_LEN_USER_DATA);
+			return 1;
+		}
+
+		public override unsafe int ToBinary(byte* b)
+		{
+			this.Init(b);
+			this.Put(s == null ? null : s.pData, ELDENIA_UDF.ELDENIA_LEN_USER_DATA);
+			return 1;
+		}
+
 		public static CEldeniaUserDataField GetNewInstance() {
 			return new CEldeniaUserDataField(null);
 		}
@@ -48,7 +65,6 @@ namespace DalnoVan.RdrAccess
 		public void Dispose()
 		{
 			System.GC.SuppressFinalize(this);
-			Finalize();
 		}
 	} // class
 
@@ -89,6 +105,61 @@ namespace DalnoVan.RdrAccess
 		{
 		} // Verify
 
+		/// <summary>
+		/// Three packed intervals (begin and end minute in 12 bits each, then the days of week),
+		/// FK mask, name (16), user data field (24), amnesty, standoff end, 2 reserved: 61 bytes.
+		/// </summary>
+		public override unsafe int FromBinary(byte* p0)
+		{
+			this.Init(p0);
+			if (s == null)
+			{
+				return 1;
+			}
+			for (int i = 0; i < ELDENIA_EXT_USER_DATA.ELDENIA_LEN_NUM_XTI; i++)
+			{
+				ELDENIA_EXT_TIME_INTERVAL ti = s.pTI[i];
+				int be = this.GetByte() | (this.GetByte() << 8) | (this.GetByte() << 16);
+				ti.hour_beg = (byte) ((be & 0xFFF) / 60);
+				ti.minute_beg = (byte) ((be & 0xFFF) % 60);
+				ti.hour_end = (byte) ((be >> 12) / 60);
+				ti.minute_end = (byte) ((be >> 12) % 60);
+				ti.dow = this.GetByte();
+			}
+			s.fkmask = this.GetWord();
+			this.Get(s.pName.str, ELDENIA_NAME.ELDENIA_LEN_USER_NAME);
+			this.Get(s.pUDF.pData, ELDENIA_UDF.ELDENIA_LEN_USER_DATA);
+			s.amnesty = this.GetByte();
+			s.standoffEnd = this.GetLong();
+			return 1;
+		}
+
+		public override unsafe int ToBinary(byte* b)
+		{
+			this.Init(b);
+			if (s == null)
+			{
+				this.Skip(ELDENIA_EXT_USER_DATA.ELDENIA_LEN_EXT_UD);
+				return 1;
+			}
+			for (int i = 0; i < ELDENIA_EXT_USER_DATA.ELDENIA_LEN_NUM_XTI; i++)
+			{
+				ELDENIA_EXT_TIME_INTERVAL ti = s.pTI[i];
+				int be = (ti.hour_beg * 60 + ti.minute_beg) | ((ti.hour_end * 60 + ti.minute_end) << 12);
+				this.Put((byte) be);
+				this.Put((byte) (be >> 8));
+				this.Put((byte) (be >> 16));
+				this.Put(ti.dow);
+			}
+			this.Put(s.fkmask);
+			this.Put(s.pName.str, ELDENIA_NAME.ELDENIA_LEN_USER_NAME);
+			this.Put(s.pUDF.pData, ELDENIA_UDF.ELDENIA_LEN_USER_DATA);
+			this.Put(s.amnesty);
+			this.Put(s.standoffEnd);
+			this.Skip(ELDENIA_EXT_USER_DATA.ELDENIA_LEN_XUD_RESERVED);
+			return 1;
+		}
+
 		public static CEldeniaExtUserData GetNewInstance() {
 			return new CEldeniaExtUserData(null);
 		}
@@ -96,7 +167,6 @@ namespace DalnoVan.RdrAccess
 		public void Dispose()
 		{
 			System.GC.SuppressFinalize(this);
-			Finalize();
 		}
 	} // class
 
@@ -160,6 +230,21 @@ namespace DalnoVan.RdrAccess
 			} // for
 		} // Verify
 
+		/// <summary>
+		/// The 16-byte user record followed by the 61 bytes of extended user data.
+		/// </summary>
+		public override unsafe int FromBinary(byte* p0)
+		{
+			new CEldeniaUserRecord(s).FromBinary(p0);
+			return new CEldeniaExtUserData(s == null ? null : s.pXUD).FromBinary(p0 + ELDENIA_USER_RECORD.ELDENIA_LEN_USER_REC);
+		}
+
+		public override unsafe int ToBinary(byte* b)
+		{
+			new CEldeniaUserRecord(s).ToBinary(b);
+			return new CEldeniaExtUserData(s == null ? null : s.pXUD).ToBinary(b + ELDENIA_USER_RECORD.ELDENIA_LEN_USER_REC);
+		}
+
 		public static CEldeniaExtUserRecord GetNewInstance() {
 			return new CEldeniaExtUserRecord(null);
 		}
@@ -167,7 +252,6 @@ namespace DalnoVan.RdrAccess
 		public void Dispose()
 		{
 			System.GC.SuppressFinalize(this);
-			Finalize();
 		}
 	} // class
 
@@ -195,6 +279,7 @@ namespace DalnoVan.RdrAccess
 			try
 			{
 				this.mpID = spID;
+				this.len = 5 + ELDENIA_UDF.ELDENIA_LEN_USER_DATA;
 				bIsControlledTerminationRequested = true;
 			}
 			finally
@@ -207,6 +292,18 @@ namespace DalnoVan.RdrAccess
 				}
 			}
 		} // CEldeniaIDandUserDataField
+
+		/// <summary>
+		/// The 5 BCD ID bytes, then the user data field: 29 bytes.
+		/// </summary>
+		public override unsafe int ToBinary(byte* b)
+		{
+			this.Init(b);
+			this.Put(mpID == null ? null : mpID.pBCD, 5);
+			base.ToBinary(b + 5);
+			this.count = (uint) this.GetLen();
+			return 1;
+		}
 
 		/// <summary>
 		/// This Verify hides the base one and checks only the ID, which must not exceed six decimal
@@ -223,7 +320,6 @@ namespace DalnoVan.RdrAccess
 		public void Dispose()
 		{
 			System.GC.SuppressFinalize(this);
-			Finalize();
 		}
 	} // class
 
@@ -250,6 +346,7 @@ namespace DalnoVan.RdrAccess
 			try
 			{
 				this.mpID = spID;
+				this.len = 5 + ELDENIA_EXT_USER_DATA.ELDENIA_LEN_EXT_UD;
 				bIsControlledTerminationRequested = true;
 			}
 			finally
@@ -260,6 +357,18 @@ namespace DalnoVan.RdrAccess
 				}
 			}
 		} // CEldeniaIDandExtUserData
+
+		/// <summary>
+		/// The 5 BCD ID bytes, then the extended user data: 66 bytes.
+		/// </summary>
+		public override unsafe int ToBinary(byte* b)
+		{
+			this.Init(b);
+			this.Put(mpID == null ? null : mpID.pBCD, 5);
+			base.ToBinary(b + 5);
+			this.count = (uint) this.GetLen();
+			return 1;
+		}
 
 		public void Verify()
 		{
@@ -272,7 +381,6 @@ namespace DalnoVan.RdrAccess
 		public void Dispose()
 		{
 			System.GC.SuppressFinalize(this);
-			Finalize();
 		}
 	} // class
 } // namespace

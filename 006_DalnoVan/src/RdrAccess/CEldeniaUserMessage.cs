@@ -7,6 +7,23 @@ namespace DalnoVan.RdrAccess
     {
         protected ELDENIA_USER_MESSAGE s;
 
+        public CEldeniaUserMessage(ELDENIA_USER_MESSAGE _s)
+            : base(5 + ELDENIA_MESSAGE_TEXT.ELDENIA_LEN_MESSAGE)
+        {
+            this.s = _s;
+        }
+
+        /// <summary>
+        /// The 5 BCD ID bytes, then the 32-byte text: 37 bytes.
+        /// </summary>
+        public override unsafe int ToBinary(byte* b)
+        {
+            this.Init(b);
+            this.Put(this.s == null ? null : this.s.pID.pBCD, 5);
+            this.Put(this.s == null ? null : this.s.pMsg.str, ELDENIA_MESSAGE_TEXT.ELDENIA_LEN_MESSAGE);
+            return 1;
+        }
+
         /// <summary>
         /// Performs no checks.
         /// </summary>

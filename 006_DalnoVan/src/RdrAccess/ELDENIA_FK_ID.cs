@@ -23,6 +23,11 @@ namespace DalnoVan.RdrAccess
 		public unsafe byte *pStr;
 
 		/// <summary>
+		/// The ID algorithm, 0 to ELDENIA_FK_LAST_ID_ALG; sent after the 26 ID bytes.
+		/// </summary>
+		public byte algorithm;
+
+		/// <summary>
 		/// The buffer is zeroed so an unset ID reads as an empty string.
 		/// </summary>
 		public unsafe ELDENIA_FK_ID() //constructor
@@ -92,6 +97,7 @@ namespace DalnoVan.RdrAccess
 				target[i] = this.pStr[i];
 				i++;
 			} while ( i < ELDENIA_FK_LEN_ID );
+			result.algorithm = this.algorithm;
 			return result;
 		}
 
@@ -106,6 +112,7 @@ namespace DalnoVan.RdrAccess
 					this.pStr[i] = pID.pStr[i];
 					i++;
 				} while ( i < ELDENIA_FK_LEN_ID );
+				this.algorithm = pID.algorithm;
 			}
 		}
 

@@ -531,14 +531,14 @@ namespace DalnoVan.RdrAccess {
         }
         
         /// <summary>
-        /// Returns null when sElement is outside 1..59.
+        /// Time zone numbers 1..60 map to slots 0..59, as in SetTimeZoneInterval; null outside.
         /// </summary>
         public ELDENIA_TIME_ZONE_ELEMENT GetTimezoneElement(int sElement) {
             ELDENIA_TIME_ZONE_ELEMENT psTZE = null;
             ELDENIA_TIME_ZONE_ELEMENT[] elements = this.timeZone;
             if (((elements != null) 
-                        && ((sElement >= 1) && (sElement <= 59)))) {
-                psTZE = elements[sElement];
+                        && ((sElement >= 1) && (sElement <= 60)))) {
+                psTZE = elements[sElement - 1];
             }
             return psTZE;
         }
@@ -1136,6 +1136,19 @@ namespace DalnoVan.RdrAccess {
         
         public unsafe ELDENIA_EXT_SETUP_DATA() {
             this.Init(false);
+        }
+        
+        /// <summary>
+        /// Creates the ready string, the aux setups and the 128-byte raw buffer; the HP-4K datalog
+        /// flag follows bIsHP4K, every other setting starts at 0.
+        /// </summary>
+        public unsafe void Init([MarshalAs(UnmanagedType.U1)] bool bIsHP4K) {
+            this.pReadyStr = new ELDENIA_READY_STRING();
+            this.pAux0Flags = new ELDENIA_AUX_EVENT_FLAGS();
+            this.pAux1 = new ELDENIA_AUX_OUTPUT_SETUP();
+            this.pAux2 = new ELDENIA_AUX_OUTPUT_SETUP();
+            this.raw = ((byte*)(Module1.@new(128U)));
+            this.hpDlogFlag = bIsHP4K ? 1 : 0;
         }
         
         [return: MarshalAs(UnmanagedType.U1)]

@@ -132,7 +132,6 @@ namespace DalnoVan.RdrAccess
         public void Release()
         {
             GC.SuppressFinalize(this);
-            Finalize();
         }
     }
     public struct CEldeniaGlobals
@@ -294,7 +293,6 @@ namespace DalnoVan.RdrAccess
         public void Release()
         {
             GC.SuppressFinalize(this);
-            Finalize();
         }
     }
     public partial class ELDENIA_BCD_4
@@ -382,7 +380,6 @@ namespace DalnoVan.RdrAccess
         public void Release()
         {
             GC.SuppressFinalize(this);
-            Finalize();
         }
     }
     public partial class ELDENIA_TEMPLATE
@@ -722,7 +719,6 @@ namespace DalnoVan.RdrAccess
         public void Release()
         {
             GC.SuppressFinalize(this);
-            Finalize();
         }
     }
     public partial class ELDENIA_MESSAGE_TEXT
@@ -809,7 +805,6 @@ namespace DalnoVan.RdrAccess
         public void Release()
         {
             GC.SuppressFinalize(this);
-            Finalize();
         }
     }
     public partial class ELDENIA_FK_PASSWORD
@@ -898,7 +893,6 @@ namespace DalnoVan.RdrAccess
         public void Release()
         {
             GC.SuppressFinalize(this);
-            Finalize();
         }
     }
     public partial class ELDENIA_PASSWORD
@@ -979,7 +973,6 @@ namespace DalnoVan.RdrAccess
         public void Release()
         {
             GC.SuppressFinalize(this);
-            Finalize();
         }
     }
     public partial class ELDENIA_FK_READY_STRING
@@ -989,6 +982,11 @@ namespace DalnoVan.RdrAccess
         public static int ELDENIA_FK_MAX_READY_STR_LEN = 20;
 
         public unsafe byte* str;
+
+        public unsafe ELDENIA_FK_READY_STRING()
+        {
+            str = (byte*)Module1.@new((uint)ELDENIA_FK_LEN_READY_STR);
+        }
 
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool IsEquivalentTo(ELDENIA_FK_READY_STRING spStr)
@@ -1050,13 +1048,17 @@ namespace DalnoVan.RdrAccess
         public void Release()
         {
             GC.SuppressFinalize(this);
-            Finalize();
         }
     }
     public partial class ELDENIA_READY_STRING
     {
         public const int ELDENIA_LEN_READY_STR = 14;
         public unsafe byte* str;
+
+        public unsafe ELDENIA_READY_STRING()
+        {
+            str = (byte*)Module1.@new((uint)ELDENIA_LEN_READY_STR);
+        }
 
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool IsEquivalentTo(ELDENIA_READY_STRING spStr)
@@ -1130,7 +1132,6 @@ namespace DalnoVan.RdrAccess
         public void Release()
         {
             GC.SuppressFinalize(this);
-            Finalize();
         }
     }
     public partial class ELDENIA_NAME
@@ -1217,7 +1218,6 @@ namespace DalnoVan.RdrAccess
         public void Release()
         {
             GC.SuppressFinalize(this);
-            Finalize();
         }
     }
     public partial class ELDENIA_RI_RESERVED
@@ -1248,7 +1248,6 @@ namespace DalnoVan.RdrAccess
         public void Release()
         {
             GC.SuppressFinalize(this);
-            Finalize();
         }
     }
     public partial class ELDENIA_DATA_BANK
@@ -1278,7 +1277,6 @@ namespace DalnoVan.RdrAccess
         public void Release()
         {
             GC.SuppressFinalize(this);
-            Finalize();
         }
     }
     public partial class ELDENIA_FKEY_DATA
@@ -1305,7 +1303,6 @@ namespace DalnoVan.RdrAccess
         public void Release()
         {
             GC.SuppressFinalize(this);
-            Finalize();
         }
     }
     public partial class ELDENIA_PROM_DATE
@@ -1332,7 +1329,6 @@ namespace DalnoVan.RdrAccess
         public void Release()
         {
             GC.SuppressFinalize(this);
-            Finalize();
         }
     }
     public partial class ELDENIA_PROM_NAME
@@ -1359,7 +1355,6 @@ namespace DalnoVan.RdrAccess
         public void Release()
         {
             GC.SuppressFinalize(this);
-            Finalize();
         }
     }
     public partial class ELDENIA_CONFIG_TEXT
@@ -1386,7 +1381,6 @@ namespace DalnoVan.RdrAccess
         public void Release()
         {
             GC.SuppressFinalize(this);
-            Finalize();
         }
     }
     public class ELDENIA_PACKED_TIME_INTERVAL

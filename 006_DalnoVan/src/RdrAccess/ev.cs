@@ -5,14 +5,19 @@ namespace DalnoVan.RdrAccess {
 
     internal static class Kernel32
     {
-        [DllImport("kernel32.dll", CharSet = CharSet.Ansi)]
-        public static extern IntPtr CreateEventA(IntPtr lpEventAttributes, int bManualReset, int bInitialState, string lpName);
+        // Managed replacements (stubs/Win32): kernel32 is not there on Linux.
+        public static IntPtr CreateEventA(IntPtr lpEventAttributes, int bManualReset, int bInitialState, string lpName)
+        {
+            return Module1.CreateEventA(lpEventAttributes, bManualReset, bInitialState, lpName);
+        }
 
-        [DllImport("kernel32.dll")]
-        public static extern int CloseHandle(IntPtr hObject);
+        public static int CloseHandle(IntPtr hObject)
+        {
+            return Module1.CloseHandle(hObject);
+        }
     }
 
-    public class CEldeniaEvent
+    public partial class CEldeniaEvent
     {
         private bool mManFlag;
         /// <summary>
