@@ -1,0 +1,327 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using DalnoVan.RdrAccess;
+using Xunit;
+
+namespace NORDEVEX.Tests
+{
+    /// <summary>A com handle that records what is sent and hands back the queued reply bytes.</summary>
+    internal class LoopCom : CEldeniaComHandle
+    {
+        private readonly List<byte> sent = new List<byte>();
+        private readonly Queue<byte> replies = new Queue<byte>();
+
+        public LoopCom() : base(ConnectionType.TCP)
+        {
+        }
+
+        public override int IsConnected()
+        {
+            return 1;
+        }
+
+        public void Reply(byte[] frame)
+        {
+            lock (replies)
+                foreach (byte b in frame)
+                    replies.Enqueue(b);
+        }
+
+        public byte[] TakeSent()
+        {
+            lock (sent)
+            {
+                byte[] r = sent.ToArray();
+                sent.Clear();
+                return r;
+            }
+        }
+
+        public override unsafe int TxBuf(byte* data, uint len)
+        {
+            lock (sent)
+                for (uint i = 0; i < len; i++)
+                    sent.Add(data[i]);
+            m_txActual = len;
+            return 1;
+        }
+
+        public override unsafe int RxBuf(byte* data, uint maxlen)
+        {
+            uint n = 0;
+            lock (replies)
+                while (n < maxlen && replies.Count > 0)
+                    data[n++] = replies.Dequeue();
+            m_rxActual = n;
+            return n == maxlen ? 1 : 0;
+        }
+    }
+
+    public class ReaderFrameTests
+    {
+        // CRC-16/CCITT, MSB first, seed 0, computed bit by bit (not the library's table).
+        private static ushort Crc(IEnumerable<byte> data)
+        {
+            int crc = 0;
+            foreach (byte b in data)
+            {
+                crc ^= b << 8;
+                for (int i = 0; i < 8; i++)
+                    crc = (crc & 0x8000) != 0 ? (crc << 1) ^ 0x1021 : crc << 1;
+            }
+            return (ushort)(crc & 0xFFFF);
+        }
+
+        private static byte[] HandFrame(byte addr, byte type, byte[] data, bool checksum)
+        {
+            var body = new List<byte> { addr, (byte)(data.Length >= 256 ? type | 0x80 : type), (byte)data.Length };
+            if (data.Length >= 256)
+                body.Add((byte)(data.Length >> 8));
+            body.AddRange(data);
+            var frame = new List<byte> { 0xFF, 0x0A };
+            frame.AddRange(body);
+            if (checksum)
+                frame.Add((byte)-body.Sum(b => b));
+            else
+            {
+                ushort crc = Crc(body);
+                frame.Add((byte)crc);
+                frame.Add((byte)(crc >> 8));
+            }
+            frame.Add(0xFF);
+            return frame.ToArray();
+        }
+
+        private static byte[] FingerFrame(byte addr, char tot, char frag, byte? type, byte[] data, byte[] crcOverride = null)
+        {
+            var raw = new List<byte> { 0x0C, 0x0A, 0x3E, addr, (byte)tot, (byte)frag };
+            int len = data.Length + (type.HasValue ? 1 : 0);
+            raw.Add((byte)(len >> 8));
+            raw.Add((byte)len);
+            if (type.HasValue)
+                raw.Add(type.Value);
+            raw.AddRange(data);
+            ushort crc = Crc(raw);
+            var hex = raw.Skip(6).Concat(crcOverride ?? new[] { (byte)(crc >> 8), (byte)crc });
+            var frame = new List<byte> { 0xFF };
+            frame.AddRange(raw.Take(6));
+            frame.AddRange(Encoding.ASCII.GetBytes(string.Concat(hex.Select(b => b.ToString("X2")))));
+            frame.Add(0xFF);
+            return frame.ToArray();
+        }
+
+        [Fact]
+        public unsafe void Fcs_CrcCheckValueAndNegatedSum()
+        {
+            var fcs = new CEldeniaFCS();
+            byte[] check = Encoding.ASCII.GetBytes("123456789");
+            fixed (byte* p = check)
+                fcs.Update(p, (uint)check.Length);
+            Assert.Equal(0x31C3, fcs.CRC());
+            Assert.Equal(0x31, fcs.HiByte());
+            Assert.Equal(0xC3, fcs.LoByte());
+            Assert.Equal((byte)check.Sum(b => b), fcs.Checksum());
+            fcs.Clear();
+            fcs.Update((byte)0x01);
+            Assert.Equal(Crc(new byte[] { 0x01 }), fcs.CRC());
+        }
+
+        [Fact]
+        public void HandStatus_FrameAndReplyInBothFcsModes()
+        {
+            GlobalVar.ix = 0;
+            var com = new LoopCom();
+            var rdr = new CEldeniaHandReader(com, 3);
+
+            com.Reply(HandFrame(3, 0x30, new byte[] { 0x21, 0x10, 0x84 }, false));
+            var st = new ELDENIA_STATUS();
+            Assert.Equal(1, rdr.CmdGetStatus(st));
+            ushort crc = Crc(new byte[] { 3, 0x44, 0 });
+            Assert.Equal(new byte[] { 0xFF, 0x0A, 3, 0x44, 0, (byte)crc, (byte)(crc >> 8), 0xFF }, com.TakeSent());
+            Assert.Equal(0x21, st.sysStat0);
+            Assert.Equal(0x10, st.sysStat1);
+            Assert.Equal(0x84, st.monStat);
+
+            com.Reply(HandFrame(3, 0x30, new byte[] { 0, 0x10, 0 }, true));
+            var st2 = new ELDENIA_STATUS();
+            Assert.Equal(1, rdr.CmdGetStatus_Checksum(st2));
+            Assert.Equal(new byte[] { 0xFF, 0x0A, 3, 0x3B, 0, unchecked((byte)-(3 + 0x3B)), 0xFF }, com.TakeSent());
+            Assert.Equal(0x10, st2.sysStat1);
+        }
+
+        [Fact]
+        public void HandDataBank_LongFrameCarriesHighLengthByte()
+        {
+            GlobalVar.ix = 0;
+            var com = new LoopCom();
+            var rdr = new CEldeniaHandReader(com, 1);
+            com.Reply(HandFrame(1, 0x30, new byte[] { 0, 0, 0 }, false));
+            Assert.Equal(1, rdr.LibCmdPutDataBank(new CEldeniaDataBank()));
+            byte[] sent = com.TakeSent();
+            byte[] bank = Enumerable.Repeat((byte)0xFF, 4096).ToArray();
+            Assert.Equal(HandFrame(1, 0x47, bank, false), sent);
+            Assert.Equal(0x47 | 0x80, sent[3]);
+            Assert.Equal(0x00, sent[4]);
+            Assert.Equal(0x10, sent[5]);
+        }
+
+        [Fact]
+        public void HandScan_RefusesBadFcsWrongAddressAndFailures()
+        {
+            var com = new LoopCom();
+            var rdr = new CEldeniaHandReader(com, 5);
+            com.Reply(HandFrame(5, 0x30, new byte[] { 0, 0, 0 }, false));
+            Assert.Equal(1, rdr.CmdGetStatus(null));
+            com.TakeSent();
+            var st = new ELDENIA_STATUS();
+
+            byte[] bad = HandFrame(5, 0x30, new byte[] { 1, 2, 3 }, false);
+            bad[bad.Length - 2] ^= 0x01;
+            com.Reply(bad);
+            Assert.Equal(-1, rdr.LibScanResponse(com, new CEldeniaStatus(st)));
+            Assert.Equal(ELDENIA_ERROR.ELDENIA_ERROR_RESPONSE, rdr.GetError());
+
+            com.Reply(HandFrame(6, 0x30, new byte[] { 1, 2, 3 }, false));
+            Assert.Equal(-1, rdr.LibScanResponse(com, new CEldeniaStatus(st)));
+
+            com.Reply(new byte[] { 0xFF, 0xFF });
+            com.Reply(HandFrame(5, 0x30, new byte[] { 1, 2, 3 }, false));
+            Assert.Equal(1, rdr.LibScanResponse(com, new CEldeniaStatus(st)));
+            Assert.Equal(2, st.sysStat1);
+
+            com.Reply(HandFrame(5, 0x58, new byte[0], false));
+            Assert.Equal(0, rdr.LibScanResponse(com, new CEldeniaStatus(st)));
+            com.Reply(HandFrame(5, 0x30, new byte[] { 0, 0x08, 0 }, false));
+            Assert.Equal(0, rdr.LibScanResponse(com, new CEldeniaStatus(st)));
+
+            // A command whose reply never comes ends with a receive timeout after the retries.
+            rdr.LibSetRetries(1);
+            Assert.Equal(0, rdr.CmdGetStatus(st));
+            Assert.Equal(ELDENIA_ERROR.ELDENIA_ERROR_RXTIMEOUT, rdr.GetError());
+            Assert.Equal(2 * 8, com.TakeSent().Length);
+        }
+
+        [Fact]
+        public void FingerStatus_HexFrameFragmentsAndNak()
+        {
+            var com = new LoopCom();
+            var rdr = new CEldeniaFingerReader(com, 2);
+            GlobalVar.ix = 0;
+
+            com.Reply(FingerFrame(2, '1', '1', 0x30, new byte[] { 0x01, 0x02, 0x04 }));
+            var st = new ELDENIA_FK_STATUS();
+            Assert.Equal(1, rdr.CmdGetStatus(st));
+            byte[] sent = com.TakeSent();
+            ushort crc = Crc(new byte[] { 0x0C, 0x0A, 0x3E, 2, 0x31, 0x31, 0, 1, 0x30 });
+            Assert.Equal(new byte[] { 0xFF, 0x0C, 0x0A, 0x3E, 2, 0x31, 0x31 }, sent.Take(7).ToArray());
+            Assert.Equal("000130" + crc.ToString("X4"), Encoding.ASCII.GetString(sent, 7, sent.Length - 8));
+            Assert.Equal(0xFF, sent[sent.Length - 1]);
+            Assert.Equal(0x02, st.sysStat1);
+            Assert.Equal(1, rdr.LibGetRxFragmentNum());
+
+            // Fragment 2 of 2 carries no type byte: LEN counts the data only.
+            com.Reply(FingerFrame(2, '2', '2', null, new byte[] { 0xAB, 0xCD }));
+            Assert.Equal(1, rdr.LibScanResponse(com, null));
+            Assert.Equal(2, rdr.LibGetRxFragmentNum());
+            unsafe
+            {
+                Assert.Equal(0xAB, rdr.GetDataBuf()[0]);
+                Assert.Equal(0xCD, rdr.GetDataBuf()[1]);
+            }
+
+            com.Reply(FingerFrame(2, '1', '1', 0x30, new byte[] { 1, 2, 3 }, new byte[] { 0, 0 }));
+            Assert.Equal(-1, rdr.LibScanResponse(com, null));
+
+            com.Reply(FingerFrame(2, '1', '1', 0x15, new byte[] { 0x30, 0x02 }));
+            Assert.Equal(0, rdr.CmdGetStatus(st));
+            Assert.Equal(ELDENIA_ERROR.ELDENIA_ERROR_FK_NAK, rdr.GetError());
+            Assert.Equal(ELDENIA_FK_COMMAND_TYPE.ELDENIA_FK_CMD_SEND_STATUS_CRC, rdr.GetNAKedCommand());
+            Assert.Equal(ELDENIA_FK_NAK_REASON.FK_NAK_WhatFieldInvalid, rdr.GetNAKReason());
+        }
+
+        [Fact]
+        public unsafe void BcdId_RoundTrip()
+        {
+            var id = new ELDENIA_ID();
+            Assert.True(id.SetID("1234567890"));
+            Assert.Equal(new byte[] { 0x12, 0x34, 0x56, 0x78, 0x90 }, Enumerable.Range(0, 5).Select(i => id.pBCD[i]).ToArray());
+            Assert.Equal("1234567890", id.GetID());
+            Assert.True(id.SetID("4711"));
+            Assert.Equal("0000004711", id.GetID());
+            Assert.Equal("4711", id.GetID(true));
+            Assert.Equal(4711L, (long)id);
+            Assert.False(id.SetID("12345678901"));
+            Assert.Equal(new byte[] { 0x01, 0x23, 0x45 }, CEldeniaReader.StringToBCD("12345"));
+            Assert.Equal("012345", new string(CEldeniaReader.BCDtoCharArray(new byte[] { 0x01, 0x23, 0x45 })));
+        }
+
+        [Fact]
+        public void TimeZoneTable_SetAndGetZones1And60()
+        {
+            var tzt = new ELDENIA_TIME_ZONE_TABLE();
+            tzt.SetTimeZoneInterval(1, 0, 10, 20, 0x3E);
+            tzt.SetTimeZoneInterval(60, 0, 30, 40, 0x41);
+            Assert.Same(tzt.timeZone[0], tzt.GetTimezoneElement(1));
+            Assert.Same(tzt.timeZone[59], tzt.GetTimezoneElement(60));
+            Assert.Null(tzt.GetTimezoneElement(0));
+            Assert.Null(tzt.GetTimezoneElement(61));
+        }
+
+        [Fact]
+        public void QueueAndHashMap_OrderAndLookup()
+        {
+            var q = new CEldeniaQueue();
+            Assert.True(q.IsEmpty());
+            q.Enqueue("a");
+            q.Enqueue("b");
+            q.Enqueue("c");
+            Assert.Equal(3, q.GetCount());
+            Assert.Equal("a", q.Peek());
+            Assert.Equal("a", q.Dequeue());
+            Assert.Equal("b", q.Dequeue());
+            Assert.Equal(1, q.GetCount());
+
+            var map = new CEldeniaHashMap();
+            map.Add("r1", 1);
+            map.Add("r2", 2);
+            Assert.True(map.Contains("r2"));
+            Assert.Equal(2, map.GetAt("r2"));
+            Assert.Null(map.GetAt("r3"));
+            map.RemoveAt("r1");
+            Assert.False(map.Contains("r1"));
+            Assert.Equal(1, map.GetCount());
+        }
+
+        private static unsafe ELDENIA_TEMPLATE Template(params byte[] b)
+        {
+            var t = new ELDENIA_TEMPLATE();
+            for (int i = 0; i < 9; i++)
+                t.str[i] = b[i];
+            return t;
+        }
+
+        [Fact]
+        public unsafe void Template_ScoreAndAverage()
+        {
+            var a = Template(100, 100, 100, 100, 100, 100, 100, 100, 100);
+            var b = Template(103, 103, 103, 103, 103, 103, 103, 103, 103);
+            Assert.Equal(0, a.Score(a));
+            Assert.Equal(12, b.Score(a));
+            Assert.Equal(2222, Template(100, 100, 100, 100, 100, 100, 100, 100, 130).Score(a));
+            Assert.Equal(8 * 8 / 9, Template(2, 100, 100, 100, 100, 100, 100, 100, 100).Score(Template(250, 100, 100, 100, 100, 100, 100, 100, 100)));
+            Assert.Equal(3000, a.Score(Template(250, 255, 0, 0, 0, 0, 0, 0, 0)));
+
+            var avg = new ELDENIA_TEMPLATE();
+            Assert.Equal(0, avg.SetAvgEnrollmentTemplate());
+            avg.InitAvgTmplArray(3);
+            avg.AppendToAvgTmplArray(Template(100, 10, 10, 10, 10, 10, 10, 10, 10));
+            avg.AppendToAvgTmplArray(Template(101, 20, 10, 10, 10, 10, 10, 10, 10));
+            avg.AppendToAvgTmplArray(Template(101, 30, 10, 10, 10, 10, 10, 10, 10));
+            Assert.Equal(1, avg.SetAvgEnrollmentTemplate());
+            Assert.Equal(101, avg.str[0]);
+            Assert.Equal(20, avg.str[1]);
+            Assert.Equal(10, avg.str[2]);
+        }
+    }
+}
