@@ -2,7 +2,7 @@
 // (events, handles, serial port files, CancelIo, GetCurrentProcessId) and TAPI (tapi32).
 // Managed replacements with the same names, compiled into DalnoVan as a partial of Module1:
 // sockets go through a handle table of System.Net.Sockets.Socket, serial ports through
-// System.IO.Ports.SerialPort, events through EventWaitHandle. TAPI has nothing like it here: its
+// System.IO.Ports.SerialPort (or the device file, for a pseudo-terminal), events through EventWaitHandle. TAPI has nothing like it here: its
 // calls list the modems named in the READER_MODEMS environment variable (names separated by ';')
 // and open and close their lines, nothing more (no dialling).
 using System;
@@ -40,6 +40,7 @@ namespace DalnoVan.RdrAccess
         private static readonly Dictionary<long, EventWaitHandle> eventTable = new Dictionary<long, EventWaitHandle>();
         private static uint nextHandle = 0x1000;
         [ThreadStatic] private static int lastError;
+        private static int writeTimeout = 1000;
 
         private static uint AddHandle(object o)
         {
@@ -452,13 +453,27 @@ namespace DalnoVan.RdrAccess
                 if (!string.IsNullOrEmpty(mapped))
                     path = mapped;
             }
+            if (path == null || !System.IO.File.Exists(path))
+            {
+                lastError = ERROR_FILE_NOT_FOUND;
+                return INVALID_HANDLE_VALUE;
+            }
             try
             {
                 SerialPort port = new SerialPort(path);
                 port.ReadTimeout = 1000;
                 port.WriteTimeout = 1000;
                 port.Open();
-                return new IntPtr(AddHandle(port));
+                return new IntPtr(AddHandle(new SerialLink(port)));
+            }
+            catch (Exception)
+            {
+            }
+            try
+            {
+                // A pseudo-terminal refuses the modem-line calls SerialPort makes when it opens,
+                // so it is used as a plain device file.
+                return new IntPtr(AddHandle(new SerialLink(path)));
             }
             catch (Exception)
             {
@@ -467,11 +482,132 @@ namespace DalnoVan.RdrAccess
             }
         }
 
+        /// <summary>A serial port, or a device file (such as a pseudo-terminal) read by a thread of its own.</summary>
+        private sealed class SerialLink : IDisposable
+        {
+            private readonly SerialPort port;
+            private readonly System.IO.FileStream file;
+            private readonly Queue<byte> input = new Queue<byte>();
+            private bool closed;
+            public int ReadTimeout = 1000;
+
+            public SerialLink(SerialPort p)
+            {
+                port = p;
+            }
+
+            public SerialLink(string path)
+            {
+                file = new System.IO.FileStream(path, System.IO.FileMode.Open, System.IO.FileAccess.ReadWrite, System.IO.FileShare.ReadWrite, 1);
+                Thread t = new Thread(ReadLoop);
+                t.IsBackground = true;
+                t.Start();
+            }
+
+            private void ReadLoop()
+            {
+                byte[] b = new byte[256];
+                try
+                {
+                    int n;
+                    while ((n = file.Read(b, 0, b.Length)) > 0)
+                    {
+                        lock (input)
+                        {
+                            for (int i = 0; i < n; i++)
+                                input.Enqueue(b[i]);
+                            Monitor.PulseAll(input);
+                        }
+                    }
+                }
+                catch (Exception)
+                {
+                }
+                lock (input)
+                {
+                    closed = true;
+                    Monitor.PulseAll(input);
+                }
+            }
+
+            /// <summary>Up to count bytes: waits ReadTimeout ms for the first, then takes what is there.</summary>
+            public int Read(byte[] buf, int offset, int count)
+            {
+                if (port != null)
+                {
+                    port.ReadTimeout = ReadTimeout <= 0 ? SerialPort.InfiniteTimeout : ReadTimeout;
+                    try
+                    {
+                        return port.Read(buf, offset, count);
+                    }
+                    catch (TimeoutException)
+                    {
+                        return 0;
+                    }
+                }
+                lock (input)
+                {
+                    int deadline = Environment.TickCount + ReadTimeout;
+                    while (input.Count == 0 && !closed)
+                    {
+                        int left = deadline - Environment.TickCount;
+                        if (ReadTimeout > 0 && left <= 0)
+                            return 0;
+                        Monitor.Wait(input, ReadTimeout > 0 ? left : Timeout.Infinite);
+                    }
+                    int n = 0;
+                    while (n < count && input.Count > 0)
+                        buf[offset + n++] = input.Dequeue();
+                    return n;
+                }
+            }
+
+            public void Write(byte[] buf, int offset, int count, int timeout)
+            {
+                if (port != null)
+                {
+                    port.WriteTimeout = timeout <= 0 ? SerialPort.InfiniteTimeout : timeout;
+                    port.Write(buf, offset, count);
+                    return;
+                }
+                file.Write(buf, offset, count);
+                file.Flush();
+            }
+
+            public bool RtsEnable
+            {
+                set
+                {
+                    if (port != null)
+                        port.RtsEnable = value;
+                }
+            }
+
+            public void Discard()
+            {
+                if (port != null)
+                {
+                    port.DiscardInBuffer();
+                    port.DiscardOutBuffer();
+                }
+                lock (input)
+                    input.Clear();
+            }
+
+            public void Dispose()
+            {
+                if (port != null)
+                    port.Close();
+                else
+                    file.Dispose();
+            }
+        }
+
         /// <summary>Reads up to nNumberOfBytesToRead within the read timeout: 1 with *lpNumberOfBytesRead set.</summary>
         public static int ReadFile(IntPtr hFile, byte* lpBuffer, uint nNumberOfBytesToRead, uint* lpNumberOfBytesRead, IntPtr lpOverlapped)
         {
             *lpNumberOfBytesRead = 0;
-            SerialPort port = FindHandle<SerialPort>((uint)hFile.ToInt64());
+            SerialLink port = FindHandle<SerialLink>((uint)hFile.ToInt64());
             if (port == null)
             {
                 lastError = ERROR_INVALID_HANDLE;
@@ -489,9 +625,6 @@ namespace DalnoVan.RdrAccess
                     got += n;
                 }
             }
-            catch (TimeoutException)
-            {
-            }
             catch (Exception)
             {
                 lastError = ERROR_INVALID_HANDLE;
@@ -506,7 +639,7 @@ namespace DalnoVan.RdrAccess
         public static int WriteFile(IntPtr hFile, byte* lpBuffer, uint nNumberOfBytesToWrite, uint* lpNumberOfBytesWritten, IntPtr lpOverlapped)
         {
             *lpNumberOfBytesWritten = 0;
-            SerialPort port = FindHandle<SerialPort>((uint)hFile.ToInt64());
+            SerialLink port = FindHandle<SerialLink>((uint)hFile.ToInt64());
             if (port == null)
             {
                 lastError = ERROR_INVALID_HANDLE;
@@ -517,7 +650,7 @@ namespace DalnoVan.RdrAccess
                 data[i] = lpBuffer[i];
             try
             {
-                port.Write(data, 0, data.Length);
+                port.Write(data, 0, data.Length, writeTimeout);
             }
             catch (Exception)
             {
@@ -531,20 +664,20 @@ namespace DalnoVan.RdrAccess
         /// <summary>Read timeout (total constant) and write timeout in milliseconds.</summary>
         public static int SetCommTimeouts(IntPtr hFile, uint readTotalTimeoutConstant, uint writeTotalTimeoutConstant)
         {
-            SerialPort port = FindHandle<SerialPort>((uint)hFile.ToInt64());
+            SerialLink port = FindHandle<SerialLink>((uint)hFile.ToInt64());
             if (port == null)
             {
                 lastError = ERROR_INVALID_HANDLE;
                 return 0;
             }
-            port.ReadTimeout = readTotalTimeoutConstant == 0 ? SerialPort.InfiniteTimeout : (int)readTotalTimeoutConstant;
-            port.WriteTimeout = writeTotalTimeoutConstant == 0 ? SerialPort.InfiniteTimeout : (int)writeTotalTimeoutConstant;
+            port.ReadTimeout = (int)readTotalTimeoutConstant;
+            writeTimeout = (int)writeTotalTimeoutConstant;
             return 1;
         }
 
         public static int EscapeCommFunction(IntPtr hFile, int dwFunc)
         {
-            SerialPort port = FindHandle<SerialPort>((uint)hFile.ToInt64());
+            SerialLink port = FindHandle<SerialLink>((uint)hFile.ToInt64());
             if (port == null)
             {
                 lastError = ERROR_INVALID_HANDLE;
@@ -559,11 +692,10 @@ namespace DalnoVan.RdrAccess
 
         public static int PurgeComm(IntPtr hFile)
         {
-            SerialPort port = FindHandle<SerialPort>((uint)hFile.ToInt64());
+            SerialLink port = FindHandle<SerialLink>((uint)hFile.ToInt64());
             if (port == null)
                 return 0;
-            port.DiscardInBuffer();
-            port.DiscardOutBuffer();
+            port.Discard();
             return 1;
         }
 
