@@ -58,6 +58,26 @@ namespace NORDEVEX.Tests
         }
     }
 
+    /// <summary>A connected link on which the reader never answers; CancelIo ends a pending receive.</summary>
+    internal class SilentCom : LoopCom
+    {
+        private volatile bool canceled;
+
+        protected override int CancelIo()
+        {
+            canceled = true;
+            return 1;
+        }
+
+        public override unsafe int RxBuf(byte* data, uint maxlen)
+        {
+            for (int i = 0; i < 100 && !canceled; i++)
+                System.Threading.Thread.Sleep(50);
+            m_rxActual = 0;
+            return 0;
+        }
+    }
+
     public class ReaderFrameTests
     {
         // CRC-16/CCITT, MSB first, seed 0, computed bit by bit (not the library's table).
@@ -200,6 +220,21 @@ namespace NORDEVEX.Tests
             Assert.Equal(0, rdr.CmdGetStatus(st));
             Assert.Equal(ELDENIA_ERROR.ELDENIA_ERROR_RXTIMEOUT, rdr.GetError());
             Assert.Equal(2 * 8, com.TakeSent().Length);
+        }
+
+        [Fact]
+        public void HandCommand_CancelEndsTheWait()
+        {
+            var com = new SilentCom();
+            var rdr = new CEldeniaHandReader(com, 1);
+            int rc = -1;
+            var t = new System.Threading.Thread(() => rc = rdr.CmdGetStatus(new ELDENIA_STATUS()));
+            t.Start();
+            System.Threading.Thread.Sleep(300);
+            Assert.Equal(1, rdr.GetNetwork().LibCancelCommand(3000));
+            Assert.True(t.Join(3000));
+            Assert.Equal(0, rc);
+            Assert.Equal(ELDENIA_ERROR.ELDENIA_ERROR_ABORTED, rdr.GetError());
         }
 
         [Fact]

@@ -35,6 +35,8 @@ namespace DalnoVan.RdrAccess
             shutdown = 0;
             sendOnly = 0;
             mpNetworkName = "";
+            // A canceled command ends the caller's wait too.
+            SetNotifyOptions((uint)ELDENIA_WAIT_NOTIFY_OPTIONS.ELDENIA_WAIT_NOTIFY_CANCEL);
         }
 
         /// <summary>Clean-up after a failed constructor.</summary>

@@ -102,15 +102,14 @@ namespace DalnoVan.RdrAccess
             }
             if (wr == ELDENIA_WAIT_RESULT.ELDENIA_WAIT_COMPLETE && IsSuccess() == 1)
                 return 1;
-            if (IsSuccess() == 1)
+            if (wr == ELDENIA_WAIT_RESULT.ELDENIA_WAIT_CANCELED)
+                LibSetError(ELDENIA_ERROR.ELDENIA_ERROR_ABORTED);
+            else if (IsSuccess() == 1)
             {
                 switch (wr)
                 {
                     case ELDENIA_WAIT_RESULT.ELDENIA_WAIT_TIMEOUT:
                         LibSetError(ELDENIA_ERROR.ELDENIA_ERROR_RXTIMEOUT);
-                        break;
-                    case ELDENIA_WAIT_RESULT.ELDENIA_WAIT_CANCELED:
-                        LibSetError(ELDENIA_ERROR.ELDENIA_ERROR_ABORTED);
                         break;
                     case ELDENIA_WAIT_RESULT.ELDENIA_WAIT_BUSY:
                         LibSetError(ELDENIA_ERROR.ELDENIA_ERROR_NETWORK_BUSY);
