@@ -78,6 +78,8 @@ namespace NORDEVEX.Tests
         }
     }
 
+    // The FCS kind (GlobalVar.ix) is one global: tests that run reader commands share this collection.
+    [Collection("ReaderFcsMode")]
     public class ReaderFrameTests
     {
         // CRC-16/CCITT, MSB first, seed 0, computed bit by bit (not the library's table).
