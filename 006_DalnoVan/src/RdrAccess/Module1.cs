@@ -126,8 +126,8 @@ namespace DalnoVan.RdrAccess
         }
 
         /// <summary>
-        /// Suppresses the finalizer and then runs Finalize directly, so finalization happens at
-        /// this call rather than on the GC thread. The other Release methods do the same.
+        /// Suppresses the finalizer (C# cannot call Finalize directly). The other Release methods
+        /// do the same.
         /// </summary>
         public void Release()
         {
