@@ -24,8 +24,6 @@ namespace Example
             client.Login(args[2], args[3]);
             GlobalSettings.PolicySource = () => client.GetPolicies(null);
             GlobalSettings.Setup = new object();
-            GlobalSettings.Modules.Add(En_SecurityOwner.Department);
-            GlobalSettings.Modules.Add(En_SecurityOwner.Task);
             foreach (var p in GlobalSettings.LoadPolicies(true).Values)
                 Console.WriteLine($"policy {p.id}: {p}, {(En_PayPeriod)p.PayPeriod} from {p.PayStartDate:yyyy-MM-dd}");
 

@@ -34,7 +34,7 @@ namespace NORDEVEX.Shared
         public static readonly UserSettings Settings = new UserSettings();
 
         /// <summary>
-        /// Modules the licence makes available; the host adds them.
+        /// Modules the host program has enabled (none until it adds them).
         /// </summary>
         public static readonly ModuleSet Modules = new ModuleSet();
 
