@@ -13,8 +13,10 @@ namespace Example
             switch (part)
             {
                 case "excel": return ExcelExample.Run(rest);
+                case "reader": return ReaderExample.Run(rest);
                 default:
                     Console.Error.WriteLine("usage: Example.exe excel <in.csv> <out.xls> [delimiter]");
+                    Console.Error.WriteLine("       Example.exe reader <host> <port> [address] [finger]");
                     return 2;
             }
         }
