@@ -90,10 +90,48 @@ namespace Example
             return r;
         }
 
-        private static int Finger(CEldeniaFingerReader rdr)
+        private static unsafe string Str(byte* p) => new string((sbyte*)p);
+
+        private static unsafe ELDENIA_FK_USER FkUser(string id, byte seed)
         {
-            Console.WriteLine("finger readers: not written yet");
-            return 1;
+            var u = new ELDENIA_FK_USER();
+            u.pUserHeader.pID.SetID(id);
+            u.pUserHeader.authority = 1;
+            u.pUserHeader.timezone = 2;
+            for (int t = 0; t < ELDENIA_FK_USER.ELDENIA_NUM_TEMPLATES; t++)
+                for (int i = 0; i < ELDENIA_FK_TEMPLATE.ELDENIA_LEN_FK_TEMPLATE; i++)
+                    u.pUserTemplate[t].str[i] = (byte)(seed + t + i);
+            return u;
+        }
+
+        private static unsafe int Finger(CEldeniaFingerReader rdr)
+        {
+            int fails = 0;
+            var st = new ELDENIA_FK_STATUS();
+            if (Show(rdr, "status", rdr.CmdGetStatus(st), $"sysStat0={st.sysStat0:X2} cold boot={st.fpt_coldBoot} database empty={st.dbase_empty}") != 0)
+                return 1;
+            var info = new ELDENIA_FK_READER_INFO();
+            fails += Show(rdr, "reader info", rdr.CmdGetReaderInfo(info),
+                $"{Str(info.pfkModelName.pStr)}, PROM {Str(info.pPromDate.pStr)}, users {info.usersEnrolled}/{info.userCapacity}");
+            Console.WriteLine($"flash version: {rdr.GetFlashVersion()} ({rdr.GetFKMsgFragMaxDataLen()} data bytes a fragment)");
+            var set = Now();
+            fails += Show(rdr, "set time", rdr.CmdSetTime(set), Time(set));
+            var td = new ELDENIA_TIME_DATE();
+            fails += Show(rdr, "get time", rdr.CmdGetTime(td), Time(td));
+            foreach (var id in new[] { "ALICE", "BOB" })
+                fails += Show(rdr, $"put user {id}", rdr.CmdPutUser(FkUser(id, (byte)id[0])), $"{ELDENIA_FK_USER.ELDENIA_LEN_FK_USER} bytes");
+            var key = new ELDENIA_FK_ID();
+            key.SetID("BOB");
+            var got = new ELDENIA_FK_USER();
+            fails += Show(rdr, "get user BOB", rdr.CmdGetUserByID(key, got),
+                $"id {Str(got.pUserHeader.pID.pStr)}, seq {got.pUserHeader.seqNum}, time zone {got.pUserHeader.timezone}, template byte 799 = {got.pUserTemplate[1].str[799]}");
+            var next = new ELDENIA_FK_USER();
+            fails += Show(rdr, "get next user", rdr.CmdGetNextUser(next), $"id {Str(next.pUserHeader.pID.pStr)}, seq {next.pUserHeader.seqNum}");
+            fails += Show(rdr, "delete user ALICE", rdr.CmdDeleteUserByID(next.pUserHeader.pID), "ok");
+            var gone = new ELDENIA_FK_USER();
+            int rc = rdr.CmdGetUserByID(next.pUserHeader.pID, gone);
+            Console.WriteLine(rc == 1 ? "get user ALICE: still there" : $"get user ALICE: {rdr.GetError()} ({rdr.GetNAKReason()})");
+            return fails == 0 && rc != 1 ? 0 : 1;
         }
     }
 }
