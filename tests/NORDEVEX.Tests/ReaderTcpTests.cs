@@ -62,6 +62,13 @@ namespace NORDEVEX.Tests
             Assert.Equal(ELDENIA_ERROR.ELDENIA_ERROR_WINSOCK, other.GetError());
             Assert.Equal(0, other.IsConnected());
             other.Dispose();
+
+            var pinged = new CEldeniaComWinsock();                    // ICMP echo first, then connect
+            pinged.SetPortA((ushort)dev.Port);
+            pinged.EnablePing();
+            Assert.Equal(1, pinged.Connect("127.0.0.1"));
+            Assert.Equal(ConnectionState.CONNECTED, pinged.GetConnectionState());
+            pinged.Dispose();
         }
 
         [Fact]
@@ -261,6 +268,9 @@ namespace NORDEVEX.Tests
             var u = new ELDENIA_USER_RECORD();
             Assert.Equal(0, rdr.CmdGetUser("55", u));
             Assert.Equal(1, second.CmdGetUser("55", u));
+            var ownNet = new CEldeniaHandReader(com, 2);                // builds its own network on the link
+            Assert.Equal(1, ownNet.CmdGetUser("55", u));
+            Assert.Equal(1u, ownNet.GetNetwork().GetNumUnits());
             Assert.Equal(0, dev.Unit(1).UserCount);
             Assert.Equal(1, dev.Unit(2).UserCount);
         }

@@ -266,9 +266,17 @@ namespace DalnoVan.RdrAccess
                         hdr->icmp_cksum = Checksum((ushort*)req, 40);
                         if (Module1.sendto(s, req, 40, 0, sockaddrp, sizeof(sockaddr_in)) == Module1.SOCKET_ERROR)
                             continue;
-                        int n = Module1.recvfrom(s, reply, 1024, 0, &from, &fromLen);
-                        if (n > 0 && DecodeResponse((CIPHdr*)reply, n, &from) == 1)
-                            return 1;
+                        // The raw socket also sees other ICMP traffic (on loopback our own
+                        // request first): read on until the echo reply or the second is over.
+                        int start = Environment.TickCount;
+                        int n;
+                        while ((n = Module1.recvfrom(s, reply, 1024, 0, &from, &fromLen)) > 0)
+                        {
+                            if (DecodeResponse((CIPHdr*)reply, n, &from) == 1)
+                                return 1;
+                            if (Environment.TickCount - start > 1000)
+                                break;
+                        }
                     }
                     return 0;
                 }
