@@ -6,7 +6,7 @@ using Xunit;
 namespace NORDEVEX.Tests
 {
     /// <summary>Finger readers over TCP against the reader stand-in.</summary>
-    [Collection("reader")]
+    [Collection("ReaderFcsMode")]
     public class ReaderFingerTests : IDisposable
     {
         private readonly ReaderDeviceServer dev = new ReaderDeviceServer(0, 1);

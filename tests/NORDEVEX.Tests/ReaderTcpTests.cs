@@ -10,7 +10,7 @@ using Xunit;
 namespace NORDEVEX.Tests
 {
     /// <summary>Hand readers over TCP against the reader stand-in (units 1 and 2 on one line).</summary>
-    [Collection("reader")]
+    [Collection("ReaderFcsMode")]
     public class ReaderTcpTests : IDisposable
     {
         private readonly ReaderDeviceServer dev = new ReaderDeviceServer(0, 1, 2);
