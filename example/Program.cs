@@ -10,6 +10,7 @@ namespace Example
         {
             var part = args.Length > 0 ? args[0] : "";
             var rest = args.Skip(1).ToArray();
+            if (part == "reader" && rest.Length > 0 && (rest[0].StartsWith("serial:") || rest[0].StartsWith("modem:"))) return ReaderLinkExample.Run(rest);
             switch (part)
             {
                 case "excel": return ExcelExample.Run(rest);
@@ -19,6 +20,7 @@ namespace Example
                     Console.Error.WriteLine("usage: Example.exe excel <in.csv> <out.xls> [delimiter]");
                     Console.Error.WriteLine("       Example.exe clock <host> <port> [password]");
                     Console.Error.WriteLine("       Example.exe api <host> <port> <user> <password>");
+                    Console.Error.WriteLine("       Example.exe reader serial:<device path> [address] | modem:<name>");
                     return 2;
             }
         }

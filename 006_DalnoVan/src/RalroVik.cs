@@ -286,7 +286,7 @@ public partial class CEldeniaComSerial : CEldeniaComHandle
 		return(SetTimeouts());
 	}
 	//
-	public int EnableRS485(int state)
+	public unsafe int EnableRS485(int state)
 	{
 		int result;
 
@@ -294,7 +294,7 @@ public partial class CEldeniaComSerial : CEldeniaComHandle
 			result = CLRRTS;
 		else
 			result = SETRTS;
-		return(result);
+		return(Module1.EscapeCommFunction(new IntPtr(m_hComm), result));
 	}
 	//
 	public override int LibSetTxTimeout(uint mult, uint constant)

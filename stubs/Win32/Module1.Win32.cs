@@ -2,9 +2,10 @@
 // (events, handles, serial port files, CancelIo, GetCurrentProcessId) and TAPI (tapi32).
 // Managed replacements with the same names, compiled into DalnoVan as a partial of Module1:
 // sockets go through a handle table of System.Net.Sockets.Socket, serial ports through
-// System.IO.Ports.SerialPort, events through EventWaitHandle. TAPI has nothing like it here: its
+// System.IO.Ports.SerialPort (or the device file where Mono's SerialPort can't open it, as a
+// pseudo-terminal), events through EventWaitHandle. TAPI has nothing like it here: its
 // calls list the modems named in the READER_MODEMS environment variable (names separated by ';')
-// and open and close their lines, nothing more (no dialling).
+// and open and close their lines (one open at a time per modem), nothing more (no dialling).
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -462,6 +463,9 @@ namespace DalnoVan.RdrAccess
             }
             catch (Exception)
             {
+                IntPtr file = OpenDeviceFile(path);
+                if (file != INVALID_HANDLE_VALUE)
+                    return file;
                 lastError = ERROR_FILE_NOT_FOUND;
                 return INVALID_HANDLE_VALUE;
             }
@@ -472,6 +476,9 @@ namespace DalnoVan.RdrAccess
         {
             *lpNumberOfBytesRead = 0;
             SerialPort port = FindHandle<SerialPort>((uint)hFile.ToInt64());
+            DeviceFile dev = FindHandle<DeviceFile>((uint)hFile.ToInt64());
+            if (dev != null)
+                return dev.Read(lpBuffer, nNumberOfBytesToRead, lpNumberOfBytesRead);
             if (port == null)
             {
                 lastError = ERROR_INVALID_HANDLE;
@@ -507,6 +514,9 @@ namespace DalnoVan.RdrAccess
         {
             *lpNumberOfBytesWritten = 0;
             SerialPort port = FindHandle<SerialPort>((uint)hFile.ToInt64());
+            DeviceFile dev = FindHandle<DeviceFile>((uint)hFile.ToInt64());
+            if (dev != null)
+                return dev.Write(lpBuffer, nNumberOfBytesToWrite, lpNumberOfBytesWritten);
             if (port == null)
             {
                 lastError = ERROR_INVALID_HANDLE;
@@ -532,6 +542,9 @@ namespace DalnoVan.RdrAccess
         public static int SetCommTimeouts(IntPtr hFile, uint readTotalTimeoutConstant, uint writeTotalTimeoutConstant)
         {
             SerialPort port = FindHandle<SerialPort>((uint)hFile.ToInt64());
+            DeviceFile dev = FindHandle<DeviceFile>((uint)hFile.ToInt64());
+            if (dev != null)
+                return dev.SetTimeout(readTotalTimeoutConstant);
             if (port == null)
             {
                 lastError = ERROR_INVALID_HANDLE;
@@ -545,6 +558,9 @@ namespace DalnoVan.RdrAccess
         public static int EscapeCommFunction(IntPtr hFile, int dwFunc)
         {
             SerialPort port = FindHandle<SerialPort>((uint)hFile.ToInt64());
+            DeviceFile dev = FindHandle<DeviceFile>((uint)hFile.ToInt64());
+            if (dev != null)
+                return dev.Escape(dwFunc);
             if (port == null)
             {
                 lastError = ERROR_INVALID_HANDLE;
@@ -560,6 +576,9 @@ namespace DalnoVan.RdrAccess
         public static int PurgeComm(IntPtr hFile)
         {
             SerialPort port = FindHandle<SerialPort>((uint)hFile.ToInt64());
+            DeviceFile dev = FindHandle<DeviceFile>((uint)hFile.ToInt64());
+            if (dev != null)
+                return dev.Purge();
             if (port == null)
                 return 0;
             port.DiscardInBuffer();
@@ -634,6 +653,8 @@ namespace DalnoVan.RdrAccess
                 return LINEERR_INVALAPPHANDLE;
             if (dwDeviceID >= app.modems.Length)
                 return LINEERR_BADDEVICEID;
+            if (LineIsOpen(dwDeviceID))
+                return LINEERR_RESOURCEUNAVAIL;
             Line line = new Line();
             line.deviceID = dwDeviceID;
             *lphLine = AddHandle(line);
@@ -654,6 +675,158 @@ namespace DalnoVan.RdrAccess
         public static uint lineShutdown(uint hLineApp)
         {
             return RemoveHandle(hLineApp) is LineApp ? 0 : LINEERR_INVALAPPHANDLE;
+        }
+    }
+
+    public static unsafe partial class Module1
+    {
+        public const uint LINEERR_RESOURCEUNAVAIL = 0x80000047;
+
+        /// <summary>A modem's line is open once at a time (its port is taken while open).</summary>
+        private static bool LineIsOpen(uint deviceID)
+        {
+            lock (handleLock)
+            {
+                foreach (object o in handleTable.Values)
+                {
+                    Line line = o as Line;
+                    if (line != null && line.deviceID == deviceID)
+                        return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>Opens an existing device file (a pseudo-terminal Mono's SerialPort refuses): a handle, or INVALID_HANDLE_VALUE.</summary>
+        private static IntPtr OpenDeviceFile(string path)
+        {
+            try
+            {
+                return System.IO.File.Exists(path) ? new IntPtr(AddHandle(new DeviceFile(path))) : INVALID_HANDLE_VALUE;
+            }
+            catch (Exception)
+            {
+                return INVALID_HANDLE_VALUE;
+            }
+        }
+
+        /// <summary>
+        /// A serial device opened as a file: Mono's SerialPort cannot open a pseudo-terminal (it sets
+        /// DTR and RTS by ioctl, which a pty refuses), so its bytes are read by a thread into a queue
+        /// that ReadFile takes from within the read timeout. A pty has no RTS line: its state is kept.
+        /// </summary>
+        private sealed class DeviceFile : IDisposable
+        {
+            private readonly System.IO.FileStream rxFile;
+            private readonly System.IO.FileStream txFile;
+            private readonly Queue<byte> rx = new Queue<byte>();
+            private bool closed;
+            public uint ReadTimeout = 1000;
+            public bool Rts;
+
+            public DeviceFile(string path)
+            {
+                rxFile = new System.IO.FileStream(path, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite, 1);
+                txFile = new System.IO.FileStream(path, System.IO.FileMode.Open, System.IO.FileAccess.Write, System.IO.FileShare.ReadWrite, 1);
+                Thread t = new Thread(Pump);
+                t.IsBackground = true;
+                t.Start();
+            }
+
+            private void Pump()
+            {
+                byte[] buf = new byte[4096];
+                try
+                {
+                    int n;
+                    while ((n = rxFile.Read(buf, 0, buf.Length)) > 0)
+                    {
+                        lock (rx)
+                        {
+                            for (int i = 0; i < n; i++)
+                                rx.Enqueue(buf[i]);
+                            Monitor.PulseAll(rx);
+                        }
+                    }
+                }
+                catch (Exception)
+                {
+                    // closed, or the other end hung up
+                }
+                lock (rx)
+                {
+                    closed = true;
+                    Monitor.PulseAll(rx);
+                }
+            }
+
+            /// <summary>Up to count bytes, waiting at most ReadTimeout ms (0: no limit) in all.</summary>
+            public int Read(byte* data, uint count, uint* got)
+            {
+                int start = Environment.TickCount;
+                uint n = 0;
+                lock (rx)
+                {
+                    while (true)
+                    {
+                        while (n < count && rx.Count > 0)
+                            data[n++] = rx.Dequeue();
+                        int left = (int)ReadTimeout - (Environment.TickCount - start);
+                        if (n == count || closed || (ReadTimeout != 0 && left <= 0))
+                            break;
+                        Monitor.Wait(rx, ReadTimeout == 0 ? Timeout.Infinite : left);
+                    }
+                }
+                *got = n;
+                return 1;
+            }
+
+            public int Write(byte* data, uint count, uint* written)
+            {
+                byte[] b = new byte[count];
+                for (int i = 0; i < b.Length; i++)
+                    b[i] = data[i];
+                try
+                {
+                    txFile.Write(b, 0, b.Length);
+                    txFile.Flush();
+                }
+                catch (Exception)
+                {
+                    lastError = ERROR_INVALID_HANDLE;
+                    return 0;
+                }
+                *written = count;
+                return 1;
+            }
+
+            public int SetTimeout(uint readTimeout)
+            {
+                ReadTimeout = readTimeout;
+                return 1;
+            }
+
+            public int Escape(int func)
+            {
+                if (func == SETRTS)
+                    Rts = true;
+                else if (func == CLRRTS)
+                    Rts = false;
+                return 1;
+            }
+
+            public int Purge()
+            {
+                lock (rx)
+                    rx.Clear();
+                return 1;
+            }
+
+            public void Dispose()
+            {
+                rxFile.Dispose();
+                txFile.Dispose();
+            }
         }
     }
 }

@@ -440,7 +440,6 @@ namespace DalnoVan.RdrAccess
                         m.m_pEvReply.Set();
                 }
             }
-            m_hLineApp = 0;
         }
 
         /// <summary>A canceled or failed call leaves the line open.</summary>
