@@ -16,10 +16,12 @@ namespace Example
                 case "excel": return ExcelExample.Run(rest);
                 case "clock": return ClockExample.Run(rest);
                 case "api": return ApiExample.Run(rest);
+                case "reader": return ReaderExample.Run(rest);
                 default:
                     Console.Error.WriteLine("usage: Example.exe excel <in.csv> <out.xls> [delimiter]");
                     Console.Error.WriteLine("       Example.exe clock <host> <port> [password]");
                     Console.Error.WriteLine("       Example.exe api <host> <port> <user> <password>");
+                    Console.Error.WriteLine("       Example.exe reader <host> <port> [address] [finger]");
                     Console.Error.WriteLine("       Example.exe reader serial:<device path> [address] | modem:<name>");
                     return 2;
             }

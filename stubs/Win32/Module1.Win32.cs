@@ -2,8 +2,7 @@
 // (events, handles, serial port files, CancelIo, GetCurrentProcessId) and TAPI (tapi32).
 // Managed replacements with the same names, compiled into DalnoVan as a partial of Module1:
 // sockets go through a handle table of System.Net.Sockets.Socket, serial ports through
-// System.IO.Ports.SerialPort (or the device file where Mono's SerialPort can't open it, as a
-// pseudo-terminal), events through EventWaitHandle. TAPI has nothing like it here: its
+// System.IO.Ports.SerialPort (or the device file, for a pseudo-terminal), events through EventWaitHandle. TAPI has nothing like it here: its
 // calls list the modems named in the READER_MODEMS environment variable (names separated by ';')
 // and open and close their lines (one open at a time per modem), nothing more (no dialling).
 using System;
@@ -41,6 +40,7 @@ namespace DalnoVan.RdrAccess
         private static readonly Dictionary<long, EventWaitHandle> eventTable = new Dictionary<long, EventWaitHandle>();
         private static uint nextHandle = 0x1000;
         [ThreadStatic] private static int lastError;
+        private static int writeTimeout = 1000;
 
         private static uint AddHandle(object o)
         {
@@ -453,21 +453,153 @@ namespace DalnoVan.RdrAccess
                 if (!string.IsNullOrEmpty(mapped))
                     path = mapped;
             }
+            if (path == null || !System.IO.File.Exists(path))
+            {
+                lastError = ERROR_FILE_NOT_FOUND;
+                return INVALID_HANDLE_VALUE;
+            }
             try
             {
                 SerialPort port = new SerialPort(path);
                 port.ReadTimeout = 1000;
                 port.WriteTimeout = 1000;
                 port.Open();
-                return new IntPtr(AddHandle(port));
+                return new IntPtr(AddHandle(new SerialLink(port)));
             }
             catch (Exception)
             {
-                IntPtr file = OpenDeviceFile(path);
-                if (file != INVALID_HANDLE_VALUE)
-                    return file;
+            }
+            try
+            {
+                // A pseudo-terminal refuses the modem-line calls SerialPort makes when it opens,
+                // so it is used as a plain device file.
+                return new IntPtr(AddHandle(new SerialLink(path)));
+            }
+            catch (Exception)
+            {
                 lastError = ERROR_FILE_NOT_FOUND;
                 return INVALID_HANDLE_VALUE;
+            }
+        }
+
+        /// <summary>A serial port, or a device file (such as a pseudo-terminal) read by a thread of its own.</summary>
+        private sealed class SerialLink : IDisposable
+        {
+            private readonly SerialPort port;
+            private readonly System.IO.FileStream file;
+            private readonly Queue<byte> input = new Queue<byte>();
+            private bool closed;
+            public int ReadTimeout = 1000;
+
+            public SerialLink(SerialPort p)
+            {
+                port = p;
+            }
+
+            public SerialLink(string path)
+            {
+                file = new System.IO.FileStream(path, System.IO.FileMode.Open, System.IO.FileAccess.ReadWrite, System.IO.FileShare.ReadWrite, 1);
+                Thread t = new Thread(ReadLoop);
+                t.IsBackground = true;
+                t.Start();
+            }
+
+            private void ReadLoop()
+            {
+                byte[] b = new byte[256];
+                try
+                {
+                    int n;
+                    while ((n = file.Read(b, 0, b.Length)) > 0)
+                    {
+                        lock (input)
+                        {
+                            for (int i = 0; i < n; i++)
+                                input.Enqueue(b[i]);
+                            Monitor.PulseAll(input);
+                        }
+                    }
+                }
+                catch (Exception)
+                {
+                }
+                lock (input)
+                {
+                    closed = true;
+                    Monitor.PulseAll(input);
+                }
+            }
+
+            /// <summary>Up to count bytes: waits ReadTimeout ms for the first, then takes what is there.</summary>
+            public int Read(byte[] buf, int offset, int count)
+            {
+                if (port != null)
+                {
+                    port.ReadTimeout = ReadTimeout <= 0 ? SerialPort.InfiniteTimeout : ReadTimeout;
+                    try
+                    {
+                        return port.Read(buf, offset, count);
+                    }
+                    catch (TimeoutException)
+                    {
+                        return 0;
+                    }
+                }
+                lock (input)
+                {
+                    int deadline = Environment.TickCount + ReadTimeout;
+                    while (input.Count == 0 && !closed)
+                    {
+                        int left = deadline - Environment.TickCount;
+                        if (ReadTimeout > 0 && left <= 0)
+                            return 0;
+                        Monitor.Wait(input, ReadTimeout > 0 ? left : Timeout.Infinite);
+                    }
+                    int n = 0;
+                    while (n < count && input.Count > 0)
+                        buf[offset + n++] = input.Dequeue();
+                    return n;
+                }
+            }
+
+            public void Write(byte[] buf, int offset, int count, int timeout)
+            {
+                if (port != null)
+                {
+                    port.WriteTimeout = timeout <= 0 ? SerialPort.InfiniteTimeout : timeout;
+                    port.Write(buf, offset, count);
+                    return;
+                }
+                file.Write(buf, offset, count);
+                file.Flush();
+            }
+
+            public bool RtsEnable
+            {
+                set
+                {
+                    if (port != null)
+                        port.RtsEnable = value;
+                }
+            }
+
+            public void Discard()
+            {
+                if (port != null)
+                {
+                    port.DiscardInBuffer();
+                    port.DiscardOutBuffer();
+                }
+                lock (input)
+                    input.Clear();
+            }
+
+            public void Dispose()
+            {
+                if (port != null)
+                    port.Close();
+                else
+                    file.Dispose();
             }
         }
 
@@ -475,10 +607,7 @@ namespace DalnoVan.RdrAccess
         public static int ReadFile(IntPtr hFile, byte* lpBuffer, uint nNumberOfBytesToRead, uint* lpNumberOfBytesRead, IntPtr lpOverlapped)
         {
             *lpNumberOfBytesRead = 0;
-            SerialPort port = FindHandle<SerialPort>((uint)hFile.ToInt64());
-            DeviceFile dev = FindHandle<DeviceFile>((uint)hFile.ToInt64());
-            if (dev != null)
-                return dev.Read(lpBuffer, nNumberOfBytesToRead, lpNumberOfBytesRead);
+            SerialLink port = FindHandle<SerialLink>((uint)hFile.ToInt64());
             if (port == null)
             {
                 lastError = ERROR_INVALID_HANDLE;
@@ -496,9 +625,6 @@ namespace DalnoVan.RdrAccess
                     got += n;
                 }
             }
-            catch (TimeoutException)
-            {
-            }
             catch (Exception)
             {
                 lastError = ERROR_INVALID_HANDLE;
@@ -513,10 +639,7 @@ namespace DalnoVan.RdrAccess
         public static int WriteFile(IntPtr hFile, byte* lpBuffer, uint nNumberOfBytesToWrite, uint* lpNumberOfBytesWritten, IntPtr lpOverlapped)
         {
             *lpNumberOfBytesWritten = 0;
-            SerialPort port = FindHandle<SerialPort>((uint)hFile.ToInt64());
-            DeviceFile dev = FindHandle<DeviceFile>((uint)hFile.ToInt64());
-            if (dev != null)
-                return dev.Write(lpBuffer, nNumberOfBytesToWrite, lpNumberOfBytesWritten);
+            SerialLink port = FindHandle<SerialLink>((uint)hFile.ToInt64());
             if (port == null)
             {
                 lastError = ERROR_INVALID_HANDLE;
@@ -527,7 +650,7 @@ namespace DalnoVan.RdrAccess
                 data[i] = lpBuffer[i];
             try
             {
-                port.Write(data, 0, data.Length);
+                port.Write(data, 0, data.Length, writeTimeout);
             }
             catch (Exception)
             {
@@ -541,26 +664,20 @@ namespace DalnoVan.RdrAccess
         /// <summary>Read timeout (total constant) and write timeout in milliseconds.</summary>
         public static int SetCommTimeouts(IntPtr hFile, uint readTotalTimeoutConstant, uint writeTotalTimeoutConstant)
         {
-            SerialPort port = FindHandle<SerialPort>((uint)hFile.ToInt64());
-            DeviceFile dev = FindHandle<DeviceFile>((uint)hFile.ToInt64());
-            if (dev != null)
-                return dev.SetTimeout(readTotalTimeoutConstant);
+            SerialLink port = FindHandle<SerialLink>((uint)hFile.ToInt64());
             if (port == null)
             {
                 lastError = ERROR_INVALID_HANDLE;
                 return 0;
             }
-            port.ReadTimeout = readTotalTimeoutConstant == 0 ? SerialPort.InfiniteTimeout : (int)readTotalTimeoutConstant;
-            port.WriteTimeout = writeTotalTimeoutConstant == 0 ? SerialPort.InfiniteTimeout : (int)writeTotalTimeoutConstant;
+            port.ReadTimeout = (int)readTotalTimeoutConstant;
+            writeTimeout = (int)writeTotalTimeoutConstant;
             return 1;
         }
 
         public static int EscapeCommFunction(IntPtr hFile, int dwFunc)
         {
-            SerialPort port = FindHandle<SerialPort>((uint)hFile.ToInt64());
-            DeviceFile dev = FindHandle<DeviceFile>((uint)hFile.ToInt64());
-            if (dev != null)
-                return dev.Escape(dwFunc);
+            SerialLink port = FindHandle<SerialLink>((uint)hFile.ToInt64());
             if (port == null)
             {
                 lastError = ERROR_INVALID_HANDLE;
@@ -575,14 +692,10 @@ namespace DalnoVan.RdrAccess
 
         public static int PurgeComm(IntPtr hFile)
         {
-            SerialPort port = FindHandle<SerialPort>((uint)hFile.ToInt64());
-            DeviceFile dev = FindHandle<DeviceFile>((uint)hFile.ToInt64());
-            if (dev != null)
-                return dev.Purge();
+            SerialLink port = FindHandle<SerialLink>((uint)hFile.ToInt64());
             if (port == null)
                 return 0;
-            port.DiscardInBuffer();
-            port.DiscardOutBuffer();
+            port.Discard();
             return 1;
         }
 
@@ -695,138 +808,6 @@ namespace DalnoVan.RdrAccess
                 }
             }
             return false;
-        }
-
-        /// <summary>Opens an existing device file (a pseudo-terminal Mono's SerialPort refuses): a handle, or INVALID_HANDLE_VALUE.</summary>
-        private static IntPtr OpenDeviceFile(string path)
-        {
-            try
-            {
-                return System.IO.File.Exists(path) ? new IntPtr(AddHandle(new DeviceFile(path))) : INVALID_HANDLE_VALUE;
-            }
-            catch (Exception)
-            {
-                return INVALID_HANDLE_VALUE;
-            }
-        }
-
-        /// <summary>
-        /// A serial device opened as a file: Mono's SerialPort cannot open a pseudo-terminal (it sets
-        /// DTR and RTS by ioctl, which a pty refuses), so its bytes are read by a thread into a queue
-        /// that ReadFile takes from within the read timeout. A pty has no RTS line: its state is kept.
-        /// </summary>
-        private sealed class DeviceFile : IDisposable
-        {
-            private readonly System.IO.FileStream rxFile;
-            private readonly System.IO.FileStream txFile;
-            private readonly Queue<byte> rx = new Queue<byte>();
-            private bool closed;
-            public uint ReadTimeout = 1000;
-            public bool Rts;
-
-            public DeviceFile(string path)
-            {
-                rxFile = new System.IO.FileStream(path, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite, 1);
-                txFile = new System.IO.FileStream(path, System.IO.FileMode.Open, System.IO.FileAccess.Write, System.IO.FileShare.ReadWrite, 1);
-                Thread t = new Thread(Pump);
-                t.IsBackground = true;
-                t.Start();
-            }
-
-            private void Pump()
-            {
-                byte[] buf = new byte[4096];
-                try
-                {
-                    int n;
-                    while ((n = rxFile.Read(buf, 0, buf.Length)) > 0)
-                    {
-                        lock (rx)
-                        {
-                            for (int i = 0; i < n; i++)
-                                rx.Enqueue(buf[i]);
-                            Monitor.PulseAll(rx);
-                        }
-                    }
-                }
-                catch (Exception)
-                {
-                    // closed, or the other end hung up
-                }
-                lock (rx)
-                {
-                    closed = true;
-                    Monitor.PulseAll(rx);
-                }
-            }
-
-            /// <summary>Up to count bytes, waiting at most ReadTimeout ms (0: no limit) in all.</summary>
-            public int Read(byte* data, uint count, uint* got)
-            {
-                int start = Environment.TickCount;
-                uint n = 0;
-                lock (rx)
-                {
-                    while (true)
-                    {
-                        while (n < count && rx.Count > 0)
-                            data[n++] = rx.Dequeue();
-                        int left = (int)ReadTimeout - (Environment.TickCount - start);
-                        if (n == count || closed || (ReadTimeout != 0 && left <= 0))
-                            break;
-                        Monitor.Wait(rx, ReadTimeout == 0 ? Timeout.Infinite : left);
-                    }
-                }
-                *got = n;
-                return 1;
-            }
-
-            public int Write(byte* data, uint count, uint* written)
-            {
-                byte[] b = new byte[count];
-                for (int i = 0; i < b.Length; i++)
-                    b[i] = data[i];
-                try
-                {
-                    txFile.Write(b, 0, b.Length);
-                    txFile.Flush();
-                }
-                catch (Exception)
-                {
-                    lastError = ERROR_INVALID_HANDLE;
-                    return 0;
-                }
-                *written = count;
-                return 1;
-            }
-
-            public int SetTimeout(uint readTimeout)
-            {
-                ReadTimeout = readTimeout;
-                return 1;
-            }
-
-            public int Escape(int func)
-            {
-                if (func == SETRTS)
-                    Rts = true;
-                else if (func == CLRRTS)
-                    Rts = false;
-                return 1;
-            }
-
-            public int Purge()
-            {
-                lock (rx)
-                    rx.Clear();
-                return 1;
-            }
-
-            public void Dispose()
-            {
-                rxFile.Dispose();
-                txFile.Dispose();
-            }
         }
     }
 }

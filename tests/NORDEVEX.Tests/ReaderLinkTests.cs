@@ -9,7 +9,7 @@ using Xunit;
 namespace NORDEVEX.Tests
 {
     /// <summary>The serial link (through a socat pty joined to the reader stand-in) and the modem link (TAPI stand-in).</summary>
-    [Collection("reader")]
+    [Collection("ReaderFcsMode")]
     public class ReaderLinkTests
     {
         [Fact]
