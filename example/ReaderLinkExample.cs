@@ -24,6 +24,7 @@ namespace Example
                 return 1;
             }
             Console.WriteLine($"opened {com.GetName()}");
+            com.SetRxTimeout(2000);
             var net = new CEldeniaNetwork(com);
             var rdr = new CEldeniaHandReader(net, address);
             var st = new ELDENIA_STATUS();
