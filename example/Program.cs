@@ -10,6 +10,7 @@ namespace Example
         {
             var part = args.Length > 0 ? args[0] : "";
             var rest = args.Skip(1).ToArray();
+            if (part == "reader" && rest.Length > 0 && (rest[0].StartsWith("serial:") || rest[0].StartsWith("modem:"))) return ReaderLinkExample.Run(rest);
             switch (part)
             {
                 case "excel": return ExcelExample.Run(rest);
@@ -25,6 +26,7 @@ namespace Example
                     Console.Error.WriteLine("       Example.exe report [department]");
                     Console.Error.WriteLine("       Example.exe forms <host> <port> <user> <password>");
                     Console.Error.WriteLine("       Example.exe reader <host> <port> [address] [finger]");
+                    Console.Error.WriteLine("       Example.exe reader serial:<device path> [address] | modem:<name>");
                     return 2;
             }
         }

@@ -4,7 +4,7 @@
 // sockets go through a handle table of System.Net.Sockets.Socket, serial ports through
 // System.IO.Ports.SerialPort (or the device file, for a pseudo-terminal), events through EventWaitHandle. TAPI has nothing like it here: its
 // calls list the modems named in the READER_MODEMS environment variable (names separated by ';')
-// and open and close their lines, nothing more (no dialling).
+// and open and close their lines (one open at a time per modem), nothing more (no dialling).
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -766,6 +766,8 @@ namespace DalnoVan.RdrAccess
                 return LINEERR_INVALAPPHANDLE;
             if (dwDeviceID >= app.modems.Length)
                 return LINEERR_BADDEVICEID;
+            if (LineIsOpen(dwDeviceID))
+                return LINEERR_RESOURCEUNAVAIL;
             Line line = new Line();
             line.deviceID = dwDeviceID;
             *lphLine = AddHandle(line);
@@ -786,6 +788,26 @@ namespace DalnoVan.RdrAccess
         public static uint lineShutdown(uint hLineApp)
         {
             return RemoveHandle(hLineApp) is LineApp ? 0 : LINEERR_INVALAPPHANDLE;
+        }
+    }
+
+    public static unsafe partial class Module1
+    {
+        public const uint LINEERR_RESOURCEUNAVAIL = 0x80000047;
+
+        /// <summary>A modem's line is open once at a time (its port is taken while open).</summary>
+        private static bool LineIsOpen(uint deviceID)
+        {
+            lock (handleLock)
+            {
+                foreach (object o in handleTable.Values)
+                {
+                    Line line = o as Line;
+                    if (line != null && line.deviceID == deviceID)
+                        return true;
+                }
+            }
+            return false;
         }
     }
 }
