@@ -51,8 +51,6 @@ namespace CrystalDecisions.CrystalReports.Engine
     {
         private readonly List<ReportObject> items = new List<ReportObject>();
 
-        public int Count => this.items.Count;
-
         public void Add(ReportObject reportObject) => this.items.Add(reportObject);
 
         public IEnumerator GetEnumerator() => this.items.GetEnumerator();
