@@ -3,7 +3,7 @@
 // It keeps what it is sent in memory and derives the computed answers plainly from that, without pay
 // rules (no rounding, automatic lunch breaks or overtime). Categories, groups, policies, shift groups,
 // devices and settings come from ApiData.json beside it. A punch's time is its OriginalDate.
-// Usage: ApiServer.exe <port> <user> <password> [data file]
+// Usage: ApiServer.exe <port> <user> <password>
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -36,12 +36,11 @@ namespace ApiServerStub
         /// <summary>When false, Login sets no session cookie (as behind a load balancer), so clients go on with Basic authorization.</summary>
         public bool SessionCookies { get; set; } = true;
 
-        public ApiServer(int port, string user, string password, string dataFile = null)
+        public ApiServer(int port, string user, string password)
         {
             this.user = user;
             this.password = password;
-            dataFile = dataFile ?? Path.Combine(Path.GetDirectoryName(new Uri(typeof(ApiServer).Assembly.CodeBase).LocalPath), "ApiData.json");
-            data = JObject.Parse(File.ReadAllText(dataFile));
+            data = JObject.Parse(File.ReadAllText(Path.Combine(Path.GetDirectoryName(new Uri(typeof(ApiServer).Assembly.CodeBase).LocalPath), "ApiData.json")));
             listener.Prefixes.Add($"http://127.0.0.1:{port}/JsonApi/");
 
             routes["TimeCard/Login"] = c =>
@@ -433,10 +432,10 @@ namespace ApiServerStub
         {
             if (args.Length < 3)
             {
-                Console.Error.WriteLine("usage: ApiServer.exe <port> <user> <password> [data file]");
+                Console.Error.WriteLine("usage: ApiServer.exe <port> <user> <password>");
                 return 2;
             }
-            var server = new ApiServer(int.Parse(args[0]), args[1], args[2], args.Length > 3 ? args[3] : null);
+            var server = new ApiServer(int.Parse(args[0]), args[1], args[2]);
             server.Start();
             Console.WriteLine($"ApiServer listening on http://127.0.0.1:{args[0]}/JsonApi/");
             Thread.Sleep(Timeout.Infinite);

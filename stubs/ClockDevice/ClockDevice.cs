@@ -1,6 +1,6 @@
 // Stand-in for the clock device that SolsaVex.NordevexClockConnector talks to: serves its JSON API on
 // http://127.0.0.1:<port>/Api/ and keeps users, photos, the punch log, settings, time zones, bells and its clock in
-// memory. `ClockDevice.exe <port> <password>`; a line `punch <pin> [photo file]` on stdin punches as a person would.
+// memory. `ClockDevice.exe <port> <password>`; a line `punch <pin>` on stdin punches as a person would.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -241,11 +241,11 @@ namespace ClockDevice
                 var words = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                 if (words.Length >= 2 && words[0] == "punch" && int.TryParse(words[1], out var pin))
                 {
-                    var known = server.Punch(pin, words.Length > 2 ? File.ReadAllBytes(words[2]) : null);
+                    var known = server.Punch(pin);
                     Console.WriteLine($"punch {pin} at {server.Now:yyyy-MM-dd HH:mm:ss}: {(known ? "logged" : "unknown user, photo only")}");
                 }
                 else if (words.Length > 0)
-                    Console.WriteLine("usage: punch <pin> [photo file]");
+                    Console.WriteLine("usage: punch <pin>");
             }
             Thread.Sleep(Timeout.Infinite);
         }

@@ -26,9 +26,6 @@ namespace CookComputing.XmlRpc
     {
         public XmlRpcMissingMappingAttribute(MappingAction action)
         {
-            Action = action;
         }
-
-        public MappingAction Action { get; }
     }
 }
