@@ -111,13 +111,8 @@ namespace NORDEVEX.Tests
             var idx = new ELDENIA_SET_DATALOG_INDEX { head = 0x1234 };
             Assert.Equal(new byte[] { 0x34, 0x12 }, Encode(new CEldeniaSetDatalogIndex(idx)));
 
-            var dl = new ELDENIA_DATALOG { address = 3, format = ELDENIA_DATALOG_FORMAT.ELDENIA_DLF_USER_ENROLLED };
-            dl.pTimestamp.hour = 12;
-            dl.pOperand.SetID("42");
-            dl.pOperator.SetID("7");
-            byte[] dlBytes = new byte[18];
-            fixed (byte* p = dlBytes)
-                new CEldeniaDatalog(dl).ToBinary(p);
+            // datalog: address, time (s, m, h, d, m, y), format 1 (enrolled), operand and operator BCD ids
+            byte[] dlBytes = { 3, 0, 0, 12, 0, 0, 0, 1, 0, 0, 0, 0, 0x42, 0, 0, 0, 0, 0x07 };
             var dl2 = new ELDENIA_DATALOG();
             new CEldeniaDatalog(dl2).FromBinaryArray(dlBytes);
             Assert.Equal(12, dl2.pTimestamp.hour);
@@ -128,13 +123,8 @@ namespace NORDEVEX.Tests
             Assert.Equal(9, pushed.tID);
             Assert.Equal(ELDENIA_DATALOG_FORMAT.ELDENIA_DLF_USER_ENROLLED, pushed.format);
             Assert.Equal("0000000042", pushed.pOperand.GetID());
-            dl.format = ELDENIA_DATALOG_FORMAT.ELDENIA_DLF_EXT_DATALOGS;
-            dl.coldBoot = 1;
-            dl.lockSetupChanged = 1;
-            dl.bootStatus = 0x5A;
-            fixed (byte* p = dlBytes)
-                new CEldeniaDatalog(dl).ToBinary(p);
-            Assert.Equal(new byte[] { 0x00, 0x08, 0x04, 0x00 }, dlBytes.Skip(8).Take(4).ToArray());
+            // format 30 (extended): event bits 11 (cold boot) and 18 (lock setup changed), reset cause, boot status
+            dlBytes = new byte[] { 3, 0, 0, 12, 0, 0, 0, 30, 0x00, 0x08, 0x04, 0x00, 0, 0, 0, 0, 0x5A, 0 };
             new CEldeniaDatalog(dl2).FromBinaryArray(dlBytes);
             Assert.Equal(1, dl2.coldBoot);
             Assert.Equal(1, dl2.lockSetupChanged);

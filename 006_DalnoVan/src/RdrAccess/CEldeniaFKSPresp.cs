@@ -41,10 +41,6 @@ namespace DalnoVan.RdrAccess
 		} // CEldeniaCalibrationData
 
 		/// <summary>
-		/// Returns an empty wrapper whose payload is null; fill it before calling members that read
-		/// s.
-		/// </summary>
-		/// <summary>
 		/// exposure, row, col: three little-endian words.
 		/// </summary>
 		public override unsafe int FromBinary(byte* p0)
@@ -62,6 +58,10 @@ namespace DalnoVan.RdrAccess
 			return 1;
 		}
 
+		/// <summary>
+		/// Returns an empty wrapper whose payload is null; fill it before calling members that read
+		/// s.
+		/// </summary>
 		public static CEldeniaCalibrationData GetNewInstance() {
 			return new CEldeniaCalibrationData(null);
 		}

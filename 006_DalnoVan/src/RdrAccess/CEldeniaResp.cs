@@ -570,26 +570,8 @@ namespace DalnoVan.RdrAccess
 		}
 
 		/// <summary>
-		/// The event flags as bits 0 to 18, in declared order.
+		/// The event flags from bits 0 to 18, in declared order.
 		/// </summary>
-		private uint EventMask()
-		{
-			int[] flags = { s.languageChanged, s.dateFormatChanged, s.linePowerLost, s.linePowerRestored,
-				s.switchedToDaylightSavings, s.switchedFromDaylightSavings, s.unitWasReset, s.forcedColdBoot,
-				s.forcedWarmBoot, s.forcedReboot, s.warmBoot, s.coldBoot, s.auxIn1Asserted, s.auxIn2Asserted,
-				s.globalRestrictionsTurnedOn, s.globalRestrictionsTurnedOff, s.userDatabaseSaved,
-				s.userDatabaseRestored, s.lockSetupChanged };
-			uint mask = 0;
-			for (int i = 0; i < flags.Length; i++)
-			{
-				if (flags[i] != 0)
-				{
-					mask |= 1u << i;
-				}
-			}
-			return mask;
-		}
-
 		private void SetEvents(uint m)
 		{
 			s.languageChanged = (int) (m & 1);
@@ -655,51 +637,6 @@ namespace DalnoVan.RdrAccess
 				default:
 					this.Get(s.pRawData1.pBCD, 5);
 					this.Get(s.pRawData2.pBCD, 5);
-					break;
-			}
-			return 1;
-		}
-
-		public override unsafe int ToBinary(byte* b)
-		{
-			this.Init(b);
-			if (s == null)
-			{
-				this.Skip(18);
-				return 1;
-			}
-			this.Put(s.address);
-			this.Put(s.pTimestamp);
-			this.Put((byte) s.format);
-			switch (UnionKind(s.format))
-			{
-				case 1:
-					this.Put(s.pOperand.pBCD, 5);
-					this.Put(s.pOperator.pBCD, 5);
-					break;
-				case 2:
-					this.Put(s.pOperand.pBCD, 5);
-					this.Put(s.taCode);
-					this.Put(s.taCode == (byte) ELDENIA_DATALOG_DATA_TYPE.ELDENIA_DATA_DEPARTMENT ? s.pDepartment.pBCD : s.pMenuData.pBCD, 4);
-					break;
-				case 3:
-					this.Put(s.pOperand.pBCD, 5);
-					this.Put(s.newThreshold);
-					this.Skip(3);
-					break;
-				case 4:
-					this.Put(s.bitNumber);
-					this.Skip(9);
-					break;
-				case 5:
-					this.Put(this.EventMask());
-					this.Put(s.pResetCause.pBCD, 4);
-					this.Put(s.bootStatus);
-					this.Skip(1);
-					break;
-				default:
-					this.Put(s.pRawData1.pBCD, 5);
-					this.Put(s.pRawData2.pBCD, 5);
 					break;
 			}
 			return 1;

@@ -17,11 +17,8 @@ namespace DalnoVan.RdrAccess
         /// <summary>
         /// sLen is the payload length of the reply; a reply is one fragment of one.
         /// </summary>
-        protected CEldeniaRspData(ushort sLen)
+        protected CEldeniaRspData(ushort sLen) : base(sLen)
         {
-            this.len = sLen;
-            this.mTotalFragments = 1;
-            this.mFragmentNum = 1;
         }
 
         protected CEldeniaRspData() : this(0)
