@@ -137,7 +137,7 @@ namespace NORDEVEX.Tests
         }
 
         [Fact]
-        public void CardFormatsAndSmartCardKeysAreAccepted()
+        public void CardFormatsSmartCardKeysAndMifareMad()
         {
             var fmt = new ELDENIA_FK_WIEGAND_FORMAT { formatNum = 256, bitCount = 26 };
             Assert.Equal(1, rdr.CmdPutCardFormat(fmt));
@@ -155,6 +155,14 @@ namespace NORDEVEX.Tests
             var keys = dev.Unit(1).SmartCardKeys;
             Assert.Equal(new byte[] { 2, 0, 0, 0, 0, 0, 0, 0, 0x77 }, keys[0x47]);
             Assert.Equal(4, keys.Count);
+
+            var mad = new CEldeniaRawData(CEldeniaRawData.ELDENIA_FK_LEN_MIFARE_MAD_SECTOR, CEldeniaRawData.ELDENIA_FK_LEN_MIFARE_MAD_SECTOR);
+            for (int i = 0; i < CEldeniaRawData.ELDENIA_FK_LEN_MIFARE_MAD_SECTOR; i++) mad.SetData(i, (byte)(i * 3));
+            Assert.Equal(1, rdr.CmdMifareStdScanMad(5));
+            Assert.Equal(1, rdr.CmdMifareStdPutMad(mad));
+            var back = new CEldeniaRawData(CEldeniaRawData.ELDENIA_FK_LEN_MIFARE_MAD_SECTOR, 0);
+            Assert.Equal(1, rdr.CmdMifareStdGetMad(back));
+            Assert.Equal(mad.GetDataAsByteArray(CEldeniaRawData.ELDENIA_FK_LEN_MIFARE_MAD_SECTOR), back.GetRespDataAsByteArray());
         }
 
         [Fact]
