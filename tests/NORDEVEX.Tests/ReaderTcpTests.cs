@@ -252,7 +252,10 @@ namespace NORDEVEX.Tests
             msg.pMsg.Set("Hello");
             Assert.Equal(1, rdr.CmdPutDisplayMessage(msg));
             Assert.Equal(1, rdr.CmdAddUserMessage("1001", "See HR"));
+            Assert.Equal(1, rdr.CmdAddUserMessage("1002", "Call home"));
             Assert.Equal(1, rdr.CmdRemoveUserMessages("1001"));
+            Assert.Equal(1, rdr.CmdClearAllUserMessages());
+            Assert.Equal(0, rdr.CmdRemoveUserMessages("1002"));          // cleared: none left for 1002
             var sent = dev.Unit(1).Accepted.Select(a => a[0]).ToArray();
             Assert.Equal(new byte[] { 0x4F, 0x23, 0x62, 0x50 }, sent);
             Assert.Equal(new byte[] { 0x4F, 0x01 }, dev.Unit(1).Accepted[0]);
