@@ -90,10 +90,5 @@ namespace DalnoVan.RdrAccess
         {
             return waitEvents[1].WaitOne(0);
         }
-
-        protected uint GetActionTimeout()
-        {
-            return actionTimeout;
-        }
     }
 }

@@ -248,11 +248,6 @@ namespace DalnoVan.RdrAccess
             }
         }
 
-        public static int connect(uint s, sockaddr_in* name, int namelen)
-        {
-            return connect(s, name, namelen, 0);
-        }
-
         public static int setsockopt(uint s, int level, int optname, int value)
         {
             Socket sock = FindHandle<Socket>(s);
@@ -583,17 +578,6 @@ namespace DalnoVan.RdrAccess
                 }
             }
 
-            public void Discard()
-            {
-                if (port != null)
-                {
-                    port.DiscardInBuffer();
-                    port.DiscardOutBuffer();
-                }
-                lock (input)
-                    input.Clear();
-            }
-
             public void Dispose()
             {
                 if (port != null)
@@ -690,20 +674,12 @@ namespace DalnoVan.RdrAccess
             return 1;
         }
 
-        public static int PurgeComm(IntPtr hFile)
-        {
-            SerialLink port = FindHandle<SerialLink>((uint)hFile.ToInt64());
-            if (port == null)
-                return 0;
-            port.Discard();
-            return 1;
-        }
-
         // ---- TAPI stand-in ----
 
         public const uint LINEERR_INVALAPPHANDLE = 0x80000015;
         public const uint LINEERR_BADDEVICEID = 0x80000002;
         public const uint LINEERR_INVALLINEHANDLE = 0x8000002B;
+        public const uint LINEERR_RESOURCEUNAVAIL = 0x80000047;
 
         private sealed class LineApp
         {
@@ -717,7 +693,7 @@ namespace DalnoVan.RdrAccess
         }
 
         /// <summary>The modems named in READER_MODEMS (separated by ';').</summary>
-        public static string[] TapiModemNames()
+        private static string[] TapiModemNames()
         {
             string s = Environment.GetEnvironmentVariable("READER_MODEMS");
             if (string.IsNullOrEmpty(s))
@@ -774,6 +750,21 @@ namespace DalnoVan.RdrAccess
             return 0;
         }
 
+        /// <summary>A modem's line is open once at a time (its port is taken while open).</summary>
+        private static bool LineIsOpen(uint deviceID)
+        {
+            lock (handleLock)
+            {
+                foreach (object o in handleTable.Values)
+                {
+                    Line line = o as Line;
+                    if (line != null && line.deviceID == deviceID)
+                        return true;
+                }
+            }
+            return false;
+        }
+
         public static uint lineClose(uint hLine)
         {
             return RemoveHandle(hLine) is Line ? 0 : LINEERR_INVALLINEHANDLE;
@@ -788,26 +779,6 @@ namespace DalnoVan.RdrAccess
         public static uint lineShutdown(uint hLineApp)
         {
             return RemoveHandle(hLineApp) is LineApp ? 0 : LINEERR_INVALAPPHANDLE;
-        }
-    }
-
-    public static unsafe partial class Module1
-    {
-        public const uint LINEERR_RESOURCEUNAVAIL = 0x80000047;
-
-        /// <summary>A modem's line is open once at a time (its port is taken while open).</summary>
-        private static bool LineIsOpen(uint deviceID)
-        {
-            lock (handleLock)
-            {
-                foreach (object o in handleTable.Values)
-                {
-                    Line line = o as Line;
-                    if (line != null && line.deviceID == deviceID)
-                        return true;
-                }
-            }
-            return false;
         }
     }
 }

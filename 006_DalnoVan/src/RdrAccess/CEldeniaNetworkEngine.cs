@@ -75,15 +75,6 @@ namespace DalnoVan.RdrAccess
             return LibRunCommand((byte)type, cmd, rspData);
         }
 
-        /// <summary>The frame the last LibSendCommand built, as sent on the wire.</summary>
-        public unsafe byte[] LibGetOutFrame()
-        {
-            byte[] frame = new byte[m_outLen];
-            for (int i = 0; i < frame.Length; i++)
-                frame[i] = m_outBuf[i];
-            return frame;
-        }
-
         private ELDENIA_WAIT_RESULT LibRunCommand(byte type, CEldeniaCmdData cmd, CEldeniaRspData rspData)
         {
             currentCommandType = type;

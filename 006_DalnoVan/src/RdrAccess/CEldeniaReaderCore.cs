@@ -58,8 +58,7 @@ namespace DalnoVan.RdrAccess
         /// <summary>Reads one byte within the com handle's receive timeout: 1 when one came.</summary>
         protected unsafe int LibRxByte(CEldeniaComHandle spCom, byte* b)
         {
-            spCom.RxBuf(b, 1);
-            return spCom.LibGetRxCount() == 1 ? 1 : 0;
+            return spCom.RxByte(b) == 1 ? 1 : 0;
         }
 
         protected unsafe void LibStoreInByte(byte b)

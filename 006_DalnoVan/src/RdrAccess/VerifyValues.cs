@@ -62,7 +62,7 @@ namespace DalnoVan.RdrAccess
             long v = 0;
             foreach (char c in s)
             {
-                if (c < '0' || c > '9' || v > long.MaxValue / 10 - 9)
+                if (c < '0' || c > '9')
                     return long.MaxValue;
                 v = v * 10 + (c - '0');
             }
