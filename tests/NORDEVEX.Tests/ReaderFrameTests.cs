@@ -78,6 +78,25 @@ namespace NORDEVEX.Tests
         }
     }
 
+    /// <summary>A link on which each transmitted frame is answered by the next scripted reply.</summary>
+    internal class ScriptCom : LoopCom
+    {
+        private readonly Queue<byte[]> script = new Queue<byte[]>();
+
+        public ScriptCom(params byte[][] replies)
+        {
+            foreach (byte[] r in replies)
+                script.Enqueue(r);
+        }
+
+        public override unsafe int TxBuf(byte* data, uint len)
+        {
+            if (script.Count > 0)
+                Reply(script.Dequeue());
+            return base.TxBuf(data, len);
+        }
+    }
+
     // The FCS kind (GlobalVar.ix) is one global: tests that run reader commands share this collection.
     [Collection("ReaderFcsMode")]
     public class ReaderFrameTests
@@ -222,6 +241,21 @@ namespace NORDEVEX.Tests
             Assert.Equal(0, rdr.CmdGetStatus(st));
             Assert.Equal(ELDENIA_ERROR.ELDENIA_ERROR_RXTIMEOUT, rdr.GetError());
             Assert.Equal(2 * 8, com.TakeSent().Length);
+        }
+
+        [Fact]
+        public void HandCommand_RetryAfterDamagedReplySucceeds()
+        {
+            GlobalVar.ix = 0;
+            byte[] bad = HandFrame(4, 0x30, new byte[] { 0, 0x10, 0 }, false);
+            bad[bad.Length - 2] ^= 0x01;
+            var com = new ScriptCom(bad, HandFrame(4, 0x30, new byte[] { 0, 0x10, 0 }, false));
+            var rdr = new CEldeniaHandReader(com, 4);
+            var st = new ELDENIA_STATUS();
+            Assert.Equal(1, rdr.CmdGetStatus(st));
+            Assert.Equal(ELDENIA_ERROR.ELDENIA_ERROR_NONE, rdr.GetError());
+            Assert.Equal(0x10, st.sysStat1);
+            Assert.Equal(1, rdr.GetNetwork().GetRetransCount());
         }
 
         [Fact]

@@ -142,6 +142,8 @@ namespace DalnoVan.RdrAccess
                     break;
                 retransCount++;
                 com.PurgeRx();
+                // The retry starts clean: a reply it gets is not failed by the try before.
+                owner.ClearError();
             }
             SetLastCommandTicks((int)(owner.times.rxEndTick - owner.times.txBeginTick));
             StopWaiting(wr);
