@@ -482,6 +482,7 @@ namespace DalnoVan.RdrAccess
         {
             private readonly SerialPort port;
             private readonly System.IO.FileStream file;
+            private readonly System.IO.FileStream output;
             private readonly Queue<byte> input = new Queue<byte>();
             private bool closed;
             public int ReadTimeout = 1000;
@@ -493,7 +494,10 @@ namespace DalnoVan.RdrAccess
 
             public SerialLink(string path)
             {
-                file = new System.IO.FileStream(path, System.IO.FileMode.Open, System.IO.FileAccess.ReadWrite, System.IO.FileShare.ReadWrite, 1);
+                // One stream for each direction: a FileStream's one buffer would hand bytes being
+                // written to the reading thread as if they had come in.
+                file = new System.IO.FileStream(path, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite, 1);
+                output = new System.IO.FileStream(path, System.IO.FileMode.Open, System.IO.FileAccess.Write, System.IO.FileShare.ReadWrite, 1);
                 Thread t = new Thread(ReadLoop);
                 t.IsBackground = true;
                 t.Start();
@@ -565,8 +569,8 @@ namespace DalnoVan.RdrAccess
                     port.Write(buf, offset, count);
                     return;
                 }
-                file.Write(buf, offset, count);
-                file.Flush();
+                output.Write(buf, offset, count);
+                output.Flush();
             }
 
             public bool RtsEnable
@@ -583,7 +587,10 @@ namespace DalnoVan.RdrAccess
                 if (port != null)
                     port.Close();
                 else
+                {
+                    output.Dispose();
                     file.Dispose();
+                }
             }
         }
 
