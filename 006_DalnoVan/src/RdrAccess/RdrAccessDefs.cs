@@ -148,7 +148,7 @@ namespace DalnoVan.RdrAccess
                 throw new CEldeniaErrorBase(CEldeniaErrorBase.CANT_VERIFY_DATA);
         }
 
-        /// <summary>Bell duration in seconds, at most 99 (0: no bell).</summary>
+        /// <summary>Bell duration in seconds 0..99.</summary>
         public static void nk(byte dur)
         {
             if (dur > 99)
