@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Net;
@@ -157,6 +158,23 @@ namespace NORDEVEX.Tests
             Assert.Equal(1, rdr.CmdGetDatalog(log));
             Assert.Equal(ELDENIA_DATALOG_FORMAT.ELDENIA_DLF_USER_REMOVED, log.format);
             Assert.Equal(0, rdr.CmdSetDatalogIndex(new ELDENIA_SET_DATALOG_INDEX { head = 9 }));
+        }
+
+        [Fact]
+        public void GeneratedLogRecordsCarryTheirIdsAndTimestampSteps()
+        {
+            Assert.Equal(1, rdr.CmdPutUserRecord(User("501", 1)));
+            var start = new ELDENIA_DATALOG { pTimestamp = new ELDENIA_TIME_DATE { year = 24, month = 5, day = 31, hour = 23, minute = 59 } };
+            Assert.Equal(1, rdr.CmdGenerateLogRecords(start, 90, 500, 2));
+
+            var log = new ELDENIA_DATALOG();
+            var seen = new List<string>();
+            while (rdr.CmdGetDatalog(log) == 1 && log.format != ELDENIA_DATALOG_FORMAT.ELDENIA_DLF_BUFFER_EMPTY)
+                seen.Add($"{log.format} {log.pTimestamp.day}/{log.pTimestamp.month} {log.pTimestamp.hour}:{log.pTimestamp.minute}"
+                         + (log.pOperand.IsValid() ? " " + log.pOperand.GetID(true) : ""));
+            Assert.Equal(new[] { "ELDENIA_DLF_USER_ENROLLED", "ELDENIA_DLF_TIME_AND_DATE_SET", "ELDENIA_DLF_IDENTITY_UNKNOWN 31/5 23:59 500",
+                                 "ELDENIA_DLF_TIME_AND_DATE_SET", "ELDENIA_DLF_IDENTITY_VERIFIED 1/6 0:0 501" },
+                         seen.Select(l => l.StartsWith("ELDENIA_DLF_USER_ENROLLED") || l.StartsWith("ELDENIA_DLF_TIME") ? l.Split(' ')[0] : l));
         }
 
         [Fact]
