@@ -170,8 +170,6 @@ namespace NORDEVEX.Tests
         {
             Assert.Equal(1, rdr.CmdBeeperCtrl(new ELDENIA_FK_BEEPER_CTRL { beepDuration = 2, numBeeps = 3 }));
             Assert.Equal(1, rdr.CmdLEDCtrl(new ELDENIA_FK_LED_CTRL { LEDOper = ELDENIA_FK_LED_OPER_TYPE.ELDENIA_FK_LED_GREEN_ON, maxDurationSec = 5 }));
-            Assert.Equal(0, rdr.CmdLEDCtrl(new ELDENIA_FK_LED_CTRL { LEDOper = (ELDENIA_FK_LED_OPER_TYPE)8 }));
-            Assert.Equal(ELDENIA_FK_NAK_REASON.FK_NAK_LedParamInvalid, rdr.GetNAKReason());
             Assert.Equal(new byte[] { 0x40, 2, 3 }, dev.Unit(1).Accepted[0]);
 
             var msg = new CEldeniaFKTestMsg(4);

@@ -178,13 +178,26 @@ namespace NORDEVEX.Tests
         }
 
         [Fact]
-        public void BellScheduleNeedsItsAnnouncement()
+        public void BellScheduleOutOfRangeIsRefusedBeforeItIsSent()
         {
             var bells = new ELDENIA_BELL_SCHEDULE_TABLE();
-            bells.bell[0].hour = 12; bells.bell[0].min = 30; bells.bell[0].dur = 5; bells.bell[0].dowMask = 0x3E;
-            Assert.Equal(0, rdr.CmdPutBellSchedule(bells));
+            bells.bell[0].hour = 12; bells.bell[0].min = 75; bells.bell[0].dur = 150; bells.bell[0].dowMask = 0x3E;
             Assert.Equal(1, rdr.CmdNextMessageIsBellScheduleTable());
+            Assert.Equal(0, rdr.CmdPutBellSchedule(bells));
+            Assert.Equal(ELDENIA_ERROR.ELDENIA_ERROR_VERIFY, rdr.GetError());
+            Assert.Equal(0, dev.Unit(1).Bells[0]);
+            bells.bell[0].min = 30; bells.bell[0].dur = 5;
             Assert.Equal(1, rdr.CmdPutBellSchedule(bells));
+            Assert.Equal(new byte[] { 30, 12, 5, 0x3E }, dev.Unit(1).Bells.Take(4));
+        }
+
+        [Fact]
+        public void FailedCommandThrowsWhenExceptionsAreSet()
+        {
+            Assert.Equal(0, rdr.SetExceptions(1));
+            var e = Assert.Throws<CEldeniaErrorBase>(() => rdr.CmdGetUser("9999", new ELDENIA_USER_RECORD()));
+            Assert.Equal(ELDENIA_ERROR.ELDENIA_ERROR_RESPONSE, e.GetError());
+            Assert.Equal(1, rdr.CmdGetStatus(new ELDENIA_STATUS()));
         }
 
         [Fact]
@@ -294,6 +307,17 @@ namespace NORDEVEX.Tests
             Assert.Equal(1u, ownNet.GetNetwork().GetNumUnits());
             Assert.Equal(0, dev.Unit(1).UserCount);
             Assert.Equal(1, dev.Unit(2).UserCount);
+        }
+
+        [Fact]
+        public void FingerAndHandReaderShareOneNetwork()
+        {
+            var finger = new CEldeniaFingerReader(net, 2);
+            Assert.Equal(2u, net.GetNumUnits());
+            Assert.Equal(1, finger.CmdGetStatus(new ELDENIA_FK_STATUS()));
+            Assert.Equal(1, rdr.CmdGetStatus(new ELDENIA_STATUS()));
+            net.Detach(finger);
+            Assert.Equal(1u, net.GetNumUnits());
         }
 
         [Fact]

@@ -39,7 +39,7 @@ namespace DalnoVan.RdrAccess
         /// Checks each of the 100 bell entries in turn, passing its minute, hour and duration to
         /// the Rdrdef checks.
         /// </summary>
-        public void Verify()
+        public override void Verify()
         {
             int i = 0;
             do

@@ -79,6 +79,11 @@ namespace DalnoVan.RdrAccess
             return 0;
         }
 
+        /// <summary>Range checks of the data before it is sent: throws CANT_VERIFY_DATA.</summary>
+        public virtual void Verify()
+        {
+        }
+
         /// <summary>
         /// Writes little-endian, so 0x12345678 becomes the bytes 78 56 34 12.
         /// </summary>

@@ -42,7 +42,7 @@ namespace DalnoVan.RdrAccess
         /// <summary>
         /// Performs no checks.
         /// </summary>
-        public void Verify()
+        public override void Verify()
         {
         }
     }

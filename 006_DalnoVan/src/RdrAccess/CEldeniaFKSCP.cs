@@ -35,7 +35,7 @@ namespace DalnoVan.RdrAccess
 			return 1;
 		}
 
-		public void Verify()
+		public override void Verify()
 		{
 			// Beep duration must lie in 0 to 30000 inclusive; 30000 passes and 30001 throws.
 			if (s.beepDuration < 0 || s.beepDuration > 30000)
@@ -88,7 +88,7 @@ namespace DalnoVan.RdrAccess
 			return 1;
 		}
 
-		public void Verify()
+		public override void Verify()
 		{
 			// Flash rate units must be exactly centiseconds or seconds; every other byte value is
 			// rejected.
@@ -147,7 +147,7 @@ namespace DalnoVan.RdrAccess
 			return 1;
 		}
 
-		public void Verify()
+		public override void Verify()
 		{
 		} // Verify
 
@@ -193,7 +193,7 @@ namespace DalnoVan.RdrAccess
 			return 1;
 		}
 
-		public void Verify()
+		public override void Verify()
 		{
 			// The iClass key designator may not exceed ELDENIA_LAST_IC_KEY.
 			if (s.keyDesignator > (byte) ELDENIA_CONST.ELDENIA_LAST_IC_KEY)
@@ -245,7 +245,7 @@ namespace DalnoVan.RdrAccess
 			return 1;
 		}
 
-		public void Verify()
+		public override void Verify()
 		{
 			// The DESFire key designator may not exceed ELDENIA_FK_LAST_DF_KEY.
 			if (s.keyDesignator > (byte) ELDENIA_CONST.ELDENIA_FK_LAST_DF_KEY)
@@ -297,7 +297,7 @@ namespace DalnoVan.RdrAccess
 			return 1;
 		}
 
-		public void Verify()
+		public override void Verify()
 		{
 			// The Mifare key designator may not exceed ELDENIA_FK_LAST_MF_KEY.
 			if (s.keyDesignator > (byte) ELDENIA_CONST.ELDENIA_FK_LAST_MF_KEY)
@@ -349,7 +349,7 @@ namespace DalnoVan.RdrAccess
 			return 1;
 		}
 
-		public void Verify()
+		public override void Verify()
 		{
 			// The enable field acts as an update type and is bounded by ELDENIA_LAST_SC_UPDATE_TYPE.
 			if (s.enable > (byte) ELDENIA_CONST.ELDENIA_LAST_SC_UPDATE_TYPE)

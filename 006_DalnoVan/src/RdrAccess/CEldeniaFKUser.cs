@@ -79,7 +79,7 @@ namespace DalnoVan.RdrAccess
             GC.SuppressFinalize(this);
         }
 
-        public void Verify()
+        public override void Verify()
         {
             eldenia_custom.EldeniaCustom.os(this.mUser.pUserHeader.pID);
         }

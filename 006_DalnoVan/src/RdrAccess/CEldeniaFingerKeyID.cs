@@ -39,7 +39,7 @@ namespace DalnoVan.RdrAccess
 			return 1;
 		}
 
-		public void Verify()
+		public override void Verify()
 		{
 			// Only an upper bound is checked here, so a null s throws on access rather than being
 			// treated as empty.

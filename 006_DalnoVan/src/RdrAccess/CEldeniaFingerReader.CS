@@ -55,6 +55,7 @@ namespace DalnoVan.RdrAccess
 			try
 			{
 				this.Init();
+				net.Attach(this);
 				flag = true;
 			}
 			finally

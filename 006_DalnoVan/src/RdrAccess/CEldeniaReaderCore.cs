@@ -71,11 +71,30 @@ namespace DalnoVan.RdrAccess
 
         /// <summary>
         /// One command on the network: acquire it, build and send the frame, wait for the payload
-        /// to scan the reply through LibScanResponse, release. 1 = ok; GetError() tells why not.
+        /// to scan the reply through LibScanResponse, release. 1 = ok; GetError() tells why not,
+        /// or, with SetExceptions set, a CEldeniaErrorBase carrying that error is thrown.
         /// </summary>
         protected int LibDoCommand(int type, bool finger, CEldeniaCmdData cmd, CEldeniaRspData rsp)
         {
+            int rc = LibTryCommand(type, finger, cmd, rsp);
+            if (rc == 0 && exceptions != 0)
+                throw new CEldeniaErrorBase(this);
+            return rc;
+        }
+
+        /// <summary>LibDoCommand without the exceptions setting; the command data is verified first.</summary>
+        private int LibTryCommand(int type, bool finger, CEldeniaCmdData cmd, CEldeniaRspData rsp)
+        {
             ClearError();
+            try
+            {
+                if (cmd != null && (finger ? CEldeniaGlobals.fkVerifications : CEldeniaGlobals.verifications) != 0)
+                    cmd.Verify();
+            }
+            catch (CEldeniaErrorBase e)
+            {
+                return _SetError(GetType().Name, 0, e.GetError(), (int)e.GetErrorCode());
+            }
             CEldeniaNetwork n = net;
             if (n == null || n.IsConnected() == 0)
             {

@@ -56,7 +56,7 @@ namespace DalnoVan.RdrAccess
 			}
 		} // CEldeniaStatus
 
-		public void Verify()
+		public override void Verify()
 		{
 		} // Verify
 
@@ -168,7 +168,7 @@ namespace DalnoVan.RdrAccess
 			}
 		} // CEldeniaPDatalog
 
-		public void Verify()
+		public override void Verify()
 		{
 		} // Verify
 
@@ -282,7 +282,7 @@ namespace DalnoVan.RdrAccess
 			}
 		} // CEldeniaPStatus
 
-		public void Verify()
+		public override void Verify()
 		{
 		} // Verify
 
@@ -360,7 +360,7 @@ namespace DalnoVan.RdrAccess
 			}
 		} // CEldeniaCaret
 
-		public void Verify()
+		public override void Verify()
 		{
 		} // Verify
 
@@ -448,7 +448,7 @@ namespace DalnoVan.RdrAccess
 			}
 		} // CEldeniaGetDatalogIndex
 
-		public void Verify()
+		public override void Verify()
 		{
 		} // Verify
 
@@ -526,7 +526,7 @@ namespace DalnoVan.RdrAccess
 			}
 		} // CEldeniaDatalog
 
-		public void Verify()
+		public override void Verify()
 		{
 		} // Verify
 
@@ -703,7 +703,7 @@ namespace DalnoVan.RdrAccess
 			}
 		} // CEldeniaExtSetup
 
-		public void Verify()
+		public override void Verify()
 		{
 			// Both auxiliary output times are limited to 0 to 9999, matching the four-digit limit
 			// the setup times use.
@@ -932,7 +932,7 @@ namespace DalnoVan.RdrAccess
 		/// Each of the five passwords is limited to six decimal digits, 0 to 999999; the FK setup
 		/// allows eight digits instead.
 		/// </summary>
-		public void Verify()
+		public override void Verify()
 		{
 			// The index runs from 0 to 4, so the passwords array must hold at least five entries
 			// or an index exception is thrown.
@@ -1226,7 +1226,7 @@ namespace DalnoVan.RdrAccess
 			}
 		} // CEldeniaTimeZoneTable
 
-		public void Verify()
+		public override void Verify()
 		{
 			// Checks 60 time zones with 4 intervals each, so the arrays must hold at least that
 			// many or an index exception is thrown.
@@ -1355,7 +1355,7 @@ namespace DalnoVan.RdrAccess
 			}
 		} // CEldeniaUserRecord
 
-		public void Verify()
+		public override void Verify()
 		{
 			// The user ID is limited to six decimal digits, the same bound the ID-and-UDF classes
 			// use.
@@ -1473,7 +1473,7 @@ namespace DalnoVan.RdrAccess
 			}
 		} // CEldeniaSetDatalogIndex
 
-		public void Verify()
+		public override void Verify()
 		{
 		} // Verify
 
@@ -1553,7 +1553,7 @@ namespace DalnoVan.RdrAccess
 			}
 		} // CEldeniaPushHostInfo
 
-		public void Verify()
+		public override void Verify()
 		{
 		} // Verify
 
@@ -1662,7 +1662,7 @@ namespace DalnoVan.RdrAccess
 			}
 		} // CEldeniaTimeDate
 
-		public void Verify()
+		public override void Verify()
 		{
 			// Only the time fields are checked; the date fields are passed through unchecked.
 			if (s.hour > 23)
@@ -1759,7 +1759,7 @@ namespace DalnoVan.RdrAccess
 			}
 		} // CEldeniaFKReaderInfo
 
-		public void Verify()
+		public override void Verify()
 		{
 		} // Verify
 
@@ -1861,7 +1861,7 @@ namespace DalnoVan.RdrAccess
 			}
 		} // CEldeniaReaderInfo
 
-		public void Verify()
+		public override void Verify()
 		{
 		} // Verify
 
@@ -1956,7 +1956,7 @@ namespace DalnoVan.RdrAccess
 			}
 		} // CEldeniaFKSetup
 
-		public void Verify()
+		public override void Verify()
 		{
 			// FK setup passwords may have up to eight decimal digits, 0 to 99999999, two digits
 			// more than in the plain setup.
@@ -2318,7 +2318,7 @@ namespace DalnoVan.RdrAccess
 			}
 		} // CEldeniaFKWiegandFormat
 
-		public void Verify()
+		public override void Verify()
 		{
 		} // Verify
 

@@ -37,7 +37,7 @@ namespace DalnoVan.RdrAccess
 			}
 		} // CEldeniaUserDataField
 
-		public void Verify()
+		public override void Verify()
 		{
 		} // Verify
 
@@ -101,7 +101,7 @@ namespace DalnoVan.RdrAccess
 			}
 		} // CEldeniaExtUserData
 
-		public void Verify()
+		public override void Verify()
 		{
 		} // Verify
 
@@ -200,7 +200,7 @@ namespace DalnoVan.RdrAccess
 			}
 		} // CEldeniaExtUserRecord
 
-		public void Verify()
+		public override void Verify()
 		{
 			// Checks the three time intervals of the extended data; each hour must be 0 to 23 and
 			// each minute 0 to 59.
@@ -309,7 +309,7 @@ namespace DalnoVan.RdrAccess
 		/// This Verify hides the base one and checks only the ID, which must not exceed six decimal
 		/// digits.
 		/// </summary>
-		public void Verify()
+		public override void Verify()
 		{
 			if (mpID > 999999L)
 			{
@@ -370,7 +370,7 @@ namespace DalnoVan.RdrAccess
 			return 1;
 		}
 
-		public void Verify()
+		public override void Verify()
 		{
 			if (mpID > 999999L)
 			{

@@ -27,7 +27,7 @@ namespace DalnoVan.RdrAccess
         /// <summary>
         /// Performs no checks.
         /// </summary>
-        public void Verify()
+        public override void Verify()
         {
         }
     }

@@ -39,7 +39,7 @@ namespace DalnoVan.RdrAccess
         ELDENIA_NUM_TRIES_3 = 3,
         ELDENIA_FK_NUM_TRIES_3 = 3,
         ELDENIA_MIXED_SERIAL_MODE = 2,
-        ELDENIA_HIGH_TH = 255,
+        ELDENIA_HIGH_TH = 0xFFFF,
         ELDENIA_DURESS_CHAR_MAX_CHAR = 9,
         ELDENIA_FK_LAST_2ND_M = 2,
         ELDENIA_FK_LAST_COMM = 3,
