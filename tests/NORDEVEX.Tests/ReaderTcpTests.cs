@@ -121,6 +121,8 @@ namespace NORDEVEX.Tests
             var udf = new ELDENIA_UDF();
             udf.pData[0] = 0x55;
             Assert.Equal(1, rdr.CmdSetUserDataField("1002", udf));
+            Assert.Equal(1, rdr.CmdGetExtUser("1002", xr));
+            Assert.Equal(0x55, xr.pXUD.pUDF.pData[0]);
             Assert.Equal(0, rdr.CmdSetUserDataField("9999", udf));   // no such user: FAILED_CMD
 
             Assert.Equal(1, rdr.CmdRemoveUser("1001"));
@@ -219,14 +221,18 @@ namespace NORDEVEX.Tests
         [Fact]
         public void SetupAndExtendedSetupRoundTrip()
         {
+            var unit2 = new CEldeniaHandReader(net, 2);
             var s = new ELDENIA_SETUP_DATA();
-            Assert.Equal(1, rdr.CmdGetSetup(s));
+            Assert.Equal(1, unit2.CmdGetSetup(s));
+            Assert.Equal(2, s.readerAddress);
             s.threshold = 150;
-            s.readerAddress = 1;
-            Assert.Equal(1, rdr.CmdPutSetup(s));
+            Assert.Equal(1, unit2.CmdPutSetup(s));
+            s.readerAddress = 3;                                        // readdressed: the unit answers at 3
+            Assert.Equal(1, unit2.CmdPutSetup(s));
             var s2 = new ELDENIA_SETUP_DATA();
-            Assert.Equal(1, rdr.CmdGetSetup(s2));
+            Assert.Equal(1, unit2.CmdGetSetup(s2));
             Assert.Equal(150, s2.threshold);
+            Assert.Equal(3, s2.readerAddress);
 
             var x = new ELDENIA_EXT_SETUP_DATA();
             Assert.Equal(1, rdr.CmdGetExtSetup(x));
@@ -271,6 +277,31 @@ namespace NORDEVEX.Tests
             Assert.Equal(1, rdr.CmdGetDataBank(0, back));
             Assert.Equal(2, back.CurrentBasicUserCount());
             Assert.Equal("31", back.GetBasicUserAt(0).pID.GetID(true));
+
+            var bank1 = new CEldeniaDataBank();
+            bank1.SetReaderFamily(ELDENIA_FAMILY.ELDENIA_FAMILY_HANDKEY);
+            Assert.True(bank1.AppendBasicUser(User("33", 4)));
+            Assert.Equal(1, rdr.CmdPutDataBank(1, bank1));
+            var back1 = new CEldeniaDataBank();
+            back1.SetReaderFamily(ELDENIA_FAMILY.ELDENIA_FAMILY_HANDKEY);
+            Assert.Equal(1, rdr.CmdGetDataBank(1, back1));
+            Assert.Equal("33", back1.GetBasicUserAt(0).pID.GetID(true));
+            Assert.Equal(1, rdr.CmdGetDataBank(0, back));
+            Assert.Equal(2, back.CurrentBasicUserCount());
+        }
+
+        [Fact]
+        public void LedAndOutputCommandsShowInTheStatus()
+        {
+            var st = new ELDENIA_STATUS();
+            Assert.Equal(1, rdr.CmdLEDControl(ELDENIA_LED_CONTROL.ELDENIA_RED_ON));
+            Assert.Equal(1, rdr.CmdOutputControl(ELDENIA_OUTPUT_STATE.ELDENIA_AUX2_ON));
+            Assert.Equal(1, rdr.CmdGetStatus(st));
+            Assert.Equal((0, 1, 0, 1), (st.led1, st.led2, st.aux_out1, st.aux_out2));
+            Assert.Equal(1, rdr.CmdLEDControl(ELDENIA_LED_CONTROL.ELDENIA_GREEN_ON));
+            Assert.Equal(1, rdr.CmdOutputControl(ELDENIA_OUTPUT_STATE.ELDENIA_AUX2_OFF));
+            Assert.Equal(1, rdr.CmdGetStatus(st));
+            Assert.Equal((1, 0, 0, 0), (st.led1, st.led2, st.aux_out1, st.aux_out2));
         }
 
         [Fact]
@@ -307,6 +338,67 @@ namespace NORDEVEX.Tests
             Assert.Equal(1u, ownNet.GetNetwork().GetNumUnits());
             Assert.Equal(0, dev.Unit(1).UserCount);
             Assert.Equal(1, dev.Unit(2).UserCount);
+        }
+
+        [Fact]
+        public unsafe void EnrollAndVerifyScoreTheHandOnTheReader()
+        {
+            var st = new ELDENIA_STATUS();
+            var log = new ELDENIA_DATALOG();
+            Assert.Equal(0, rdr.CmdEnrollUser(ELDENIA_PROMPT.ELDENIA_RIGHT));      // no hand on the reader
+            Assert.Equal(1, rdr.CmdGetDatalog(log));
+            Assert.Equal(ELDENIA_DATALOG_FORMAT.ELDENIA_DLF_NO_HAND_READ, log.format);
+
+            dev.Unit(1).PlaceHand(new byte[] { 10, 20, 30, 40, 50, 60, 70, 80, 90 });
+            Assert.Equal(1, rdr.CmdGetStatus(st));
+            Assert.Equal(1, st.h_read);
+            Assert.Equal(1, rdr.CmdEnrollUser(ELDENIA_PROMPT.ELDENIA_RIGHT));
+            var last = new ELDENIA_LAST_TEMPLATE();
+            Assert.Equal(1, rdr.CmdGetTemplate(last));
+            Assert.Equal(90, last.pTemplateVector.str[8]);
+            var u = User("1001", 1);
+            for (int i = 0; i < 9; i++) u.pTemplateVector.str[i] = last.pTemplateVector.str[i];
+            Assert.Equal(1, rdr.CmdPutUserRecord(u));
+
+            var res = new ELDENIA_RESULTS();
+            dev.Unit(1).PlaceHand(new byte[] { 11, 20, 30, 40, 50, 60, 70, 80, 88 });
+            Assert.Equal(1, rdr.CmdVerifyWithReaderTemplate("1001"));
+            Assert.Equal(1, rdr.CmdGetStatus(st));
+            Assert.Equal((1, 0), (st.rslts_rdy, st.h_read));
+            Assert.Equal(1, rdr.CmdGetResults(res));
+            Assert.Equal("1001", res.pID.GetID(true));
+            ushort same = res.score;
+            dev.Unit(1).PlaceHand(new byte[] { 90, 80, 70, 60, 50, 40, 30, 20, 10 });
+            Assert.Equal(1, rdr.CmdVerifyWithHostTemplate(ELDENIA_PROMPT.ELDENIA_RIGHT, u.pTemplateVector));
+            Assert.Equal(1, rdr.CmdGetResults(res));
+            Assert.True(same < res.score);
+            Assert.Equal(1, rdr.CmdGetStatus(st));
+            Assert.Equal(0, st.rslts_rdy);
+            Assert.Equal(0, rdr.CmdVerifyWithReaderTemplate("1001"));              // the hand was lifted
+        }
+
+        [Fact]
+        public unsafe void CalibrationScanDataRawCommandsAndErrorLog()
+        {
+            var cal = new ELDENIA_CALIBRATION_DATA();
+            Assert.Equal(1, rdr.CmdCalibrate());
+            Assert.Equal(1, rdr.CmdCalibrate());
+            Assert.Equal(1, rdr.CmdGetCalibration2Data(cal));
+            Assert.Equal(2, cal.exposure);
+
+            Assert.Equal(1, rdr.CmdSendCardReaderOutput("123456"));
+            var sd = new ELDENIA_STATUS_WITH_DATA();
+            Assert.Equal(1, rdr.CmdGetStatusWithData(sd));
+            Assert.Equal((40, 5, 0x12, 0x56), (sd.scanLenInBits, sd.scanLenInBytes, sd.scanData[2], sd.scanData[4]));
+
+            var cmd = new CEldeniaRawData(8, 3);
+            var rsp = new CEldeniaRawData(8, 0);
+            for (byte i = 0; i < 3; i++) cmd.data[i] = (byte)(0xC0 + i);
+            Assert.Equal(1, rdr.CmdEthernetCommand(cmd, rsp));
+            Assert.Equal(new byte[] { 0xC0, 0xC1, 0xC2 }, rsp.GetRespDataAsByteArray());
+            Assert.Equal(0, rdr.CmdRemoveUser("77"));
+            Assert.Equal(1, rdr.CmdGetInternalErrorLog(rsp));
+            Assert.Equal(new byte[] { 0x3F }, rsp.GetRespDataAsByteArray());
         }
 
         [Fact]
