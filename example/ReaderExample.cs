@@ -1,5 +1,5 @@
 // Reader example (006 DalnoVan.RdrAccess): a host talking to a hand reader over TCP.
-// `Example.exe reader <host> <port> [address]`
+// `Example.exe reader <host> <port> [address] [finger]`
 using System;
 using DalnoVan.RdrAccess;
 

@@ -4,7 +4,7 @@
 // sockets go through a handle table of System.Net.Sockets.Socket, serial ports through
 // System.IO.Ports.SerialPort (or the device file, for a pseudo-terminal), events through EventWaitHandle. TAPI has nothing like it here: its
 // calls list the modems named in the READER_MODEMS environment variable (names separated by ';')
-// and open and close their lines (one open at a time per modem), nothing more (no dialling).
+// and open and close their lines, nothing more (no dialling).
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -686,17 +686,14 @@ namespace DalnoVan.RdrAccess
         public const uint LINEERR_INVALAPPHANDLE = 0x80000015;
         public const uint LINEERR_BADDEVICEID = 0x80000002;
         public const uint LINEERR_INVALLINEHANDLE = 0x8000002B;
-        public const uint LINEERR_RESOURCEUNAVAIL = 0x80000047;
 
         private sealed class LineApp
         {
-            public string appName;
             public string[] modems;
         }
 
         private sealed class Line
         {
-            public uint deviceID;
         }
 
         /// <summary>The modems named in READER_MODEMS (separated by ';').</summary>
@@ -711,7 +708,6 @@ namespace DalnoVan.RdrAccess
         public static uint lineInitializeEx(uint* lphLineApp, string lpszFriendlyAppName, uint* lpdwNumDevs)
         {
             LineApp app = new LineApp();
-            app.appName = lpszFriendlyAppName;
             app.modems = TapiModemNames();
             *lphLineApp = AddHandle(app);
             *lpdwNumDevs = (uint)app.modems.Length;
@@ -749,27 +745,8 @@ namespace DalnoVan.RdrAccess
                 return LINEERR_INVALAPPHANDLE;
             if (dwDeviceID >= app.modems.Length)
                 return LINEERR_BADDEVICEID;
-            if (LineIsOpen(dwDeviceID))
-                return LINEERR_RESOURCEUNAVAIL;
-            Line line = new Line();
-            line.deviceID = dwDeviceID;
-            *lphLine = AddHandle(line);
+            *lphLine = AddHandle(new Line());
             return 0;
-        }
-
-        /// <summary>A modem's line is open once at a time (its port is taken while open).</summary>
-        private static bool LineIsOpen(uint deviceID)
-        {
-            lock (handleLock)
-            {
-                foreach (object o in handleTable.Values)
-                {
-                    Line line = o as Line;
-                    if (line != null && line.deviceID == deviceID)
-                        return true;
-                }
-            }
-            return false;
         }
 
         public static uint lineClose(uint hLine)

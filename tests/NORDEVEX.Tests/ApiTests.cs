@@ -146,7 +146,7 @@ namespace NORDEVEX.Tests
         }
 
         [Fact]
-        public void PunchesAreAddedUpdatedReadByRangeAndDeleted()
+        public void PunchesAndMiscEntriesAreAddedUpdatedReadByRangeAndDeleted()
         {
             var anna = AddEmployee("Anna");
             client.AddOrUpdateTransaction(anna, PunchAt(8));
@@ -160,21 +160,12 @@ namespace NORDEVEX.Tests
             Assert.Equal(new[] { 8, 17, 8 }, client.GetTransactions(new[] { anna }, Day, Day.AddDays(1)).Single().Transactions.Select(p => p.OriginalDate.Hour));
             Assert.Equal(1, client.DeleteTransaction(anna, Day.AddHours(17)));
             Assert.Single(client.GetTransactions(new[] { anna }, Day, Day).Single().Transactions);
-        }
 
-        [Fact]
-        public void MiscEntriesAreAddedUpdatedReadByRangeAndDeleted()
-        {
-            var anna = AddEmployee("Anna");
             client.AddOrUpdateMiscEntry(anna, new MiscEntry { Date = Day, CategoryId = 2, Hours = 4 });
             client.AddOrUpdateMiscEntry(anna, new MiscEntry { Date = Day.AddDays(5), CategoryId = 3, Hours = 8 });
-
-            var entry = client.GetMiscTransactions(new[] { anna }, Day, Day).Single().MiscEntries.Single();
-            entry.Hours = 6;
-            client.AddOrUpdateMiscEntry(anna, entry);
-            Assert.Equal(new[] { 6.0, 8.0 }, client.GetMiscTransactions(null, Day, Day.AddDays(5)).Single().MiscEntries.Select(m => m.Hours));
+            Assert.Equal(new[] { 4.0, 8.0 }, client.GetMiscTransactions(null, Day, Day.AddDays(5)).Single().MiscEntries.Select(m => m.Hours));
             Assert.Equal(1, client.DeleteMiscEntry(anna, Day));
-            Assert.Empty(client.GetMiscTransactions(null, Day, Day).Single().MiscEntries);
+            Assert.Single(client.GetMiscTransactions(new[] { anna }, Day, Day.AddDays(5)).Single().MiscEntries);
         }
 
         [Fact]

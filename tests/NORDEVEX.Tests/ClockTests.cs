@@ -114,8 +114,7 @@ namespace NORDEVEX.Tests
             var info = clock.GetDeviceInfo();
             Assert.Equal("SN 1+2&3/ä", info.Serial);
             Assert.Equal(info.Device, info.DeviceType);
-            Assert.StartsWith("1 users, 1 log entries", info.Display);
-            Assert.NotNull(Version.Parse(clock.GetVersion()));
+            Assert.Equal(typeof(ClockServer).Assembly.GetName().Version.ToString(), clock.GetVersion());
 
             var zone = new TimeZoneItem { Index = 2 };
             zone.Start[1] = new TimeSpan(8, 0, 0);

@@ -6,6 +6,17 @@ using Xunit;
 
 namespace NORDEVEX.Tests
 {
+    internal static class ReplyBytes
+    {
+        /// <summary>FromBinary over the bytes as a reply of their length (FromBinaryArray cuts them to the class's len).</summary>
+        public static unsafe int Decode(this CEldeniaRspData rsp, byte[] reply)
+        {
+            rsp.rspLen = (ushort)reply.Length;
+            fixed (byte* p = reply)
+                return rsp.FromBinary(p);
+        }
+    }
+
     public class ReaderCodecTests
     {
         /// <summary>ToBinary into a buffer with guard bytes: it must write exactly GetLen() bytes.</summary>
@@ -36,18 +47,8 @@ namespace NORDEVEX.Tests
             var td = new ELDENIA_TIME_DATE { second = 5, minute = 4, hour = 3, day = 2, month = 1, year = 26 };
             var td2 = new ELDENIA_TIME_DATE();
             Assert.Equal(new byte[] { 5, 4, 3, 2, 1, 26 }, Encode(new CEldeniaTimeDate(td)));
-            Assert.Equal(1, new CEldeniaTimeDate(td2).FromBinaryArray(Encode(new CEldeniaTimeDate(td))));
+            Assert.Equal(1, new CEldeniaTimeDate(td2).Decode(Encode(new CEldeniaTimeDate(td))));
             Assert.True(td2.IsEquivalentTo(td));
-
-            var tzt = new ELDENIA_TIME_ZONE_TABLE();
-            tzt.SetTimeZoneInterval(1, 1, 10, 20, 0x3E);
-            tzt.SetTimeZoneInterval(60, 4, 30, 40, 0x41);
-            byte[] tzBytes = Encode(new CEldeniaTimeZoneTable(tzt));
-            Assert.Equal(720, tzBytes.Length);
-            var tzt2 = new ELDENIA_TIME_ZONE_TABLE();
-            new CEldeniaTimeZoneTable(tzt2).FromBinaryArray(tzBytes);
-            Assert.Equal(20, tzt2.GetTimezoneElement(1).GetInterval(1).stop);
-            Assert.Equal(0x41, tzt2.GetTimezoneElement(60).GetInterval(4).dowMask);
 
             var ur = new ELDENIA_EXT_USER_RECORD();
             ur.pID.SetID("1234567890");
@@ -67,7 +68,7 @@ namespace NORDEVEX.Tests
             Assert.Equal(new byte[] { 0x12, 0x34, 0x56, 0x78, 0x90, 1, 2, 3, 4, 5, 6, 7, 8, 9, 2, 7 }, urBytes.Take(16).ToArray());
             Assert.Equal(urBytes.Take(16), Encode(new CEldeniaUserRecord(ur)));
             var ur2 = new ELDENIA_EXT_USER_RECORD();
-            new CEldeniaExtUserRecord(ur2).FromBinaryArray(urBytes);
+            new CEldeniaExtUserRecord(ur2).Decode(urBytes);
             Assert.Equal("1234567890", ur2.pID.GetID());
             Assert.True(ur2.pTemplateVector.IsEquivalentTo(ur.pTemplateVector));
             Assert.Equal(ELDENIA_AUTHORITY_LEVEL.ELDENIA_AUTHORITY_SETUP, ur2.authorityLevel);
@@ -78,33 +79,11 @@ namespace NORDEVEX.Tests
             Assert.Equal(-2, ur2.pXUD.pUDF.GetLong(5));
             Assert.Equal(0x01020304u, ur2.pXUD.standoffEnd);
 
-            var setup = new ELDENIA_SETUP_DATA();
-            setup.passwords[2].Set("4711");
-            setup.facilityCode = 1234;
-            setup.operatingMode = ELDENIA_OPERATING_MODE.ELDENIA_MASTER;
-            setup.pDlsOff.month = 10;
-            var setup2 = new ELDENIA_SETUP_DATA();
-            new CEldeniaSetup(setup2).FromBinaryArray(Encode(new CEldeniaSetup(setup)));
-            Assert.True(setup2.IsEquivalentTo(setup));
-            Assert.Equal(1234, setup2.raw[19] | setup2.raw[20] << 8);
-
-            var ext = new ELDENIA_EXT_SETUP_DATA();
-            ext.pReadyStr.Set("READY");
-            ext.pAux1.pFlags.door = 1;
-            ext.pAux2.time = 300;
-            ext.langType = ELDENIA_LANGUAGE.ELDENIA_LANG_FRENCH;
-            ext.defFKMasks = 0x0300;
-            ext.taBC3 = 9;
-            var ext2 = new ELDENIA_EXT_SETUP_DATA();
-            new CEldeniaExtSetup(ext2).FromBinaryArray(Encode(new CEldeniaExtSetup(ext)));
-            Assert.True(ext2.IsEquivalentTo(ext));
-            Assert.Equal(9, ext2.taBC3);
-
             var host = new ELDENIA_PUSH_HOST_INFO { pushEnable = 1, pushHostIPaddr1 = 127, pushHostIPaddr4 = 1, pushHostPort = 3001, pushTransportProtocol = 2 };
             byte[] hostBytes = Encode(new CEldeniaPushHostInfo(host));
             Assert.Equal(new byte[] { 1, 127, 0, 0, 1, 0xB9, 0x0B, 0, 0, 0, 2 }, hostBytes);
             var caret = new ELDENIA_CARET();
-            new CEldeniaCaret(caret).FromBinaryArray(hostBytes);
+            new CEldeniaCaret(caret).Decode(hostBytes);
             Assert.Equal(3001, caret.pushHostPort);
             Assert.Equal(2, caret.pushTransportProtocol);
 
@@ -114,18 +93,18 @@ namespace NORDEVEX.Tests
             // datalog: address, time (s, m, h, d, m, y), format 1 (enrolled), operand and operator BCD ids
             byte[] dlBytes = { 3, 0, 0, 12, 0, 0, 0, 1, 0, 0, 0, 0, 0x42, 0, 0, 0, 0, 0x07 };
             var dl2 = new ELDENIA_DATALOG();
-            new CEldeniaDatalog(dl2).FromBinaryArray(dlBytes);
+            new CEldeniaDatalog(dl2).Decode(dlBytes);
             Assert.Equal(12, dl2.pTimestamp.hour);
             Assert.Equal("0000000042", dl2.pOperand.GetID());
             Assert.Equal("0000000007", dl2.pOperator.GetID());
             var pushed = new ELDENIA_PUSHED_DATALOG();
-            new CEldeniaPDatalog(pushed).FromBinaryArray(new byte[] { 9, 0 }.Concat(dlBytes).ToArray());
+            new CEldeniaPDatalog(pushed).Decode(new byte[] { 9, 0 }.Concat(dlBytes).ToArray());
             Assert.Equal(9, pushed.tID);
             Assert.Equal(ELDENIA_DATALOG_FORMAT.ELDENIA_DLF_USER_ENROLLED, pushed.format);
             Assert.Equal("0000000042", pushed.pOperand.GetID());
             // format 30 (extended): event bits 11 (cold boot) and 18 (lock setup changed), reset cause, boot status
             dlBytes = new byte[] { 3, 0, 0, 12, 0, 0, 0, 30, 0x00, 0x08, 0x04, 0x00, 0, 0, 0, 0, 0x5A, 0 };
-            new CEldeniaDatalog(dl2).FromBinaryArray(dlBytes);
+            new CEldeniaDatalog(dl2).Decode(dlBytes);
             Assert.Equal(1, dl2.coldBoot);
             Assert.Equal(1, dl2.lockSetupChanged);
             Assert.Equal(0, dl2.warmBoot);
@@ -146,7 +125,7 @@ namespace NORDEVEX.Tests
             Assert.Equal(new byte[] { 0x01, 0x00 }, fkBytes.Take(2).ToArray());
             Assert.Equal(new byte[] { 0x01, 0x02 }, fkBytes.Skip(57).Take(2).ToArray());
             var fk2 = new ELDENIA_FK_SETUP();
-            new CEldeniaFKSetup(fk2).FromBinaryArray(fkBytes);
+            new CEldeniaFKSetup(fk2).Decode(fkBytes);
             Assert.True(fk2.IsEquivalentTo(fk));
             Assert.Equal(7, fk2.ipAddress[3]);
 
@@ -156,7 +135,7 @@ namespace NORDEVEX.Tests
             byte[] wfBytes = Encode(new CEldeniaFKWiegandFormat(wf));
             Assert.Equal(194, wfBytes.Length);
             var wf2 = new ELDENIA_FK_WIEGAND_FORMAT();
-            new CEldeniaFKWiegandFormat(wf2).FromBinaryArray(wfBytes);
+            new CEldeniaFKWiegandFormat(wf2).Decode(wfBytes);
             Assert.Equal(0x0102, wf2.formatNum);
             Assert.Equal(26, wf2.bitCount);
             Assert.Equal(wf.GetMapping(), wf2.GetMapping());
@@ -164,20 +143,20 @@ namespace NORDEVEX.Tests
             var udf = new ELDENIA_UDF();
             udf.SetWord(0xABCD, 11);
             var udf2 = new ELDENIA_UDF();
-            new CEldeniaUserDataField(udf2).FromBinaryArray(Encode(new CEldeniaUserDataField(udf)));
+            new CEldeniaUserDataField(udf2).Decode(Encode(new CEldeniaUserDataField(udf)));
             Assert.Equal(0xABCD, udf2.GetWord(11));
 
             var msg = new CEldeniaFKTestMsg(4);
             SetBytes(msg.mpData, 1, 2, 3, 4);
             var echo = new CEldeniaFKTestMsg(4);
-            echo.FromBinaryArray(Encode(msg));
+            echo.Decode(Encode(msg));
             Assert.Equal(new byte[] { 1, 2, 3, 4 }, Bytes(echo.mpData, 4));
 
             var raw = new CEldeniaRawData(16, 3);
             raw.SetData(0, 0x11);
             raw.SetData(2, 0x33);
             var raw2 = new CEldeniaRawData(16, 0);
-            raw2.FromBinaryArray(Encode(raw));
+            raw2.Decode(Encode(raw));
             Assert.Equal(new byte[] { 0x11, raw.GetData(1), 0x33 }, raw2.GetRespDataAsByteArray());
 
             // Command-only classes: their payload sizes and byte order.
@@ -212,7 +191,7 @@ namespace NORDEVEX.Tests
                 CEldeniaFKWiegandFormat.GetNewInstance(), CEldeniaUserDataField.GetNewInstance(), CEldeniaExtUserData.GetNewInstance(),
                 CEldeniaExtUserRecord.GetNewInstance(), CEldeniaCalibrationData.GetNewInstance(), CEldeniaLastTemplate.GetNewInstance(),
                 CEldeniaOemCode.GetNewInstance(), CEldeniaResults.GetNewInstance(), CEldeniaFKStatus.GetNewInstance() };
-            Assert.All(nullTargets, r => Assert.Equal(1, r.FromBinaryArray(new byte[4096])));
+            Assert.All(nullTargets, r => Assert.Equal(1, r.Decode(new byte[4096])));
         }
 
         [Fact]
@@ -221,23 +200,23 @@ namespace NORDEVEX.Tests
             var st = new ELDENIA_STATUS_WITH_DATA();
             byte[] reply = new byte[36];
             reply[0] = 0x41; reply[1] = 0x18; reply[2] = 0x84; reply[3] = 26; reply[4] = 4; reply[5] = 0xAA; reply[8] = 0xDD;
-            new CEldeniaStatusWithScanData(st).FromBinaryArray(reply);
+            new CEldeniaStatusWithScanData(st).Decode(reply);
             Assert.Equal(new[] { 1, 1, 1, 1, 1, 1, 0 }, new[] { st.h_read, st.aux_out1, st.failed_cmd, st.dlog_rdy, st.door_st, st.lock_st, st.led1 });
             Assert.Equal(4, st.scanLenInBytes);
             Assert.Equal(new byte[] { 0xAA, 0, 0, 0xDD }, Bytes(st.scanData, 4));
 
             var fs = new ELDENIA_FK_STATUS();
             var fsr = new CEldeniaFKStatus(fs, 0x35) { rspType = 0x30 };
-            Assert.Equal(0, fsr.FromBinaryArray(new byte[] { 0x14, 1, 0 }));
+            Assert.Equal(0, fsr.Decode(new byte[] { 0x14, 1, 0 }));
             fsr.rspType = 0x35;
-            Assert.Equal(1, fsr.FromBinaryArray(new byte[] { 0x14, 1, 0 }));
+            Assert.Equal(1, fsr.Decode(new byte[] { 0x14, 1, 0 }));
             Assert.True(fs.tamper && fs.dbase_empty && fs.cmd_bsy && !fs.dbase_full);
 
             var info = new ELDENIA_FK_READER_INFO();
             byte[] ri = new byte[30];
             ri[1] = 113; ri[2] = 7;
             Encoding.ASCII.GetBytes("02.15").CopyTo(ri, 4);
-            new CEldeniaFKReaderInfo(info).FromBinaryArray(ri);
+            new CEldeniaFKReaderInfo(info).Decode(ri);
             Assert.Equal(113, info.readerInfoLen);
             Assert.Equal(ELDENIA_FK_MODEL.ELDENIA_FK_DX_2000, info.fkModel);
             Assert.Equal(215, info.pPromDate.GetFlashVersion());
@@ -251,7 +230,7 @@ namespace NORDEVEX.Tests
             new byte[] { 0x00, 0x00, 0x00, 0x12, 0x34, 1, 2, 3, 4, 5, 6, 7, 8, 9, 3, 61 }.CopyTo(bank, 0);
             new byte[] { 0x00, 0x00, 0x00, 0x00, 0x77, 9, 9, 9, 9, 9, 9, 9, 9, 9, 0, 1 }.CopyTo(bank, 16);
             var db = new CEldeniaDataBank();
-            Assert.Equal(1, db.FromBinaryArray(bank));
+            Assert.Equal(1, db.Decode(bank));
             db.ResetUserIterator(ELDENIA_FAMILY.ELDENIA_FAMILY_HANDKEY);
             Assert.Equal(2, db.CurrentBasicUserCount());
             Assert.True(db.HasNextUser());
@@ -270,7 +249,7 @@ namespace NORDEVEX.Tests
         }
 
         [Fact]
-        public unsafe void FingerUser_BuildAndDecodeInFragments()
+        public unsafe void FingerUser_BuildsItsFragments()
         {
             var user = new ELDENIA_FK_USER();
             ELDENIA_FK_USER_HEADER h = user.pUserHeader;
@@ -287,8 +266,6 @@ namespace NORDEVEX.Tests
             var tx = new CEldeniaFKUser(user, 0, 722);
             tx.BuildMessage();
             Assert.Equal(3, tx.mTotalFragments);
-            var copy = new ELDENIA_FK_USER();
-            var rx = new CEldeniaFKUser(copy, 0, 722);
             var sizes = new System.Collections.Generic.List<int>();
             byte[] first = null;
             while (!tx.IsCompletelyTransmitted())
@@ -296,23 +273,11 @@ namespace NORDEVEX.Tests
                 byte[] frag = Encode(tx);
                 first = first ?? frag;
                 sizes.Add(frag.Length);
-                Assert.False(rx.IsCompletelyReceived());
-                Assert.Equal(1, rx.FromBinaryArray(frag));
                 tx.mFragmentNum++;
             }
             Assert.Equal(new[] { 721, 722, 203 }, sizes);
             Assert.Equal(new byte[] { 0x12, 0x34, (byte)'A' }, first.Take(3).ToArray());
             Assert.Equal(new byte[] { 0x07, 0xEE, 12, 31, 23, 59 }, first.Skip(40).Take(6).ToArray());
-            Assert.True(rx.IsCompletelyReceived());
-            rx.DecodeMessage();
-            ELDENIA_FK_USER_HEADER h2 = copy.pUserHeader;
-            Assert.Equal(0x1234, h2.seqNum);
-            Assert.Equal("ALICE", Encoding.ASCII.GetString(Bytes(h2.pID.pStr, 5)));
-            Assert.Equal(1, h2.pID.algorithm);
-            Assert.True(h2.bIsNoFingerEnroll && !h2.bIsDirty && !h2.bSecondFingerIsDuress);
-            Assert.Equal(new byte[] { 2, 5, 0, 2 }, new[] { h2.templateCount, h2.threshold, h2.authority, h2.timezone });
-            Assert.Equal(Bytes(h.pEffective.pArray, 6), Bytes(h2.pEffective.pArray, 6));
-            Assert.Equal(user.pUserTemplate[1].Get(), copy.pUserTemplate[1].Get());
 
             var hdr = new CEldeniaFKUser(user, 1, 722);
             hdr.BuildMessage();

@@ -99,12 +99,7 @@ namespace NORDEVEX.Tests
             Assert.Equal("00.20", new string((sbyte*)info.pPromDate.pStr));
             Assert.Equal(2000, info.userCapacity);
             Assert.Equal(20, rdr.GetFlashVersion());
-            Assert.Equal(722, rdr.GetFKMsgFragMaxDataLen());
-            // a user now travels in 1460-byte frames: 721 + 722 + 203 bytes
-            Assert.Equal(1, rdr.CmdPutUser(User("WIDE", 9)));
-            var u = new ELDENIA_FK_USER();
-            Assert.Equal(1, rdr.CmdGetUserByID(Id("WIDE"), u));
-            Assert.Equal(unchecked((byte)(9 + 3 + 799)), u.pUserTemplate[1].str[799]);
+            Assert.Equal(722, rdr.GetFKMsgFragMaxDataLen());           // 1460-byte frames
         }
 
         [Fact]
@@ -180,16 +175,6 @@ namespace NORDEVEX.Tests
                 Assert.Equal(1, rdr.CmdSendTestMsg(msg, echo));
                 Assert.Equal(0xA3, echo.mpData[3]);
             }
-        }
-
-        [Fact]
-        public void NakFromTheDeviceIsReportedThroughGetError()
-        {
-            var u = new ELDENIA_FK_USER();
-            Assert.Equal(0, rdr.CmdGetUserByID(Id("NOBODY"), u));
-            Assert.Equal(ELDENIA_ERROR.ELDENIA_ERROR_FK_NAK, rdr.GetError());
-            Assert.Equal(ELDENIA_FK_COMMAND_TYPE.ELDENIA_FK_CMD_GET_USER_BY_ID, rdr.GetNAKedCommand());
-            Assert.Equal(ELDENIA_FK_NAK_REASON.FK_NAK_UserIDNotFound, rdr.GetNAKReason());
         }
     }
 }

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using DalnoVan.RdrAccess;
+using ReaderDevice;
 using Xunit;
 
 namespace NORDEVEX.Tests
@@ -101,56 +102,12 @@ namespace NORDEVEX.Tests
     [Collection("ReaderFcsMode")]
     public class ReaderFrameTests
     {
-        // CRC-16/CCITT, MSB first, seed 0, computed bit by bit (not the library's table).
-        private static ushort Crc(IEnumerable<byte> data)
-        {
-            int crc = 0;
-            foreach (byte b in data)
-            {
-                crc ^= b << 8;
-                for (int i = 0; i < 8; i++)
-                    crc = (crc & 0x8000) != 0 ? (crc << 1) ^ 0x1021 : crc << 1;
-            }
-            return (ushort)(crc & 0xFFFF);
-        }
+        // The stand-in's frames and its bit-by-bit CRC (not the library's table).
+        private static byte[] HandFrame(byte addr, byte type, byte[] data, bool checksum) =>
+            ReaderDeviceServer.HandFrameBytes(addr, type, data, !checksum);
 
-        private static byte[] HandFrame(byte addr, byte type, byte[] data, bool checksum)
-        {
-            var body = new List<byte> { addr, (byte)(data.Length >= 256 ? type | 0x80 : type), (byte)data.Length };
-            if (data.Length >= 256)
-                body.Add((byte)(data.Length >> 8));
-            body.AddRange(data);
-            var frame = new List<byte> { 0xFF, 0x0A };
-            frame.AddRange(body);
-            if (checksum)
-                frame.Add((byte)-body.Sum(b => b));
-            else
-            {
-                ushort crc = Crc(body);
-                frame.Add((byte)crc);
-                frame.Add((byte)(crc >> 8));
-            }
-            frame.Add(0xFF);
-            return frame.ToArray();
-        }
-
-        private static byte[] FingerFrame(byte addr, char tot, char frag, byte? type, byte[] data, byte[] crcOverride = null)
-        {
-            var raw = new List<byte> { 0x0C, 0x0A, 0x3E, addr, (byte)tot, (byte)frag };
-            int len = data.Length + (type.HasValue ? 1 : 0);
-            raw.Add((byte)(len >> 8));
-            raw.Add((byte)len);
-            if (type.HasValue)
-                raw.Add(type.Value);
-            raw.AddRange(data);
-            ushort crc = Crc(raw);
-            var hex = raw.Skip(6).Concat(crcOverride ?? new[] { (byte)(crc >> 8), (byte)crc });
-            var frame = new List<byte> { 0xFF };
-            frame.AddRange(raw.Take(6));
-            frame.AddRange(Encoding.ASCII.GetBytes(string.Concat(hex.Select(b => b.ToString("X2")))));
-            frame.Add(0xFF);
-            return frame.ToArray();
-        }
+        private static byte[] FingerFrame(byte addr, int tot, int frag, byte? type, byte[] data) =>
+            ReaderDeviceServer.FingerFrameBytes(addr, tot, frag, type, data, true);
 
         [Fact]
         public unsafe void Fcs_CrcCheckValueAndNegatedSum()
@@ -165,7 +122,7 @@ namespace NORDEVEX.Tests
             Assert.Equal((byte)check.Sum(b => b), fcs.Checksum());
             fcs.Clear();
             fcs.Update((byte)0x01);
-            Assert.Equal(Crc(new byte[] { 0x01 }), fcs.CRC());
+            Assert.Equal(Fcs.Crc(new byte[] { 0x01 }), fcs.CRC());
         }
 
         [Fact]
@@ -178,7 +135,7 @@ namespace NORDEVEX.Tests
             com.Reply(HandFrame(3, 0x30, new byte[] { 0x21, 0x10, 0x84 }, false));
             var st = new ELDENIA_STATUS();
             Assert.Equal(1, rdr.CmdGetStatus(st));
-            ushort crc = Crc(new byte[] { 3, 0x44, 0 });
+            ushort crc = Fcs.Crc(new byte[] { 3, 0x44, 0 });
             Assert.Equal(new byte[] { 0xFF, 0x0A, 3, 0x44, 0, (byte)crc, (byte)(crc >> 8), 0xFF }, com.TakeSent());
             Assert.Equal(0x21, st.sysStat0);
             Assert.Equal(0x10, st.sysStat1);
@@ -280,11 +237,11 @@ namespace NORDEVEX.Tests
             var rdr = new CEldeniaFingerReader(com, 2);
             GlobalVar.ix = 0;
 
-            com.Reply(FingerFrame(2, '1', '1', 0x30, new byte[] { 0x01, 0x02, 0x04 }));
+            com.Reply(FingerFrame(2, 1, 1, 0x30, new byte[] { 0x01, 0x02, 0x04 }));
             var st = new ELDENIA_FK_STATUS();
             Assert.Equal(1, rdr.CmdGetStatus(st));
             byte[] sent = com.TakeSent();
-            ushort crc = Crc(new byte[] { 0x0C, 0x0A, 0x3E, 2, 0x31, 0x31, 0, 1, 0x30 });
+            ushort crc = Fcs.Crc(new byte[] { 0x0C, 0x0A, 0x3E, 2, 0x31, 0x31, 0, 1, 0x30 });
             Assert.Equal(new byte[] { 0xFF, 0x0C, 0x0A, 0x3E, 2, 0x31, 0x31 }, sent.Take(7).ToArray());
             Assert.Equal("000130" + crc.ToString("X4"), Encoding.ASCII.GetString(sent, 7, sent.Length - 8));
             Assert.Equal(0xFF, sent[sent.Length - 1]);
@@ -292,7 +249,7 @@ namespace NORDEVEX.Tests
             Assert.Equal(1, rdr.LibGetRxFragmentNum());
 
             // Fragment 2 of 2 carries no type byte: LEN counts the data only.
-            com.Reply(FingerFrame(2, '2', '2', null, new byte[] { 0xAB, 0xCD }));
+            com.Reply(FingerFrame(2, 2, 2, null, new byte[] { 0xAB, 0xCD }));
             Assert.Equal(1, rdr.LibScanResponse(com, null));
             Assert.Equal(2, rdr.LibGetRxFragmentNum());
             unsafe
@@ -301,10 +258,12 @@ namespace NORDEVEX.Tests
                 Assert.Equal(0xCD, rdr.GetDataBuf()[1]);
             }
 
-            com.Reply(FingerFrame(2, '1', '1', 0x30, new byte[] { 1, 2, 3 }, new byte[] { 0, 0 }));
+            byte[] bad = FingerFrame(2, 1, 1, 0x30, new byte[] { 1, 2, 3 });
+            bad[bad.Length - 2] ^= 0x01;                               // a CRC hex digit damaged
+            com.Reply(bad);
             Assert.Equal(-1, rdr.LibScanResponse(com, null));
 
-            com.Reply(FingerFrame(2, '1', '1', 0x15, new byte[] { 0x30, 0x02 }));
+            com.Reply(FingerFrame(2, 1, 1, 0x15, new byte[] { 0x30, 0x02 }));
             Assert.Equal(0, rdr.CmdGetStatus(st));
             Assert.Equal(ELDENIA_ERROR.ELDENIA_ERROR_FK_NAK, rdr.GetError());
             Assert.Equal(ELDENIA_FK_COMMAND_TYPE.ELDENIA_FK_CMD_SEND_STATUS_CRC, rdr.GetNAKedCommand());

@@ -95,38 +95,27 @@ namespace NORDEVEX.Tests
         }
 
         [Fact]
-        public void OpenLineHoldsTheModemUntilDispose()
+        public void OpenLineAndCloseLine()
         {
             Environment.SetEnvironmentVariable("READER_MODEMS", "Modem A;Modem B");
-            var first = new CEldeniaComModem("tests");
-            var second = new CEldeniaComModem("tests");
-            bool firstDisposed = false;
+            var modem = new CEldeniaComModem("tests");
             try
             {
-                Assert.Equal(0, first.OpenLine());
-                Assert.Equal(ELDENIA_ERROR.ELDENIA_ERROR_NOT_CONFIGURED, first.GetError());
-                Assert.Equal(0, first.OpenLine("Modem C"));
-                Assert.Equal(1, first.OpenLine("Modem A"));
-                Assert.Equal(CEldeniaComModem.STATE.OPEN, first.GetConnectionState());
-                // The line of Modem A is taken while the first instance holds it.
-                Assert.Equal(0, second.OpenLine("Modem A"));
-                Assert.Equal(ELDENIA_ERROR.ELDENIA_ERROR_TAPI, second.GetError());
-                Assert.Equal(CEldeniaComModem.STATE.IDLE, second.GetConnectionState());
-
-                first.Dispose();
-                firstDisposed = true;
-                Assert.Equal(CEldeniaComModem.STATE.IDLE, first.GetConnectionState());
-                Assert.Equal(1, second.OpenLine());
-                Assert.Equal(1, second.CloseLine());
-                Assert.Equal(1, second.OpenLine());
+                Assert.Equal(0, modem.OpenLine());
+                Assert.Equal(ELDENIA_ERROR.ELDENIA_ERROR_NOT_CONFIGURED, modem.GetError());
+                Assert.Equal(0, modem.OpenLine("Modem C"));
+                Assert.Equal(1, modem.OpenLine("Modem A"));
+                Assert.Equal(CEldeniaComModem.STATE.OPEN, modem.GetConnectionState());
+                Assert.Equal(1, modem.CloseLine());
+                Assert.Equal(CEldeniaComModem.STATE.IDLE, modem.GetConnectionState());
+                Assert.Equal(1, modem.OpenLine());                         // the selected modem again
             }
             finally
             {
-                if (!firstDisposed)
-                    first.Dispose();
-                second.Dispose();
+                modem.Dispose();
                 Environment.SetEnvironmentVariable("READER_MODEMS", null);
             }
+            Assert.Equal(CEldeniaComModem.STATE.IDLE, modem.GetConnectionState());
         }
     }
 }

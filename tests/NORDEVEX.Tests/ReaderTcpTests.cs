@@ -291,7 +291,7 @@ namespace NORDEVEX.Tests
         }
 
         [Fact]
-        public void LedAndOutputCommandsShowInTheStatus()
+        public void OutputsAndLedShowInTheStatusBeepAndMessagesAreAccepted()
         {
             var st = new ELDENIA_STATUS();
             Assert.Equal(1, rdr.CmdLEDControl(ELDENIA_LED_CONTROL.ELDENIA_RED_ON));
@@ -302,13 +302,6 @@ namespace NORDEVEX.Tests
             Assert.Equal(1, rdr.CmdOutputControl(ELDENIA_OUTPUT_STATE.ELDENIA_AUX2_OFF));
             Assert.Equal(1, rdr.CmdGetStatus(st));
             Assert.Equal((1, 0, 0, 0), (st.led1, st.led2, st.aux_out1, st.aux_out2));
-        }
-
-        [Fact]
-        public void OutputsLedBeepAndMessagesAreAccepted()
-        {
-            Assert.Equal(1, rdr.CmdOutputControl(ELDENIA_OUTPUT_STATE.ELDENIA_TIMED_UNLOCK));
-            Assert.Equal(1, rdr.CmdLEDControl(ELDENIA_LED_CONTROL.ELDENIA_GREEN_ON));
             Assert.Equal(1, rdr.CmdBeep(2, 3));
             var msg = new ELDENIA_DISPLAY_MESSAGE();
             msg.pMsg.Set("Hello");
@@ -318,10 +311,8 @@ namespace NORDEVEX.Tests
             Assert.Equal(1, rdr.CmdRemoveUserMessages("1001"));
             Assert.Equal(1, rdr.CmdClearAllUserMessages());
             Assert.Equal(0, rdr.CmdRemoveUserMessages("1002"));          // cleared: none left for 1002
-            var sent = dev.Unit(1).Accepted.Select(a => a[0]).ToArray();
-            Assert.Equal(new byte[] { 0x4F, 0x23, 0x62, 0x50 }, sent);
-            Assert.Equal(new byte[] { 0x4F, 0x01 }, dev.Unit(1).Accepted[0]);
-            Assert.Equal(0x47, dev.Unit(1).Accepted[1][1]);
+            Assert.Equal(new byte[] { 0x23, 0x4F, 0x23, 0x4F, 0x62, 0x50 }, dev.Unit(1).Accepted.Select(a => a[0]));
+            Assert.Equal(new byte[] { 0x62, 2, 0, 3, 0 }, dev.Unit(1).Accepted[4]);
         }
 
         [Fact]

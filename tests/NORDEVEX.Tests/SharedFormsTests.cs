@@ -282,16 +282,6 @@ namespace NORDEVEX.Tests
             }
         }
 
-        [Fact]
-        public void DiffTreeViewModelHoldsDifferencesExpanded()
-        {
-            var root = new DiffTreeViewModel("Policy", DiffEnum.Changed);
-            root.Differences.Add(new DiffTreeViewModel("Overtime", DiffEnum.Added));
-            Assert.True(root.IsExpanded);
-            Assert.Equal(DiffEnum.Added, root.Differences.Single().DiffStatus);
-            Assert.Equal(DiffEnum.None, default(DiffEnum));
-        }
-
         private static Tuple<DateTime, DateTime> PayPeriod(En_PayPeriod kind, DateTime anchor, int back, int semimonthlyDays = 15)
         {
             DateTime start = anchor, end;

@@ -365,25 +365,25 @@ namespace DalnoVan.RdrAccess
 		} // Verify
 
 		/// <summary>
-		/// The same 11 bytes as CEldeniaPushHostInfo.
+		/// The same 11 bytes as CEldeniaPushHostInfo, which decodes them.
 		/// </summary>
 		public override unsafe int FromBinary(byte* p0)
 		{
-			this.Init(p0);
-			if (s == null)
+			ELDENIA_PUSH_HOST_INFO h = new ELDENIA_PUSH_HOST_INFO();
+			new CEldeniaPushHostInfo(h).FromBinary(p0);
+			if (s != null)
 			{
-				return 1;
+				s.pushEnable = h.pushEnable;
+				s.pushHostIPaddr1 = h.pushHostIPaddr1;
+				s.pushHostIPaddr2 = h.pushHostIPaddr2;
+				s.pushHostIPaddr3 = h.pushHostIPaddr3;
+				s.pushHostIPaddr4 = h.pushHostIPaddr4;
+				s.pushHostPort = h.pushHostPort;
+				s.pushFrequency = h.pushFrequency;
+				s.pushACKTimeout = h.pushACKTimeout;
+				s.pushRetryPeriod = h.pushRetryPeriod;
+				s.pushTransportProtocol = h.pushTransportProtocol;
 			}
-			s.pushEnable = this.GetByte();
-			s.pushHostIPaddr1 = this.GetByte();
-			s.pushHostIPaddr2 = this.GetByte();
-			s.pushHostIPaddr3 = this.GetByte();
-			s.pushHostIPaddr4 = this.GetByte();
-			s.pushHostPort = this.GetWord();
-			s.pushFrequency = this.GetByte();
-			s.pushACKTimeout = this.GetByte();
-			s.pushRetryPeriod = this.GetByte();
-			s.pushTransportProtocol = this.GetByte();
 			return 1;
 		}
 

@@ -36,13 +36,13 @@ namespace DalnoVan.RdrAccess
 
         /// <summary>
         /// Copies into unmanaged memory so FromBinary can work with a pointer. Input longer than
-        /// len is cut to len; a len of 0 (no fixed size) takes the whole input.
+        /// len is cut to len.
         /// </summary>
         public unsafe int FromBinaryArray(byte[] binaryBuffer)
         {
             int length = binaryBuffer.Length;
             ushort maxLength = this.len;
-            if (maxLength != 0 && length > maxLength)
+            if (length > maxLength)
             {
                 length = maxLength;
             }
