@@ -77,9 +77,11 @@ namespace NORDEVEX.Tests
         {
             var st = new ELDENIA_STATUS();
             Assert.Equal(1, rdr.CmdGetStatus_Checksum(st));
+            Assert.Equal(ELDENIA_FCS_TYPE.ELDENIA_CHECKSUM, rdr.LibGetFCS());
             Assert.Equal(0, st.sysStat1 & ReaderUnit.DLOG_RDY);
             Assert.Equal(1, rdr.CmdPutUserRecord(User("42", 3)));   // sent with the checksum still selected
             Assert.Equal(1, rdr.CmdGetStatus(st));
+            Assert.Equal(ELDENIA_FCS_TYPE.ELDENIA_CRC, rdr.LibGetFCS());
             Assert.NotEqual(0, st.sysStat1 & ReaderUnit.DLOG_RDY);  // the enrolment was logged
             Assert.Equal(1, dev.Unit(1).UserCount);
         }

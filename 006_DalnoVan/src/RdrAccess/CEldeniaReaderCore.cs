@@ -38,7 +38,6 @@ namespace DalnoVan.RdrAccess
             mpData = m_inbuf + LEN_IN_BUF;
             m_inlen = 0;
             retries = 3;
-            fcs = ELDENIA_FCS_TYPE.ELDENIA_CRC;
             mIsEnabled = true;
             exceptions = CEldeniaGlobals.exceptions;
             address = 0;
