@@ -789,6 +789,7 @@ namespace NORDEVEX.API
 					}
 				}
 			}
+			e.Response?.Close();
 			throw e;
 		}
 
