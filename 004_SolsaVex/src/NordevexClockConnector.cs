@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Net;
 using System.Reflection;
 using System.Text;
@@ -341,16 +342,17 @@ namespace SolsaVex
             var resp = e.Response as HttpWebResponse;
             if (resp != null && resp.StatusCode == HttpStatusCode.InternalServerError)
             {
-                var buffer = new byte[resp.ContentLength];
                 var stream = resp.GetResponseStream();
                 if (stream != null)
                 {
-                    stream.Read(buffer, 0, buffer.Length);
-                    throw new Exception(Encoding.UTF8.GetString(buffer), e);
+                    using (var reader = new StreamReader(stream, Encoding.UTF8))
+                    {
+                        throw new Exception(reader.ReadToEnd(), e);
+                    }
                 }
             }
 
-            throw e;
+            e.Response?.Close();
         }
     }
 }
