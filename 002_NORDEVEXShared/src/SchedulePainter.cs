@@ -142,9 +142,11 @@ namespace NORDEVEX.Shared
 
             if (DrawHistory)
             {
-                // A new Bitmap is built from the history image on every paint.
+                // A new Bitmap is built from the history image on every paint and released after
+                // drawing.
                 Bitmap bmp = new Bitmap(Images.history);
                 e.Graphics.DrawImage(bmp, new Point(left + 16, top - 2));
+                bmp.Dispose();
             }
 
             // The shared StringFormat is reset here because each paint call leaves it with other
@@ -155,9 +157,13 @@ namespace NORDEVEX.Shared
 
             if (IsRightToLeft)
             {
-                // The RTL flag is only ever added with |=, never cleared, so it stays on for later
-                // calls once set.
+                // The RTL flag follows IsRightToLeft on every call, so the shared format drops it
+                // once IsRightToLeft is cleared.
                 format.FormatFlags |= StringFormatFlags.DirectionRightToLeft;
+            }
+            else
+            {
+                format.FormatFlags &= ~StringFormatFlags.DirectionRightToLeft;
             }
 
             // draw shift
@@ -174,6 +180,7 @@ namespace NORDEVEX.Shared
                     enabled ? (schedule.Work ? Brushes.Red : Brushes.Gray) : Brushes.Gray,
                     new RectangleF(left, top + size, width, size),
                     format);
+                shiftFont.Dispose();
             }
 
             // draw department
@@ -210,12 +217,14 @@ namespace NORDEVEX.Shared
             format.Alignment = StringAlignment.Near;
             // WorkStr is left-aligned with a 4 px inset and struck through when the day is not a
             // working day. The total shares the same row, right-aligned.
+            Font workFont = schedule.Work ? font : new Font(font, FontStyle.Strikeout);
             e.Graphics.DrawString(
                     schedule.WorkStr,
-                    schedule.Work ? font : new Font(font, FontStyle.Strikeout),
+                    workFont,
                     enabled ? brush : Brushes.Gray,
                     new RectangleF(left + 4, top + size * 4, width - 4, size),
                     format);
+            if (workFont != font) workFont.Dispose();
             // Far alignment places the total at the right end of the row, 4 px in from the edge.
             format.Alignment = StringAlignment.Far;
             e.Graphics.DrawString(
@@ -248,6 +257,7 @@ namespace NORDEVEX.Shared
                     enabled ? brush : Brushes.Gray,
                     new RectangleF(left, top, width - 4, size),
                     format);
+                dayFont.Dispose();
             }
             
             // Restores the defaults that the date and total steps changed, ready for the misc row
@@ -307,6 +317,10 @@ namespace NORDEVEX.Shared
             {
                 format.FormatFlags |= StringFormatFlags.DirectionRightToLeft;
             }
+            else
+            {
+                format.FormatFlags &= ~StringFormatFlags.DirectionRightToLeft;
+            }
 
             // A null job string becomes empty, so the DrawString calls below always get a string.
             var jobStr = Formatter.GetJobString(schedule) ?? string.Empty;
@@ -315,12 +329,14 @@ namespace NORDEVEX.Shared
             // half.
             if (!string.IsNullOrEmpty(shiftStr))
             {
+                Font shiftFont = new Font(font, FontStyle.Underline);
                 e.Graphics.DrawString(
                     shiftStr,
-                    new Font(font, FontStyle.Underline),
+                    shiftFont,
                     schedule.Work ? DefBrush : Brushes.Gray,
                     new RectangleF(left, top, width, size),
                     format);
+                shiftFont.Dispose();
                 e.Graphics.DrawString(
                     jobStr,
                     font,

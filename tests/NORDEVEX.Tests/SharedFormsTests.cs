@@ -10,6 +10,7 @@ using NORDEVEX.API.Definitions.Policies;
 using NORDEVEX.Shared;
 using NORDEVEX.Shared.Controls;
 using NORDEVEX.Shared.Desktop;
+using NORDEVEX.Shared.Desktop.Controls;
 using NORDEVEX.Shared.Desktop.Graphics;
 using NORDEVEX.Shared.Desktop.WPF;
 using NORDEVEX.Shared.Forms;
@@ -76,6 +77,21 @@ namespace NORDEVEX.Tests
             }
 
             GlobalSettings.PolicySource = null;
+        }
+
+        [Fact]
+        public void FormReportDateRangeWithoutPoliciesGivesCustomRange()
+        {
+            var saved = new ReportDate { Period = En_ReportPeriods.Custom, PayPeriodPolicyId = 4, CustomDateStart = Today.AddDays(-3) };
+            using (var form = new FormReportDateRange(saved))
+            {
+                form.Show();
+                Pump(50);
+                Field<Button>(form, "button_Ok").PerformClick();
+                Assert.Equal(DialogResult.OK, form.DialogResult);
+                Assert.Equal(Today.AddDays(-3), form.ReportDate.SelectionStart);
+                Assert.Equal(4, saved.PayPeriodPolicyId);
+            }
         }
 
         [Fact]
@@ -227,6 +243,43 @@ namespace NORDEVEX.Tests
                 wizard.Pages.Remove(pages[0]);
                 Assert.Equal(-1, wizard.PageIndex);
                 Assert.DoesNotContain(true, pages.Select(p => p.Visible));
+
+                // Removing a page before the current one keeps the current page.
+                wizard.Pages.AddRange(pages);
+                wizard.Pages.Remove(pages[0]);
+                Assert.Equal(1, wizard.PageIndex);
+                Assert.True(pages[2].Visible);
+            }
+        }
+
+        [Fact]
+        public void MyTabControlDrawsTextOnMirroredTab()
+        {
+            using (var form = new Form { ClientSize = new Size(400, 100) })
+            using (var bmp = new Bitmap(400, 100))
+            using (var g = System.Drawing.Graphics.FromImage(bmp))
+            {
+                var tabs = new MyTabControl { Size = new Size(400, 100), RightToLeft = RightToLeft.Yes, RightToLeftLayout = true };
+                tabs.TabPages.Add(new TabPage("WWWW") { ForeColor = Color.Black, BackColor = Color.White });
+                form.Controls.Add(tabs);
+                try
+                {
+                    form.Show();
+                }
+                catch (DllNotFoundException)
+                {
+                    // The theme call is Windows-only; the handle is made all the same.
+                }
+
+                g.Clear(Color.White);
+                Invoke(tabs, "OnPaint", new PaintEventArgs(g, new Rectangle(0, 0, 400, 100)));
+                // The tab at the left edge is mirrored to the right edge, and its text with it.
+                Func<Color, bool> dark = c => c.R < 80 && c.G < 80 && c.B < 80;
+                using (Bitmap left = bmp.Clone(new Rectangle(0, 0, 200, 100), bmp.PixelFormat), right = bmp.Clone(new Rectangle(200, 0, 200, 100), bmp.PixelFormat))
+                {
+                    Assert.Equal(0, Count(left, 0, 100, dark));
+                    Assert.True(Count(right, 0, 100, dark) > 10);
+                }
             }
         }
 

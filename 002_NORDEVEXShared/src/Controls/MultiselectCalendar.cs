@@ -116,8 +116,8 @@ namespace NORDEVEX.Shared.Controls
 			}
 			set
 			{
-				// currentMonth is set before the year box changes, because that change re-enters
-				// through NumericUpDownYearValueChanged and reads CurrentMonth.Month. Years
+				// currentMonth is set before the year box changes, because that change raises
+				// NumericUpDownYearValueChanged, which then finds the year already set. Years
 				// outside 1900 to 2099 make the year box throw.
 				currentMonth = new DateTime(value.Year, value.Month, 1);
 				label_Month.Text = contextMenuStrip1.Items[value.Month-1].Text;
@@ -175,6 +175,7 @@ namespace NORDEVEX.Shared.Controls
 				StringFormat stringFormat = (StringFormat)StringFormat.GenericTypographic.Clone();
 				stringFormat.LineAlignment = StringAlignment.Center;
 				stringFormat.Alignment = StringAlignment.Center;
+				SolidBrush dayNameBrush = new SolidBrush(this.dayNameColor);
 
 				this.textHeght = this.Font.GetHeight(g) * 1.1f;
 				this.itemHeight = (panel_Calendar.Height - textHeght) / 6;
@@ -188,14 +189,14 @@ namespace NORDEVEX.Shared.Controls
 				for (DayOfWeek dayOfWeek = firstDayOfWeek; dayOfWeek <= DayOfWeek.Saturday; dayOfWeek++)
 				{
 					dayIndices[dayOfWeek] = index;
-					g.DrawString(GlobalSettings.TrStr(dateTimeFormatInfo.AbbreviatedDayNames[(int)dayOfWeek]), this.Font, new SolidBrush(this.dayNameColor), new RectangleF(itemWidth * index, 0, itemWidth, textHeght), stringFormat);
+					g.DrawString(GlobalSettings.TrStr(dateTimeFormatInfo.AbbreviatedDayNames[(int)dayOfWeek]), this.Font, dayNameBrush, new RectangleF(itemWidth * index, 0, itemWidth, textHeght), stringFormat);
 					index++;
 				}
 
 				for (DayOfWeek dayOfWeek = DayOfWeek.Sunday; dayOfWeek < firstDayOfWeek; dayOfWeek++)
 				{
 					dayIndices[dayOfWeek] = index;
-					g.DrawString(GlobalSettings.TrStr(dateTimeFormatInfo.AbbreviatedDayNames[(int)dayOfWeek]), this.Font, new SolidBrush(this.dayNameColor), new RectangleF(itemWidth * index, 0, itemWidth, textHeght), stringFormat);
+					g.DrawString(GlobalSettings.TrStr(dateTimeFormatInfo.AbbreviatedDayNames[(int)dayOfWeek]), this.Font, dayNameBrush, new RectangleF(itemWidth * index, 0, itemWidth, textHeght), stringFormat);
 					index++;
 				}
 
@@ -265,11 +266,15 @@ namespace NORDEVEX.Shared.Controls
 						RectangleF dayRectangle = new RectangleF(itemWidth * k, itemHeight * i + textHeght, itemWidth - 1, itemHeight - 1);
 						g.FillRectangle(backColor, dayRectangle);
 						g.DrawString(days[i, k].Day.ToString(CultureInfo.CurrentUICulture), this.Font, foreColor, dayRectangle, stringFormat);
+						foreColor.Dispose();
+						backColor.Dispose();
 					}
 				}
 
 				stringFormat.LineAlignment = StringAlignment.Near;
 				stringFormat.Alignment = StringAlignment.Near;
+				stringFormat.Dispose();
+				dayNameBrush.Dispose();
 			}
 
 			UpdateSelected();
@@ -348,6 +353,8 @@ namespace NORDEVEX.Shared.Controls
 
 		void NumericUpDownYearValueChanged(object sender, EventArgs e)
 		{
+			if ((int)this.numericUpDown_Year.Value == this.CurrentMonth.Year)
+				return;
 			this.CurrentMonth = new DateTime((int)this.numericUpDown_Year.Value, this.CurrentMonth.Month, 1);
 		}
 

@@ -58,7 +58,8 @@ namespace NORDEVEX.Shared.Desktop
 				// Every read copies the current control values into the same reportDate instance
 				// and returns it.
 				reportDate.Period = ((EnumVisualizer<En_ReportPeriods>) comboBox_DateRange.SelectedItem).Value;
-				reportDate.PayPeriodPolicyId = ((IPolicyContainer) comboBox_AtPayPeriodPolicy.SelectedItem).id;
+				// With no policy selected the saved policy id stays.
+				reportDate.PayPeriodPolicyId = (comboBox_AtPayPeriodPolicy.SelectedItem as IPolicyContainer)?.id ?? reportDate.PayPeriodPolicyId;
 				reportDate.PayPeriodBack = (int) numericUpDown_AtPayPeriodBack.Value;
 				reportDate.CustomDateStart = dateTimePicker_Start.Value;
 				reportDate.CustomDateEnd = dateTimePicker_End.Value;

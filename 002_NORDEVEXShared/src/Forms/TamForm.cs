@@ -70,6 +70,9 @@ namespace NORDEVEX.Shared.Forms
         /// </summary>
         private readonly List<FieldCheckRule> validationRules = new List<FieldCheckRule>();
 
+        [System.Runtime.InteropServices.DllImport("user32.dll")]
+        private static extern bool DestroyIcon(IntPtr handle);
+
         /// <summary>
         /// Initializes a new instance of the <see cref="TamForm"/> class.
         /// </summary>
@@ -327,21 +330,25 @@ namespace NORDEVEX.Shared.Forms
             e.Graphics.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
             e.Graphics.PixelOffsetMode = System.Drawing.Drawing2D.PixelOffsetMode.HighQuality;
 
-            e.Graphics.DrawImage(SystemIcons.Information.ToBitmap(), new Rectangle(7, 7, 16, 16));
+            Bitmap icon = SystemIcons.Information.ToBitmap();
+            e.Graphics.DrawImage(icon, new Rectangle(7, 7, 16, 16));
+            icon.Dispose();
 
             Font[] fonts = (Font[])tool.Tag;
+            SolidBrush brush = new SolidBrush(tool.ForeColor);
             e.Graphics.DrawString(
                 tool.ToolTipTitle,
                 fonts[0],
-                new SolidBrush(tool.ForeColor),
+                brush,
                 25,
                 6);
             e.Graphics.DrawString(
                 e.ToolTipText,
                 fonts[1],
-                new SolidBrush(tool.ForeColor),
+                brush,
                 7,
                 28);
+            brush.Dispose();
         }
 
         /// <summary>
@@ -361,25 +368,30 @@ namespace NORDEVEX.Shared.Forms
 
             // In RTL the icon moves to the right edge and the text is anchored at right-side x
             // positions.
-            e.Graphics.DrawImage(SystemIcons.Information.ToBitmap(), new Rectangle(e.Bounds.Right - 20, 7, 16, 16));
+            Bitmap icon = SystemIcons.Information.ToBitmap();
+            e.Graphics.DrawImage(icon, new Rectangle(e.Bounds.Right - 20, 7, 16, 16));
+            icon.Dispose();
 
             var sf = (StringFormat)StringFormat.GenericDefault.Clone();
             sf.FormatFlags = StringFormatFlags.DirectionRightToLeft;
             Font[] fonts = (Font[])tool.Tag;
+            SolidBrush brush = new SolidBrush(tool.ForeColor);
             e.Graphics.DrawString(
                 tool.ToolTipTitle,
                 fonts[0],
-                new SolidBrush(tool.ForeColor),
+                brush,
                 e.Bounds.Width - 25,
                 6,
                 sf);
             e.Graphics.DrawString(
                 e.ToolTipText,
                 fonts[1],
-                new SolidBrush(tool.ForeColor),
+                brush,
                 e.Bounds.Width - 7,
                 28,
                 sf);
+            brush.Dispose();
+            sf.Dispose();
         }
 
         /// <summary>
@@ -481,7 +493,8 @@ namespace NORDEVEX.Shared.Forms
             }
 
             string help = "about NORDEVEX Attendance System";
-            if (Tag != null)
+            // The designer sets Tag to an empty string, which keeps the default keyword.
+            if (Tag != null && Tag.ToString().Length > 0)
             {
                 help = Tag.ToString();
             }
@@ -558,9 +571,12 @@ namespace NORDEVEX.Shared.Forms
         {
             try
             {
-                // Failures building the icon leave the current icon unchanged.
-                this.Icon = System.Drawing.Icon.FromHandle(iconBitmap.GetHicon());
+                // Failures building the icon leave the current icon unchanged. The form keeps an
+                // owned copy, so the native icon made from the bitmap is destroyed.
+                IntPtr hicon = iconBitmap.GetHicon();
+                this.Icon = (System.Drawing.Icon)System.Drawing.Icon.FromHandle(hicon).Clone();
                 this.ShowIcon = true;
+                DestroyIcon(hicon);
             }
             catch (Exception)
             {

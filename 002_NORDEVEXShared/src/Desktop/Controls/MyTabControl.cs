@@ -19,6 +19,12 @@ namespace NORDEVEX.Shared.Desktop.Controls
         
         private readonly bool isXp;
 
+        /// <summary>
+        /// Native font last handed to the control with WM_SETFONT; deleted once it is replaced or
+        /// the control is disposed.
+        /// </summary>
+        private IntPtr fontHandle;
+
         private System.ComponentModel.IContainer components;
 
         [DllImport("uxtheme.dll", EntryPoint = "SetWindowTheme")]
@@ -26,6 +32,9 @@ namespace NORDEVEX.Shared.Desktop.Controls
 
         [DllImport("user32.dll", EntryPoint = "SendMessage")]
         private static extern IntPtr SendMessage(IntPtr hwnd, int msg, IntPtr wparam, IntPtr lparam);
+
+        [DllImport("gdi32.dll", EntryPoint = "DeleteObject")]
+        private static extern bool DeleteObject(IntPtr hobject);
 
         readonly Color borderColor = Color.FromArgb(167, 186, 244);
 
@@ -104,6 +113,8 @@ namespace NORDEVEX.Shared.Desktop.Controls
             SendMessage(Handle, WmSetfont, hFont, new IntPtr(-1));
             SendMessage(Handle, WmFontchange, IntPtr.Zero, IntPtr.Zero);
             UpdateStyles();
+            if (fontHandle != IntPtr.Zero) DeleteObject(fontHandle);
+            fontHandle = hFont;
         }
 
         protected override void OnParentBackColorChanged(EventArgs e)
@@ -217,7 +228,7 @@ namespace NORDEVEX.Shared.Desktop.Controls
                 }
                 if (p.Enabled)
                 {
-                    TextRenderer.DrawText(e.Graphics, p.Text, Font, GetTabRect(i), p.ForeColor);
+                    e.Graphics.DrawString(p.Text, Font, b, rec, sf);
                 }
                 else
                 {
@@ -226,6 +237,7 @@ namespace NORDEVEX.Shared.Desktop.Controls
                 // Clears the rotation so the next tab is not drawn rotated.
                 e.Graphics.ResetTransform();
             }
+            b.Dispose();
             c.Dispose();
             sf.Dispose();
         }
@@ -237,6 +249,8 @@ namespace NORDEVEX.Shared.Desktop.Controls
                 components.Dispose();
             }
             base.Dispose(disposing);
+            if (fontHandle != IntPtr.Zero) DeleteObject(fontHandle);
+            fontHandle = IntPtr.Zero;
         }
 
         private void InitializeComponent()

@@ -80,6 +80,7 @@ namespace NORDEVEX.Shared.Desktop.Graphics
             else
             {
                 bmp.Save(stream, imageFormat);
+                stream.Position = 0;
                 using (Image result = Image.FromStream(stream))
                 {
                     // GetThumbnailImage returns a new image, so disposing result does not affect
@@ -149,6 +150,8 @@ namespace NORDEVEX.Shared.Desktop.Graphics
                 encoderParameters.Param[0] = encoderParameter;
                 MemoryStream ms = new MemoryStream();
                 newImage.Save(ms, imageCodecInfo, encoderParameters);
+                newImage.Dispose();
+                ms.Position = 0;
                 // Image.FromStream needs its stream for the image's lifetime, so ms is left open.
                 return Image.FromStream(ms);
             }

@@ -74,7 +74,11 @@ namespace NORDEVEX.Shared.Desktop.WPF
                 }
             }
 
-            return bitmap.ToBitmapImage();
+            // The image is read into memory when converted, so the bitmap can go.
+            using (bitmap)
+            {
+                return bitmap.ToBitmapImage();
+            }
         }
 
 

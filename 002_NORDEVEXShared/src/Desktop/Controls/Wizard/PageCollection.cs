@@ -73,11 +73,17 @@ namespace NORDEVEX.Shared.Desktop.Controls.Wizard
 
         /// <summary>
         /// Removing the current page selects the page that moved into its slot, or the new last
-        /// page. Removing index 2 of 3 selects 1; emptying the list sets -1.
+        /// page. Removing index 2 of 3 selects 1; emptying the list sets -1. Removing a page before
+        /// the current one keeps the current page, one index lower.
         /// </summary>
         protected override void OnRemoveComplete(int index, object value)
         {
             base.OnRemoveComplete(index, value);
+            if (index < parent.PageIndex)
+            {
+                parent.PageIndex--;
+                return;
+            }
             if (parent.PageIndex != index) return;
             if (index < InnerList.Count)
                 parent.PageIndex = index;
