@@ -147,9 +147,9 @@ namespace RdrAccess {
 						    pEvent.Reset();
 				    }
 			    }
-                this.workerThreadState = (int)ELDENIA_WORKER_STATE.ELDENIA_WS_DORMANT;
-                this.syncEvent.Set();
 		    }
+            this.workerThreadState = (int)ELDENIA_WORKER_STATE.ELDENIA_WS_DORMANT;
+            this.syncEvent.Set();
 		    //
 		    if (waitResult == ELDENIA_WAIT_RESULT.ELDENIA_WAIT_CANCELED)
 			    threadAcknowledge.Set();

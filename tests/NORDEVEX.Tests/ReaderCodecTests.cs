@@ -151,6 +151,8 @@ namespace NORDEVEX.Tests
             var echo = new CEldeniaFKTestMsg(4);
             echo.Decode(Encode(msg));
             Assert.Equal(new byte[] { 1, 2, 3, 4 }, Bytes(echo.mpData, 4));
+            echo.Dispose();
+            echo.Dispose();                                            // a second Dispose frees nothing again
 
             var raw = new CEldeniaRawData(16, 3);
             raw.SetData(0, 0x11);
@@ -246,6 +248,7 @@ namespace NORDEVEX.Tests
             Assert.Equal(bank.Take(16), db.Get().Skip(32).Take(16));
             Assert.Equal(3, db.CurrentBasicUserCount());
             Assert.Equal(0, db.CurrentExtendedUserCount());
+            Assert.False(db.AppendExtendedUser(new ELDENIA_EXT_USER_RECORD()));   // not a HandPunch bank: nothing stored
         }
 
         [Fact]
@@ -284,6 +287,8 @@ namespace NORDEVEX.Tests
             Assert.Equal(1, hdr.mTotalFragments);
             Assert.Equal(46, Encode(hdr).Length);
             Assert.True(hdr.IsCompletelyTransmitted());
+            hdr.Dispose();
+            hdr.Dispose();
 
             var req = new CEldeniaFKUserReq(h.pID, 0, 0);
             byte[] reqBytes = Encode(req);

@@ -218,16 +218,30 @@ namespace NORDEVEX.Tests
         [Fact]
         public void HandCommand_CancelEndsTheWait()
         {
-            var com = new SilentCom();
-            var rdr = new CEldeniaHandReader(com, 1);
-            int rc = -1;
-            var t = new System.Threading.Thread(() => rc = rdr.CmdGetStatus(new ELDENIA_STATUS()));
-            t.Start();
-            System.Threading.Thread.Sleep(300);
-            Assert.Equal(1, rdr.GetNetwork().LibCancelCommand(3000));
-            Assert.True(t.Join(3000));
-            Assert.Equal(0, rc);
-            Assert.Equal(ELDENIA_ERROR.ELDENIA_ERROR_ABORTED, rdr.GetError());
+            foreach (uint options in new uint[] { 1, 0 })             // 0: no notice to the application, the wait ends all the same
+            {
+                var com = new SilentCom();
+                var rdr = new CEldeniaHandReader(com, 1);
+                rdr.GetNetwork().SetNotifyOptions(options);
+                int rc = -1;
+                var t = new System.Threading.Thread(() => rc = rdr.CmdGetStatus(new ELDENIA_STATUS())) { IsBackground = true };
+                t.Start();
+                System.Threading.Thread.Sleep(300);
+                Assert.Equal(1, rdr.GetNetwork().LibCancelCommand(3000));
+                Assert.True(t.Join(3000));
+                Assert.Equal(0, rc);
+                Assert.Equal(ELDENIA_ERROR.ELDENIA_ERROR_ABORTED, rdr.GetError());
+            }
+        }
+
+        [Fact]
+        public void Events_WaitAnyUpToTheFirstNull()
+        {
+            var ev = new CEldeniaEvent(true);
+            Assert.Equal(System.Threading.WaitHandle.WaitTimeout, CEldeniaEvent.WaitAny(new[] { ev, null }, 2, 10));
+            ev.Set();
+            Assert.Equal(0, CEldeniaEvent.WaitAny(new[] { ev, null }, 2, 10));
+            Assert.Equal(System.Threading.WaitHandle.WaitTimeout, CEldeniaEvent.WaitAny(new CEldeniaEvent[0], 0, 10));
         }
 
         [Fact]
@@ -247,6 +261,9 @@ namespace NORDEVEX.Tests
             Assert.Equal(0xFF, sent[sent.Length - 1]);
             Assert.Equal(0x02, st.sysStat1);
             Assert.Equal(1, rdr.LibGetRxFragmentNum());
+            byte[] hex = new byte[5];                                  // the first byte kept, two more as hex
+            Assert.Equal(5, CEldeniaComBase.ToAsciiHex(hex, new byte[] { 0x41, 0x3C, 0x0F }, 1, 3));
+            Assert.Equal("A3C0F", Encoding.ASCII.GetString(hex));
 
             // Fragment 2 of 2 carries no type byte: LEN counts the data only.
             com.Reply(FingerFrame(2, 2, 2, null, new byte[] { 0xAB, 0xCD }));
@@ -321,6 +338,11 @@ namespace NORDEVEX.Tests
             map.RemoveAt("r1");
             Assert.False(map.Contains("r1"));
             Assert.Equal(1, map.GetCount());
+            CEldeniaEnumerator e = map.GetEnumerator();
+            map.Add("r3", 3);                                          // a change after GetEnumerator does not break it
+            Assert.True(e.MoveNext());
+            Assert.Equal("r2", e.GetCurrentKey());
+            Assert.False(e.MoveNext());
         }
 
         private static unsafe ELDENIA_TEMPLATE Template(params byte[] b)
@@ -339,6 +361,7 @@ namespace NORDEVEX.Tests
             Assert.Equal(0, a.Score(a));
             Assert.Equal(12, b.Score(a));
             Assert.Equal(2222, Template(100, 100, 100, 100, 100, 100, 100, 100, 130).Score(a));
+            Assert.Equal(2222, Template(100, 100, 100, 100, 100, 100, 100, 100, 210).Score(a));
             Assert.Equal(8 * 8 / 9, Template(2, 100, 100, 100, 100, 100, 100, 100, 100).Score(Template(250, 100, 100, 100, 100, 100, 100, 100, 100)));
             Assert.Equal(3000, a.Score(Template(250, 255, 0, 0, 0, 0, 0, 0, 0)));
 
@@ -352,6 +375,11 @@ namespace NORDEVEX.Tests
             Assert.Equal(101, avg.str[0]);
             Assert.Equal(20, avg.str[1]);
             Assert.Equal(10, avg.str[2]);
+            avg.InitAvgTmplArray(2);                                   // a new array starts empty
+            Assert.Equal(0, avg.RemoveFromAvgTmplArray(0));
+            Assert.Equal(1, avg.AppendToAvgTmplArray(a));
+            Assert.Equal(0, avg.RemoveFromAvgTmplArray(1));            // no entry 1: nothing removed
+            Assert.Equal(1, avg.nAvgTmplSet);
         }
     }
 }

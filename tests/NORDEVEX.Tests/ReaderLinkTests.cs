@@ -116,6 +116,7 @@ namespace NORDEVEX.Tests
                 Environment.SetEnvironmentVariable("READER_MODEMS", null);
             }
             Assert.Equal(CEldeniaComModem.STATE.IDLE, modem.GetConnectionState());
+            modem.Dispose();                                           // a second Dispose frees nothing again
         }
     }
 }

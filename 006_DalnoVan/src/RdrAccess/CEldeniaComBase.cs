@@ -323,9 +323,7 @@ namespace DalnoVan.RdrAccess {
             pToBuf = (byte*)Marshal.AllocHGlobal(iSizeOfNewBuf).ToPointer();
             returnLength = ToAsciiHex(pToBuf, pFromBuf, iStartingIndex, iLength);
 		    pToArray = new IntPtr((void*)pToBuf);
-            // Copies iLength*2 bytes regardless of the starting index, so baToBuf must hold at
-            // least that many bytes.
-            Marshal.Copy(pToArray, baToBuf, 0, iLength * 2);
+            Marshal.Copy(pToArray, baToBuf, 0, returnLength);
 		    //
 		    Marshal.FreeHGlobal(pFromArray);
 		    Marshal.FreeHGlobal(pToArray);

@@ -173,17 +173,20 @@ namespace DalnoVan.RdrAccess
 			// Called even when the pointer was never allocated, so delete must accept the value
 			// left by a failed or partial construction.
 			Module1.delete(m_pCallParams); // Always delete regardless of size of array
+			m_pCallParams = null;
 
 			uint* t;
 			t = m_phCall;
 			if(t != null)
 			{
 				Module1.free(t);
+				m_phCall = null;
 			}
 			t = m_phLine;
 			if(t != null)
 			{
 				Module1.free(t);
+				m_phLine = null;
 			}
 			// remove this instance from the registry
 			ResetInstanceRegistryEntry(m_thisInstanceRegistryIndex);
@@ -492,6 +495,7 @@ namespace DalnoVan.RdrAccess
 				Module1.lineShutdown(m_hLineApp);
 			}
 			Module1.ta(m_modemID);
+			m_modemID = null;
 			return 1;
 		}
 		#endregion

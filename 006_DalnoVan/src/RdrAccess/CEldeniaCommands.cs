@@ -417,6 +417,7 @@ namespace DalnoVan.RdrAccess
             int len = (int)(p - aString);
             CEldeniaCmdData cData = new CEldeniaCmdDataSpecial((byte*)aString, (UInt16)len);
             int rc = DoCommand(ELDENIA_COMMAND_TYPE.ELDENIA_CMD_PRINTER_PASS_THROUGH, cData, rStat);
+            Marshal.FreeHGlobal(str_ptr);
             return rc;
         }
 

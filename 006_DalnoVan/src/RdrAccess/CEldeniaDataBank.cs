@@ -251,18 +251,19 @@ namespace DalnoVan.RdrAccess
         }
 
         /// <summary>
-        /// Returns true even when the index or family check fails and nothing is written.
+        /// Returns false when the index or family check fails and nothing is written.
         /// </summary>
         public unsafe bool SetExtendedUserAt(int recordIndex, ELDENIA_EXT_USER_RECORD pExtendedUser)
         {
+            bool result = false;
             if ((recordIndex < (LEN_DATA_BANK / ELDENIA_EXT_USER_RECORD.ELDENIA_LEN_EXT_USER_REC)) &&
                 (ELDENIA_FAMILY.ELDENIA_FAMILY_HANDPUNCH == mReaderFamily))
             {
                 byte* pRecord = this.data + (ELDENIA_EXT_USER_RECORD.ELDENIA_LEN_EXT_USER_REC * recordIndex);
                 CEldeniaExtUserRecord userRecord = new CEldeniaExtUserRecord(pExtendedUser);
-                userRecord.ToBinary(pRecord);
+                result = (1 == userRecord.ToBinary(pRecord));
             }
-            return true;
+            return result;
         }
 
         public unsafe ELDENIA_EXT_USER_RECORD GetExtendedUserAt(int recordIndex)

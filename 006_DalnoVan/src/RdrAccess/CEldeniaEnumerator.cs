@@ -45,8 +45,8 @@ namespace DalnoVan.RdrAccess
     /// </returns>
     public bool MoveNext()
     {
-      // This goes straight to the Hashtable enumerator without taking the map's mutex, so other
-      // threads must not change the map while it is being enumerated.
+      // This goes straight to the enumerator of the copy GetEnumerator took, so other threads
+      // may change the map meanwhile; their changes are not seen.
       return mpEnumerator.MoveNext();
     }
 

@@ -59,6 +59,7 @@ namespace DalnoVan.RdrAccess
              if (this.mpData != null)
              {
                   eldenia_custom.EldeniaCustom.delete((void*)this.mpData);
+                  this.mpData = null;
              }
              GC.SuppressFinalize(this);
         }

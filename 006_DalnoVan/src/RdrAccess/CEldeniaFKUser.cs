@@ -75,6 +75,7 @@ namespace DalnoVan.RdrAccess
             if (this.mMsgBuf != null)
             {
                 eldenia_custom.EldeniaCustom.delete((void*)this.mMsgBuf);
+                this.mMsgBuf = null;
             }
             GC.SuppressFinalize(this);
         }

@@ -28,6 +28,7 @@ namespace DalnoVan.RdrAccess
     {
       // Clears the table without taking the mutex.
       mpMap.Clear();
+      mpMutex.Close();
       GC.SuppressFinalize(this);
     }
 
@@ -96,8 +97,12 @@ namespace DalnoVan.RdrAccess
 
     public CEldeniaEnumerator GetEnumerator()
     {
-      // The enumerator is created without holding the mutex and remains bound to the live table.
-      return new CEldeniaEnumerator(this, mpMap.GetEnumerator());
+      // The enumerator walks a copy taken under the mutex, so later changes do not break it.
+      System.Collections.Hashtable lCopy;
+      mpMutex.WaitOne();
+      lCopy = (System.Collections.Hashtable)mpMap.Clone();
+      mpMutex.ReleaseMutex();
+      return new CEldeniaEnumerator(this, lCopy.GetEnumerator());
     }
 
     public void Destroy()

@@ -50,9 +50,14 @@ namespace DalnoVan.RdrAccess
             Marshal.Copy(binaryBuffer, 0, memory, length);
             byte* buffer = (byte*) memory.ToPointer();
             this.rspLen = (ushort) length;
-            int result = this.FromBinary(buffer);
-            Marshal.FreeHGlobal(memory);
-            return result;
+            try
+            {
+                return this.FromBinary(buffer);
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(memory);
+            }
         }
 
         public unsafe ushort GetWord()

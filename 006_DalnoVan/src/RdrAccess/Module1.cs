@@ -103,8 +103,8 @@ namespace DalnoVan.RdrAccess
         }
 
         /// <summary>
-        /// File and line are always recorded. With a code of 0, every branch stores the error with
-        /// code 0, so a non-zero code is kept only when passed in explicitly.
+        /// File and line are always recorded. With a code of 0, a Windows or socket error takes the
+        /// last system or socket error code; any other error is stored with code 0.
         /// </summary>
         protected virtual int _SetError(string file, int line, ELDENIA_ERROR err, int code)
         {
@@ -115,9 +115,9 @@ namespace DalnoVan.RdrAccess
                 switch (err)
                 {
                     case ELDENIA_ERROR.ELDENIA_ERROR_WINDOWS:
-                        return _SetError(ELDENIA_ERROR.ELDENIA_ERROR_WINDOWS, 0);
+                        return _SetError(ELDENIA_ERROR.ELDENIA_ERROR_WINDOWS, Module1.GetLastError());
                     case ELDENIA_ERROR.ELDENIA_ERROR_WINSOCK:
-                        return _SetError(ELDENIA_ERROR.ELDENIA_ERROR_WINSOCK, 0);
+                        return _SetError(ELDENIA_ERROR.ELDENIA_ERROR_WINSOCK, Module1.WSAGetLastError());
                     default:
                         return _SetError(err, 0);
                 }
@@ -419,7 +419,7 @@ namespace DalnoVan.RdrAccess
         {
             int i;
             byte refbyte;
-            sbyte diff;
+            int diff;
             int sum = 0;
             int score = 3000;
             sum = 0;
@@ -447,7 +447,7 @@ namespace DalnoVan.RdrAccess
                     {
                         // The last byte is weighted double, so a difference of 26 there already
                         // exceeds the limit of 50.
-                        diff = (sbyte)(diff * 2);
+                        diff = diff * 2;
                     }
                     if (Math.Abs((int)diff) > 50)
                     {
@@ -462,13 +462,13 @@ namespace DalnoVan.RdrAccess
         }
 
         /// <summary>
-        /// Replaces any previous array, but nAvgTmplSet is not reset here, so the count carries
-        /// over.
+        /// Replaces any previous array and starts its count again at 0.
         /// </summary>
         public void InitAvgTmplArray(int nArrayLen)
         {
             nAvgTmplArrayLen = nArrayLen;
             ppAvgTmplArray = new ELDENIA_TEMPLATE[nArrayLen];
+            nAvgTmplSet = 0;
         }
 
         /// <summary>
@@ -504,14 +504,14 @@ namespace DalnoVan.RdrAccess
 
         /// <summary>
         /// Shifts the entries after nIndex down by one, clears the old last slot, and returns the
-        /// decremented count. Indices above nAvgTmplSet return 0 and change nothing.
+        /// decremented count. Indices at or above nAvgTmplSet return 0 and change nothing.
         /// </summary>
         public int RemoveFromAvgTmplArray(int nIndex)
         {
             if (ppAvgTmplArray != null)
             {
                 int n = nAvgTmplSet;
-                if (nIndex <= n)
+                if (nIndex < n)
                 {
                     int i = nIndex;
                     int i2;

@@ -92,6 +92,12 @@ namespace DalnoVan.RdrAccess {
                         break;
                 }
             }
+            // Waits on the events before the first null; with none it only waits out the timeout.
+            System.Array.Resize(ref events, result);
+            if (result == 0) {
+                System.Threading.Thread.Sleep(millisecondsTimeout);
+                return System.Threading.WaitHandle.WaitTimeout;
+            }
             // Returns the index of the signalled event, or WaitTimeout when the wait times out.
             return System.Threading.WaitHandle.WaitAny(events, millisecondsTimeout, false);
         }
@@ -128,8 +134,8 @@ namespace DalnoVan.RdrAccess {
         //
         public unsafe void ReplaceHandleTest()
         {
-            // Creates an unnamed, auto-reset, initially non-signalled native event.
-            void* event1 = Kernel32.CreateEventA(IntPtr.Zero, 0, 0, null).ToPointer();
+            // Creates an unnamed, initially non-signalled native event of this instance's reset kind.
+            void* event1 = Kernel32.CreateEventA(IntPtr.Zero, mManFlag ? 1 : 0, 0, null).ToPointer();
             SetHandle(event1);
         }
     };
