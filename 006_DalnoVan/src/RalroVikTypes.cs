@@ -189,11 +189,11 @@ public partial class ELDENIA_IP_ADDR
 	{
 		byte* a;
 
-		// The null check keeps a second Dispose from freeing a null pointer, but ipAddr is not
-		// cleared afterwards, so calling Dispose twice would free the same block again.
+		// ipAddr is cleared after freeing, so a second Dispose frees nothing again.
 		a = ipAddr;
 		if (a != null)
 			Marshal.FreeHGlobal(new IntPtr(a));
+		ipAddr = null;
 		GC.SuppressFinalize(this);
 	}
 }

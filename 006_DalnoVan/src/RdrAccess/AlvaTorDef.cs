@@ -78,8 +78,7 @@ namespace DalnoVan.RdrAccess
         }
 
         /// <summary>
-        /// The pointer is not cleared here, so a second Dispose call would pass the same pointer to
-        /// Rdrdef.delete again.
+        /// The pointer is cleared after freeing, so a second Dispose frees nothing again.
         /// </summary>
         public unsafe void Dispose()
         {
@@ -87,6 +86,7 @@ namespace DalnoVan.RdrAccess
             if (pArray != null)
             {
                 Rdrdef.delete(pArray);
+                this.pArray = null;
             }
             GC.SuppressFinalize(this);
         }
@@ -528,7 +528,7 @@ namespace DalnoVan.RdrAccess
         }
 
         /// <summary>
-        /// raw is not reset to null, so calling Dispose twice would free the same buffer twice.
+        /// raw is reset to null, so calling Dispose twice frees the buffer once.
         /// </summary>
         public unsafe void Dispose()
         {
@@ -536,6 +536,7 @@ namespace DalnoVan.RdrAccess
             if (raw != null)
             {
                 Rdrdef.delete(raw);
+                this.raw = null;
             }
             GC.SuppressFinalize(this);
         }
@@ -616,7 +617,7 @@ namespace DalnoVan.RdrAccess
         }
 
         /// <summary>
-        /// Leaves str pointing at the freed buffer, so the object must not be used after this call.
+        /// Frees str and clears it, so the object must not be used after this call.
         /// </summary>
         public unsafe void Dispose()
         {
@@ -624,6 +625,7 @@ namespace DalnoVan.RdrAccess
             if (str != null)
             {
                 Rdrdef.delete(str);
+                this.str = null;
             }
             GC.SuppressFinalize(this);
         }
@@ -793,11 +795,13 @@ namespace DalnoVan.RdrAccess
             if (grid != null)
             {
                 Rdrdef.delete(grid);
+                this.grid = null;
             }
             byte* mapping = this.mapping;
             if (mapping != null)
             {
                 Rdrdef.delete(mapping);
+                this.mapping = null;
             }
             GC.SuppressFinalize(this);
         }

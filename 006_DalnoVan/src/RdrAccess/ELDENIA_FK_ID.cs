@@ -122,6 +122,7 @@ namespace DalnoVan.RdrAccess
 			if(t != null)
 			{
 				Module1.delete(t);
+				this.pStr = null;
 			}
 			GC.SuppressFinalize(this);
 		}
@@ -213,6 +214,7 @@ namespace DalnoVan.RdrAccess
 			if(t != null)
 			{
 				Module1.delete(t);
+				this.pAddr = null;
 			}
 			GC.SuppressFinalize(this);
 		}
@@ -243,6 +245,7 @@ namespace DalnoVan.RdrAccess
 			if(t != null)
 			{
 				Module1.delete(t);
+				this.pStr = null;
 			}
 			GC.SuppressFinalize(this);
 		}
@@ -354,6 +357,7 @@ namespace DalnoVan.RdrAccess
 			if(t != null)
 			{
 				Module1.delete(t);
+				this.pStr = null;
 			}
 			GC.SuppressFinalize(this);
 		}
@@ -417,6 +421,7 @@ namespace DalnoVan.RdrAccess
 			if(t != null)
 			{
 				Module1.delete(t);
+				this.pStr = null;
 			}
 			GC.SuppressFinalize(this);
 		}

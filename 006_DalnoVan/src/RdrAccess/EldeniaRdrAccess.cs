@@ -111,6 +111,7 @@ namespace DalnoVan.RdrAccess {
             byte* data = pData;
             if ((data != null)) {
                 Module1.delete(data);
+                this.pData = null;
             }
             System.GC.SuppressFinalize(this);
         }
@@ -737,6 +738,7 @@ namespace DalnoVan.RdrAccess {
             byte* data = this.raw;
             if ((data != null)) {
                 Module1.delete(data);
+                this.raw = null;
             }
             System.GC.SuppressFinalize(this);
         }
@@ -946,6 +948,7 @@ namespace DalnoVan.RdrAccess {
             byte* data = this.raw;
             if ((data != null)) {
                 Module1.delete(data);
+                this.raw = null;
             }
             System.GC.SuppressFinalize(this);
         }
@@ -1177,6 +1180,7 @@ namespace DalnoVan.RdrAccess {
             byte* data = this.raw;
             if ((data != null)) {
                 Module1.delete(data);
+                this.raw = null;
             }
             System.GC.SuppressFinalize(this);
         }

@@ -278,7 +278,7 @@ namespace DalnoVan.RdrAccess
         }
 
         /// <summary>
-        /// Frees the BCD buffer, but pBCD keeps its value afterwards.
+        /// Frees the BCD buffer and clears pBCD.
         /// </summary>
         public unsafe void Dispose()
         {
@@ -286,6 +286,7 @@ namespace DalnoVan.RdrAccess
             if (ptr != null)
             {
                 Module1.delete(ptr);
+                this.pBCD = null;
             }
             GC.SuppressFinalize(this);
         }
@@ -316,6 +317,7 @@ namespace DalnoVan.RdrAccess
             if (ptr != null)
             {
                 Module1.delete(ptr);
+                this.pBCD = null;
             }
             GC.SuppressFinalize(this);
         }
@@ -708,6 +710,7 @@ namespace DalnoVan.RdrAccess
             if (ptr != null)
             {
                 Module1.delete(ptr);
+                this.str = null;
             }
             if (nAvgTmplArrayLen != 0)
             {
@@ -798,6 +801,7 @@ namespace DalnoVan.RdrAccess
             if (ptr != null)
             {
                 Module1.delete(ptr);
+                this.str = null;
             }
             GC.SuppressFinalize(this);
         }
@@ -886,6 +890,7 @@ namespace DalnoVan.RdrAccess
             if (ptr != null)
             {
                 Module1.delete(ptr);
+                this.pwd = null;
             }
             GC.SuppressFinalize(this);
         }
@@ -966,6 +971,7 @@ namespace DalnoVan.RdrAccess
             if (ptr != null)
             {
                 Module1.delete(ptr);
+                this.pwd = null;
             }
             GC.SuppressFinalize(this);
         }
@@ -1041,6 +1047,7 @@ namespace DalnoVan.RdrAccess
             if (ptr != null)
             {
                 Module1.delete(ptr);
+                this.str = null;
             }
             GC.SuppressFinalize(this);
         }
@@ -1125,6 +1132,7 @@ namespace DalnoVan.RdrAccess
             if (ptr != null)
             {
                 Module1.delete(ptr);
+                this.str = null;
             }
             GC.SuppressFinalize(this);
         }
@@ -1211,6 +1219,7 @@ namespace DalnoVan.RdrAccess
             if (ptr != null)
             {
                 Module1.delete(ptr);
+                this.str = null;
             }
             GC.SuppressFinalize(this);
         }
@@ -1241,6 +1250,7 @@ namespace DalnoVan.RdrAccess
             if (ptr != null)
             {
                 Module1.delete(ptr);
+                this.str = null;
             }
             GC.SuppressFinalize(this);
         }
@@ -1270,6 +1280,7 @@ namespace DalnoVan.RdrAccess
             if (ptr != null)
             {
                 Module1.delete(ptr);
+                this.str = null;
             }
             GC.SuppressFinalize(this);
         }
@@ -1296,6 +1307,7 @@ namespace DalnoVan.RdrAccess
             if (ptr != null)
             {
                 Module1.delete(ptr);
+                this.str = null;
             }
             GC.SuppressFinalize(this);
         }
@@ -1322,6 +1334,7 @@ namespace DalnoVan.RdrAccess
             if (ptr != null)
             {
                 Module1.delete(ptr);
+                this.str = null;
             }
             GC.SuppressFinalize(this);
         }
@@ -1348,6 +1361,7 @@ namespace DalnoVan.RdrAccess
             if (ptr != null)
             {
                 Module1.delete(ptr);
+                this.str = null;
             }
             GC.SuppressFinalize(this);
         }
@@ -1374,6 +1388,7 @@ namespace DalnoVan.RdrAccess
             if (ptr != null)
             {
                 Module1.delete(ptr);
+                this.str = null;
             }
             GC.SuppressFinalize(this);
         }
