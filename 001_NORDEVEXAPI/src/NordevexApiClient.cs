@@ -790,7 +790,6 @@ namespace NORDEVEX.API
 				}
 			}
 			e.Response?.Close();
-			throw e;
 		}
 
 		/// <summary>
