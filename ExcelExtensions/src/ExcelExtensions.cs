@@ -72,7 +72,7 @@ namespace ExcelExtensions
     public static class ExcelExtensions
     {
 
-        public static NPOI.SS.UserModel.ICell ExportMergedBox(this ISheet sheet, int rowNumber, int rows, int startCol, int cols, string text, ICellStyle style)
+        public static ICell ExportMergedBox(this ISheet sheet, int rowNumber, int rows, int startCol, int cols, string text, ICellStyle style)
         {
             for (var i = rowNumber; i < rowNumber + rows; i++) {
                 var row = sheet.GetRow (i) ?? sheet.CreateRow (i);
@@ -362,10 +362,8 @@ namespace ExcelExtensions
                 // existing document summary is kept.
                 if (workbook.SummaryInformation == null)
                 {
-                    DocumentSummaryInformation dsi = PropertySetFactory.CreateDocumentSummaryInformation();
-                    SummaryInformation si = PropertySetFactory.CreateSummaryInformation();
-                    workbook.DocumentSummaryInformation = dsi;
-                    workbook.SummaryInformation = si;
+                    workbook.DocumentSummaryInformation = PropertySetFactory.CreateDocumentSummaryInformation();
+                    workbook.SummaryInformation = PropertySetFactory.CreateSummaryInformation();
                 }
                 
                 workbook.SummaryInformation.Author = name;
