@@ -109,9 +109,9 @@ namespace NORDEVEX.Shared.Report
         {
           // Each option page is handed the new options so the dialog pages and the report share
           // one object.
-          foreach (OptionPage f in this.Pages)
+          foreach (OptionPage page in this.Pages)
           {
-            f.SetOptions(this.Options);
+            page.SetOptions(this.Options);
           }
         }
       }
