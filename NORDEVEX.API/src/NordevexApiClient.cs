@@ -780,10 +780,10 @@ namespace NORDEVEX.API
 			if (e.Response is HttpWebResponse && ((HttpWebResponse)e.Response).StatusCode == HttpStatusCode.InternalServerError)
 			{
 				// Exception is serialized into response
-				var read = e.Response.GetResponseStream();
-				if(read != null)
+				var stream = e.Response.GetResponseStream();
+				if(stream != null)
 				{
-					using (var reader = new StreamReader(read, Encoding.UTF8))
+					using (var reader = new StreamReader(stream, Encoding.UTF8))
 					{
 						throw new Exception(reader.ReadToEnd(), e);
 					}
@@ -806,13 +806,13 @@ namespace NORDEVEX.API
 
 			protected override WebRequest GetWebRequest(Uri address)
 			{
-				var r = base.GetWebRequest(address);
-				var request = r as HttpWebRequest;
+				var webRequest = base.GetWebRequest(address);
+				var request = webRequest as HttpWebRequest;
 				if (request != null)
 				{
 					request.CookieContainer = container;
 				}
-				return r;
+				return webRequest;
 			}
 
 			protected override WebResponse GetWebResponse(WebRequest request, IAsyncResult result)
@@ -829,9 +829,9 @@ namespace NORDEVEX.API
 				return response;
 			}
 
-			private void ReadCookies(WebResponse r)
+			private void ReadCookies(WebResponse webResponse)
 			{
-				var response = r as HttpWebResponse;
+				var response = webResponse as HttpWebResponse;
 				if (response != null)
 				{
 					var cookies = response.Cookies;

@@ -20,9 +20,9 @@ namespace NORDEVEX.API.Definitions.Shifts {
 
     public override bool Equals(object obj)
     {
-      ShiftId a = obj as ShiftId;
+      ShiftId other = obj as ShiftId;
       // Matches any ShiftId subclass, such as Schedule, with equal values; null never matches.
-      return a != null && a.ShiftGroupId == this.ShiftGroupId && a.ShiftNumber == this.ShiftNumber;
+      return other != null && other.ShiftGroupId == this.ShiftGroupId && other.ShiftNumber == this.ShiftNumber;
     }
   }
 
