@@ -834,8 +834,7 @@ namespace NORDEVEX.API
 				var response = webResponse as HttpWebResponse;
 				if (response != null)
 				{
-					var cookies = response.Cookies;
-					container.Add(cookies);
+					container.Add(response.Cookies);
 				}
 			}
 		}
