@@ -155,7 +155,7 @@ namespace NORDEVEX.Shared.Desktop.Controls
             SolidBrush b = new SolidBrush(p.ForeColor);
             SolidBrush c = new SolidBrush(p.BackColor);
             e.Graphics.FillRectangle(c, rec);
-            ControlPaint.DrawBorder(e.Graphics, rec, Color.FromArgb(167, 186, 244), ButtonBorderStyle.Solid);
+            ControlPaint.DrawBorder(e.Graphics, rec, borderColor, ButtonBorderStyle.Solid);
             for (int i = 0; i <= TabCount - 1; i++){
                 p = TabPages[i];
                 rec = GetTabRect(i);
