@@ -183,8 +183,7 @@ namespace NORDEVEX.Shared.Desktop.Controls
                 }
                 else
                 {
-                    Color ccg = Color.FromArgb(245, 255, 255);
-                    b.Color = ccg;
+                    b.Color = Color.FromArgb(245, 255, 255);
                 }
 
                 if (RightToLeftLayout)
@@ -221,7 +220,7 @@ namespace NORDEVEX.Shared.Desktop.Controls
                     // Side tabs rotate about their centre, so the text rectangle swaps width and
                     // height.
                     float angle = Alignment == TabAlignment.Left ? 270 : 90;
-                    PointF pt = new PointF(rec.Left + (int)(rec.Width / 2), rec.Top + (int)(rec.Height / 2));
+                    PointF pt = new PointF(rec.Left + rec.Width / 2, rec.Top + rec.Height / 2);
                     e.Graphics.TranslateTransform(pt.X, pt.Y);
                     e.Graphics.RotateTransform(angle);
                     rec = new Rectangle(-(rec.Height / 2), -(rec.Width / 2), rec.Height, rec.Width);
