@@ -152,9 +152,9 @@ namespace NORDEVEX.Shared.Desktop.Controls
            // Grows the page bounds by 3 pixels each way so the frame surrounds the page.
            rec.Inflate(3, 3);
             var p = TabPages[SelectedIndex];
-            SolidBrush b = new SolidBrush(p.ForeColor);
-            SolidBrush c = new SolidBrush(p.BackColor);
-            e.Graphics.FillRectangle(c, rec);
+            SolidBrush brush = new SolidBrush(p.ForeColor);
+            SolidBrush pageBrush = new SolidBrush(p.BackColor);
+            e.Graphics.FillRectangle(pageBrush, rec);
             ControlPaint.DrawBorder(e.Graphics, rec, borderColor, ButtonBorderStyle.Solid);
             for (int i = 0; i <= TabCount - 1; i++){
                 p = TabPages[i];
@@ -179,16 +179,16 @@ namespace NORDEVEX.Shared.Desktop.Controls
                 // get a fixed pale colour.
                 if (i == SelectedIndex)
                 {
-                    b.Color = p.BackColor;
+                    brush.Color = p.BackColor;
                 }
                 else
                 {
-                    b.Color = Color.FromArgb(245, 255, 255);
+                    brush.Color = Color.FromArgb(245, 255, 255);
                 }
 
                 if (RightToLeftLayout)
                 {
-                    e.Graphics.FillRectangle(b, rec.X, rec.Y, rec.Width - 2, rec.Height);
+                    e.Graphics.FillRectangle(brush, rec.X, rec.Y, rec.Width - 2, rec.Height);
                     if (isXp)
                     {
                         rec.X = oldX;
@@ -196,7 +196,7 @@ namespace NORDEVEX.Shared.Desktop.Controls
                 }
                 else
                 {
-                    e.Graphics.FillRectangle(b, rec);
+                    e.Graphics.FillRectangle(brush, rec);
                 }
 
 
@@ -213,7 +213,7 @@ namespace NORDEVEX.Shared.Desktop.Controls
                 }
 
 
-                b.Color = p.ForeColor;
+                brush.Color = p.ForeColor;
 
                 if (Alignment == TabAlignment.Left || Alignment == TabAlignment.Right)
                 {
@@ -227,7 +227,7 @@ namespace NORDEVEX.Shared.Desktop.Controls
                 }
                 if (p.Enabled)
                 {
-                    e.Graphics.DrawString(p.Text, Font, b, rec, sf);
+                    e.Graphics.DrawString(p.Text, Font, brush, rec, sf);
                 }
                 else
                 {
@@ -236,8 +236,8 @@ namespace NORDEVEX.Shared.Desktop.Controls
                 // Clears the rotation so the next tab is not drawn rotated.
                 e.Graphics.ResetTransform();
             }
-            b.Dispose();
-            c.Dispose();
+            brush.Dispose();
+            pageBrush.Dispose();
             sf.Dispose();
         }
 
