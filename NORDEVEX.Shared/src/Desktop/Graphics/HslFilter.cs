@@ -97,7 +97,7 @@ namespace NORDEVEX.Shared.Desktop.Graphics
             int pixelSize = Image.GetPixelFormatSize(img.PixelFormat) / 8;
             IntPtr ptr = bmd.Scan0;
             int bytes = bmd.Stride * bmp.Height;
-            byte[] pixels = new byte[bytes - 1 + 1];
+            byte[] pixels = new byte[bytes];
             Marshal.Copy(ptr, pixels, 0, bytes);
             long x = 0;
             double rr = 0;
