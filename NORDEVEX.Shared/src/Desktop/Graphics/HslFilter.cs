@@ -99,7 +99,7 @@ namespace NORDEVEX.Shared.Desktop.Graphics
             int bytes = bmd.Stride * bmp.Height;
             byte[] pixels = new byte[bytes];
             Marshal.Copy(ptr, pixels, 0, bytes);
-            long x = 0;
+            long offset = 0;
             double rr = 0;
             double gg = 0;
             double bb = 0;
@@ -113,17 +113,17 @@ namespace NORDEVEX.Shared.Desktop.Graphics
             double S = 0;
             double L = 0;
 
-            for (int y = 0; y <= bmp.Height - 1; y++)
+            for (int row = 0; row <= bmp.Height - 1; row++)
             {
-                for (int y1 = 0; y1 <= bmp.Width - 1; y1++)
+                for (int column = 0; column <= bmp.Width - 1; column++)
                 {
                     // Stride can include row padding, so rows are stepped by Stride and not by
                     // Width. For example, row 2 of a 24 bit image 100 wide (Stride 300) at column
                     // 5 starts at byte 615.
-                    x = y * bmd.Stride + y1 * pixelSize;
-                    rr = pixels[x + 2];
-                    gg = pixels[x + 1];
-                    bb = pixels[x];
+                    offset = row * bmd.Stride + column * pixelSize;
+                    rr = pixels[offset + 2];
+                    gg = pixels[offset + 1];
+                    bb = pixels[offset];
                     per = rr;
                     if (gg < per) { per = gg; }
                     if (bb < per) { per = bb; }
@@ -255,9 +255,9 @@ namespace NORDEVEX.Shared.Desktop.Graphics
                     }
                     // Convert.ToByte rounds to the nearest byte. The inputs stay within 0..255
                     // because each channel lies between temp2 and temp1.
-                    pixels[x + 2] = Convert.ToByte(rr);
-                    pixels[x + 1] = Convert.ToByte(gg);
-                    pixels[x] = Convert.ToByte(bb);
+                    pixels[offset + 2] = Convert.ToByte(rr);
+                    pixels[offset + 1] = Convert.ToByte(gg);
+                    pixels[offset] = Convert.ToByte(bb);
                 }
             }
             // The edited bytes must be copied back before UnlockBits, or the changes are lost.
