@@ -62,11 +62,11 @@ namespace NORDEVEX.Shared.Desktop.Graphics
             {
                 if (bmp.Height > bmp.Width) // Portrait
                 {
-                    thumbnailSize = new Size((int)(bmp.Width / ((double)bmp.Height / (double)resize)), resize);
+                    thumbnailSize = new Size((int)(bmp.Width / ((double)bmp.Height / resize)), resize);
                 }
                 else //Landscape
                 {
-                    thumbnailSize = new Size(resize,(int)(bmp.Height / ((double)bmp.Width / (double)resize)));
+                    thumbnailSize = new Size(resize,(int)(bmp.Height / ((double)bmp.Width / resize)));
                 }
             }
 
@@ -116,8 +116,8 @@ namespace NORDEVEX.Shared.Desktop.Graphics
                 int originalHeight = image.Height;
 
                 // To preserve the aspect ratio
-                float ratioX = (float)maxWidth / (float)originalWidth;
-                float ratioY = (float)maxHeight / (float)originalHeight;
+                float ratioX = (float)maxWidth / originalWidth;
+                float ratioY = (float)maxHeight / originalHeight;
                 float ratio = Math.Min(ratioX, ratioY);
 
                 // New width and height based on aspect ratio
