@@ -150,9 +150,7 @@ namespace NORDEVEX.Shared.Desktop.Controls.Wizard
             get
             {
 
-                var dvc = new DesignerVerbCollection { new DesignerVerb("Remove Page", HandleRemovePage) };
-
-                return dvc;
+                return new DesignerVerbCollection { new DesignerVerb("Remove Page", HandleRemovePage) };
             }
         }
 
