@@ -360,15 +360,14 @@ namespace NORDEVEX.Shared.Controls
 
 		void PanelCalendarMouseUp(object sender, MouseEventArgs e)
 		{
-			// x is the row and y the column. Clicks on the header or outside the grid are dropped
-			// before indexing days.
-			int x = Convert.ToInt32(Math.Floor((e.Y - textHeght) / itemHeight));
-			int y = Convert.ToInt32(Math.Floor(e.X / itemWidth));
+			// Clicks on the header or outside the grid are dropped before indexing days.
+			int row = Convert.ToInt32(Math.Floor((e.Y - textHeght) / itemHeight));
+			int column = Convert.ToInt32(Math.Floor(e.X / itemWidth));
 
-			if (x < 0 || x > 5 || y < 0 || y > 6)
+			if (row < 0 || row > 5 || column < 0 || column > 6)
 				return;
 
-			DateTime day = days[x, y];
+			DateTime day = days[row, column];
 
 			if (day > GlobalSettings.MaxDate || day < GlobalSettings.MinDate)
 				return;
