@@ -445,12 +445,12 @@ namespace NORDEVEX.Shared.Forms
 
                 if (Math.Abs(pt - 1) > 0.001)
                 {
-                    List<Control> cl = GetControls<Control>(this);
+                    List<Control> controls = GetControls<Control>(this);
                     // Each control font is rebuilt from its current size.
-                    for (int i = cl.Count - 1; i >= 0; i--)
+                    for (int i = controls.Count - 1; i >= 0; i--)
                     {
-                        Control j = cl[i];
-                        j.Font = new Font(j.Font.FontFamily, j.Font.Size * pt, j.Font.Style);
+                        Control control = controls[i];
+                        control.Font = new Font(control.Font.FontFamily, control.Font.Size * pt, control.Font.Style);
                     }
 
                     this.Font = new Font(this.Font.FontFamily, this.Font.Size * pt, this.Font.Style);
