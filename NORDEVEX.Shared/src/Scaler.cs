@@ -13,7 +13,7 @@ namespace NORDEVEX.Shared
         /// <param name="scale">The scaling factor to apply to the font size.</param>
         public static void ScaleFont(Control form, float scale)
         {
-            var controls = NORDEVEX.Shared.Forms.TamForm.GetControls<Control>(form);
+            var controls = TamForm.GetControls<Control>(form);
             for (int i = controls.Count - 1; i >= 0; --i)
             {
                 var ctrl = controls[i];

@@ -319,7 +319,7 @@ namespace NORDEVEX.Shared.Forms
         {
             if (GlobalSettings.GetCurrentLanguage != null && GlobalSettings.GetCurrentLanguage() == En_UILanguage.Arabic)
             {
-                NORDEVEX.Shared.Forms.TamForm.TooltipDrawArabic(tool, e, f);
+                TooltipDrawArabic(tool, e, f);
                 return;
             }
 
