@@ -152,10 +152,10 @@ namespace NORDEVEX.Shared.Desktop.Controls
            // Grows the page bounds by 3 pixels each way so the frame surrounds the page.
            rec.Inflate(3, 3);
             var p = TabPages[SelectedIndex];
-            SolidBrush b = new SolidBrush(p.ForeColor);
-            SolidBrush c = new SolidBrush(p.BackColor);
-            e.Graphics.FillRectangle(c, rec);
-            ControlPaint.DrawBorder(e.Graphics, rec, Color.FromArgb(167, 186, 244), ButtonBorderStyle.Solid);
+            SolidBrush brush = new SolidBrush(p.ForeColor);
+            SolidBrush pageBrush = new SolidBrush(p.BackColor);
+            e.Graphics.FillRectangle(pageBrush, rec);
+            ControlPaint.DrawBorder(e.Graphics, rec, borderColor, ButtonBorderStyle.Solid);
             for (int i = 0; i <= TabCount - 1; i++){
                 p = TabPages[i];
                 rec = GetTabRect(i);
@@ -179,17 +179,16 @@ namespace NORDEVEX.Shared.Desktop.Controls
                 // get a fixed pale colour.
                 if (i == SelectedIndex)
                 {
-                    b.Color = p.BackColor;
+                    brush.Color = p.BackColor;
                 }
                 else
                 {
-                    Color ccg = Color.FromArgb(245, 255, 255);
-                    b.Color = ccg;
+                    brush.Color = Color.FromArgb(245, 255, 255);
                 }
 
                 if (RightToLeftLayout)
                 {
-                    e.Graphics.FillRectangle(b, rec.X, rec.Y, rec.Width - 2, rec.Height);
+                    e.Graphics.FillRectangle(brush, rec.X, rec.Y, rec.Width - 2, rec.Height);
                     if (isXp)
                     {
                         rec.X = oldX;
@@ -197,7 +196,7 @@ namespace NORDEVEX.Shared.Desktop.Controls
                 }
                 else
                 {
-                    e.Graphics.FillRectangle(b, rec);
+                    e.Graphics.FillRectangle(brush, rec);
                 }
 
 
@@ -214,21 +213,21 @@ namespace NORDEVEX.Shared.Desktop.Controls
                 }
 
 
-                b.Color = p.ForeColor;
+                brush.Color = p.ForeColor;
 
                 if (Alignment == TabAlignment.Left || Alignment == TabAlignment.Right)
                 {
                     // Side tabs rotate about their centre, so the text rectangle swaps width and
                     // height.
                     float angle = Alignment == TabAlignment.Left ? 270 : 90;
-                    PointF pt = new PointF(rec.Left + (int)(rec.Width / 2), rec.Top + (int)(rec.Height / 2));
+                    PointF pt = new PointF(rec.Left + rec.Width / 2, rec.Top + rec.Height / 2);
                     e.Graphics.TranslateTransform(pt.X, pt.Y);
                     e.Graphics.RotateTransform(angle);
                     rec = new Rectangle(-(rec.Height / 2), -(rec.Width / 2), rec.Height, rec.Width);
                 }
                 if (p.Enabled)
                 {
-                    e.Graphics.DrawString(p.Text, Font, b, rec, sf);
+                    e.Graphics.DrawString(p.Text, Font, brush, rec, sf);
                 }
                 else
                 {
@@ -237,8 +236,8 @@ namespace NORDEVEX.Shared.Desktop.Controls
                 // Clears the rotation so the next tab is not drawn rotated.
                 e.Graphics.ResetTransform();
             }
-            b.Dispose();
-            c.Dispose();
+            brush.Dispose();
+            pageBrush.Dispose();
             sf.Dispose();
         }
 
