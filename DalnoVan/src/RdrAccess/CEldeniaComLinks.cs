@@ -151,7 +151,7 @@ namespace DalnoVan.RdrAccess
         }
 
         /// <summary>Clean-up after a failed constructor.</summary>
-        private unsafe void un()
+        private unsafe void CleanUpFailedCtor()
         {
             if (sockaddrp != null)
             {
@@ -458,7 +458,7 @@ namespace DalnoVan.RdrAccess
         }
 
         /// <summary>Clean-up after a failed constructor.</summary>
-        private unsafe void uo()
+        private unsafe void CleanUpFailedCtor()
         {
             if (m_phLine != null)
             {

@@ -142,11 +142,11 @@ namespace DalnoVan.RdrAccess
 			}
 			finally
 			{
-				// If construction threw partway, uo runs so partially acquired resources are
+				// If construction threw partway, CleanUpFailedCtor runs so partially acquired resources are
 				// released before the exception propagates.
 				if((false == ctorOk) == true )
 				{
-					uo();
+					CleanUpFailedCtor();
 				}
 			}
 		}

@@ -53,10 +53,10 @@ namespace DalnoVan.RdrAccess
 		  }
 		  finally
 		  {
-			  // If CtorInit threw, un runs to release whatever it had already acquired.
+			  // If CtorInit threw, CleanUpFailedCtor runs to release whatever it had already acquired.
 			  if(false == ctorOk)
 			  {
-				un();
+				CleanUpFailedCtor();
 			  }
 		  }
 		}

@@ -44,7 +44,7 @@ namespace DalnoVan.RdrAccess
 			{
 				if (!flag)
 				{
-					this.xc();
+					this.CleanUpFailedCtor();
 				}
 			}
 		}
@@ -62,7 +62,7 @@ namespace DalnoVan.RdrAccess
 			{
 				if (!flag)
 				{
-					this.xc();
+					this.CleanUpFailedCtor();
 				}
 			}
 		}
@@ -79,7 +79,7 @@ namespace DalnoVan.RdrAccess
 			{
 				if (!flag)
 				{
-					this.xc();
+					this.CleanUpFailedCtor();
 				}
 			}
 		}

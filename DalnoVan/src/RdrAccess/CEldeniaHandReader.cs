@@ -46,7 +46,7 @@ namespace DalnoVan.RdrAccess
 			{
 				if (!flag)
 				{
-					this.xb();
+					this.CleanUpFailedCtor();
 				}
 			}
 		}
@@ -65,7 +65,7 @@ namespace DalnoVan.RdrAccess
 			{
 				if (!flag)
 				{
-					this.xb();
+					this.CleanUpFailedCtor();
 				}
 			}
 		}
@@ -82,7 +82,7 @@ namespace DalnoVan.RdrAccess
 			{
 				if (!flag)
 				{
-					this.xb();
+					this.CleanUpFailedCtor();
 				}
 			}
 		}

@@ -53,7 +53,7 @@ namespace DalnoVan.RdrAccess
 			{
 				if (!flag)
 				{
-					this.uk();
+					this.CleanUpFailedCtor();
 				}
 			}
 		}
@@ -70,7 +70,7 @@ namespace DalnoVan.RdrAccess
 			{
 				if (!flag)
 				{
-					this.uk();
+					this.CleanUpFailedCtor();
 				}
 			}
 		}
@@ -133,7 +133,7 @@ namespace DalnoVan.RdrAccess
 				this.units = eldeniaReaderArray;
 			}
 			this.units[(int)this.numUnits - 1] = aReader;
-			aReader.xk(this);
+			aReader.LibAttach(this);
 		}
 
 		public void Detach(CEldeniaReader aReader)

@@ -40,7 +40,7 @@ namespace DalnoVan.RdrAccess
         }
 
         /// <summary>Clean-up after a failed constructor.</summary>
-        private unsafe void uk()
+        private unsafe void CleanUpFailedCtor()
         {
             if (m_outBuf != null)
             {

@@ -44,7 +44,7 @@ namespace DalnoVan.RdrAccess
         }
 
         /// <summary>Called by CEldeniaNetwork.Attach.</summary>
-        public void xk(CEldeniaNetwork n)
+        public void LibAttach(CEldeniaNetwork n)
         {
             LibSetNetwork(n);
         }
@@ -277,7 +277,7 @@ namespace DalnoVan.RdrAccess
         }
 
         /// <summary>Clean-up after a failed constructor.</summary>
-        private void xb()
+        private void CleanUpFailedCtor()
         {
             base.Dispose();
         }
@@ -443,7 +443,7 @@ namespace DalnoVan.RdrAccess
         }
 
         /// <summary>Clean-up after a failed constructor.</summary>
-        private void xc()
+        private void CleanUpFailedCtor()
         {
             base.Dispose();
         }
