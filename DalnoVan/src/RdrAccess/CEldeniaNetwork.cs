@@ -40,18 +40,18 @@ namespace DalnoVan.RdrAccess
 		private int txBytes;
 		private string mpNetworkName;
 
-		public CEldeniaNetwork(CEldeniaComHandle b)
+		public CEldeniaNetwork(CEldeniaComHandle aComHandle)
 		{
-			bool flag = false;
+			bool ctorOk = false;
 			try
 			{
 				this.Init();
-				com = b;
-				flag = true;
+				com = aComHandle;
+				ctorOk = true;
 			}
 			finally
 			{
-				if (!flag)
+				if (!ctorOk)
 				{
 					this.CleanUpFailedCtor();
 				}
@@ -60,15 +60,15 @@ namespace DalnoVan.RdrAccess
 
 		public CEldeniaNetwork()
 		{
-			bool flag = false;
+			bool ctorOk = false;
 			try
 			{
 				this.Init();
-				flag = true;
+				ctorOk = true;
 			}
 			finally
 			{
-				if (!flag)
+				if (!ctorOk)
 				{
 					this.CleanUpFailedCtor();
 				}
@@ -80,20 +80,17 @@ namespace DalnoVan.RdrAccess
 			this.shutdown = 1;
 			this.m_pStartEvent.Set();
 			this.m_pThreadIsDeadEvent.WaitOne(30000);
-			CEldeniaComHandle uu = this.com;
-			if (uu != null)
+			if (this.com != null)
 			{
-				uu.Dispose();
+				this.com.Dispose();
 			}
-			byte* numPointer = this.m_outBuf;
-			if (numPointer != null)
+			if (this.m_outBuf != null)
 			{
-				Module1.delete((void*)numPointer);
+				Module1.delete(this.m_outBuf);
 			}
-			byte* numPointer1 = this.m_buildBuf;
-			if (numPointer1 != null)
+			if (this.m_buildBuf != null)
 			{
-				Module1.delete((void*)numPointer1);
+				Module1.delete(this.m_buildBuf);
 			}
 			this.m_pThreadIsDeadEvent.Dispose();
 			this.m_pCompletionEvent.Dispose();
@@ -111,26 +108,26 @@ namespace DalnoVan.RdrAccess
 
 		public void Attach(CEldeniaReader aReader)
 		{
-			int num = 0;
-			uint num1 = this.numUnits + 1;
-			this.numUnits = num1;
-			uint num2 = this.numAlloc;
-			if (num1 > num2)
+			int i = 0;
+			uint count = this.numUnits + 1;
+			this.numUnits = count;
+			uint oldAlloc = this.numAlloc;
+			if (count > oldAlloc)
 			{
-				int length = (int)num2;
-				uint num3 = num2 + 32;
-				this.numAlloc = num3;
-				CEldeniaReader[] eldeniaReaderArray = new CEldeniaReader[num3];
-				if (length > 0)
+				int oldLength = (int)oldAlloc;
+				uint newAlloc = oldAlloc + 32;
+				this.numAlloc = newAlloc;
+				CEldeniaReader[] grown = new CEldeniaReader[newAlloc];
+				if (oldLength > 0)
 				{
 					do
 					{
-						eldeniaReaderArray[num] = this.units[num];
-						num = num + 1;
+						grown[i] = this.units[i];
+						i = i + 1;
 					}
-					while (num < length);
+					while (i < oldLength);
 				}
-				this.units = eldeniaReaderArray;
+				this.units = grown;
 			}
 			this.units[(int)this.numUnits - 1] = aReader;
 			aReader.LibAttach(this);
@@ -138,31 +135,30 @@ namespace DalnoVan.RdrAccess
 
 		public void Detach(CEldeniaReader aReader)
 		{
-			uint num = 0;
+			uint i = 0;
 			if (0 < this.numUnits)
 			{
 				do
 				{
-					if (this.units[(int)num] == aReader)
+					if (this.units[(int)i] == aReader)
 					{
-						if (num < this.numUnits - 1)
+						if (i < this.numUnits - 1)
 						{
-							uint num1 = num;
+							uint j = i;
 							do
 							{
-								CEldeniaReader[] eldeniaReaderArray = this.units;
-								uint num2 = num1 + 1;
-								eldeniaReaderArray[(int)num1] = eldeniaReaderArray[(int)num2];
-								num1 = num2;
+								uint next = j + 1;
+								this.units[(int)j] = this.units[(int)next];
+								j = next;
 							}
-							while (num1 < this.numUnits - 1);
+							while (j < this.numUnits - 1);
 						}
 						this.numUnits = this.numUnits - 1;
-						aReader.LibSetNetwork((CEldeniaNetwork)null);
+						aReader.LibSetNetwork(null);
 					}
-					num = num + 1;
+					i = i + 1;
 				}
-				while (num < this.numUnits);
+				while (i < this.numUnits);
 			}
 		}
 
@@ -188,13 +184,12 @@ namespace DalnoVan.RdrAccess
 
 		public int IsConnected()
 		{
-			int num = 0;
-			CEldeniaComHandle eldeniaComHandle = this.com;
-			if (eldeniaComHandle != null)
+			int result = 0;
+			if (this.com != null)
 			{
-				num = eldeniaComHandle.IsConnected();
+				result = this.com.IsConnected();
 			}
-			return num;
+			return result;
 		}
 
 		public void SetNetworkName(string spNetworkName)
@@ -210,7 +205,7 @@ namespace DalnoVan.RdrAccess
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool CompareNetworkName(string aName)
 		{
-			return (byte)(0 == this.mpNetworkName.CompareTo(aName) ? 1 : 0) != 0;
+			return 0 == this.mpNetworkName.CompareTo(aName);
 		}
 
 		public int LibRelease()
@@ -269,7 +264,7 @@ namespace DalnoVan.RdrAccess
 
 		private unsafe void LibBuildCommand(ELDENIA_FK_COMMAND_TYPE type, CEldeniaCmdData cmd)
 		{
-			byte* numPointer = this.m_buildBuf;
+			byte* p = this.m_buildBuf;
 			int len;
 			if (cmd == null)
 			{
@@ -279,103 +274,102 @@ namespace DalnoVan.RdrAccess
 			{
 				len = cmd.GetLen();
 			}
-			ushort num = (ushort)len;
+			ushort dataLen = (ushort)len;
 			if (cmd == null || 1 == cmd.mFragmentNum)
 			{
-				num = (ushort)(num + 1);
+				dataLen = (ushort)(dataLen + 1);
 			}
-			byte num1 = (byte)type;
-			CEldeniaFCS eldeniaFC = new CEldeniaFCS();
-			int num2;
-			*numPointer++ = 255;
-			*numPointer++ = 12;
-			eldeniaFC.Update((byte)12);
-			*numPointer++ = 10;
-			eldeniaFC.Update((byte)10);
-			*numPointer++ = 62;
-			eldeniaFC.Update((byte)62);
-			*numPointer++ = this.m_owner.GetAddress();
-			eldeniaFC.Update(this.m_owner.GetAddress());
+			byte typeByte = (byte)type;
+			CEldeniaFCS fcs = new CEldeniaFCS();
+			int asciiDigit;
+			*p++ = 255;
+			*p++ = 12;
+			fcs.Update(12);
+			*p++ = 10;
+			fcs.Update(10);
+			*p++ = 62;
+			fcs.Update(62);
+			*p++ = this.m_owner.GetAddress();
+			fcs.Update(this.m_owner.GetAddress());
 			if (cmd == null)
 			{
-				num2 = 49;
+				asciiDigit = 49;
 			}
 			else
 			{
-				num2 = cmd.GetAsciiTotalFragments();
+				asciiDigit = cmd.GetAsciiTotalFragments();
 			}
-			*numPointer++ = (byte)num2;
+			*p++ = (byte)asciiDigit;
 			if (cmd == null)
 			{
-				num2 = 49;
+				asciiDigit = 49;
 			}
 			else
 			{
-				num2 = cmd.GetAsciiTotalFragments();
+				asciiDigit = cmd.GetAsciiTotalFragments();
 			}
-			eldeniaFC.Update((byte)num2);
+			fcs.Update((byte)asciiDigit);
 			if (cmd == null)
 			{
-				num2 = 49;
+				asciiDigit = 49;
 			}
 			else
 			{
-				num2 = (byte)(cmd.mFragmentNum + 48);
+				asciiDigit = (byte)(cmd.mFragmentNum + 48);
 			}
-			*numPointer++ = (byte)num2;
+			*p++ = (byte)asciiDigit;
 			if (cmd == null)
 			{
-				num2 = 49;
+				asciiDigit = 49;
 			}
 			else
 			{
-				num2 = (byte)(cmd.mFragmentNum + 48);
+				asciiDigit = (byte)(cmd.mFragmentNum + 48);
 			}
-			eldeniaFC.Update((byte)num2);
-			byte num3 = (byte)((uint)num >> 8 & 255);
-			*numPointer++ = num3;
-			eldeniaFC.Update(num3);
-			byte num4 = (byte)(num & 255);
-			*numPointer++ = num4;
-			eldeniaFC.Update(num4);
+			fcs.Update((byte)asciiDigit);
+			byte hi = (byte)(dataLen >> 8 & 255);
+			*p++ = hi;
+			fcs.Update(hi);
+			byte lo = (byte)(dataLen & 255);
+			*p++ = lo;
+			fcs.Update(lo);
 			if (cmd == null || 1 == cmd.mFragmentNum)
 			{
-				*numPointer++ = num1;
-				eldeniaFC.Update(num1);
+				*p++ = typeByte;
+				fcs.Update(typeByte);
 			}
 			if (cmd != null)
 			{
-				uint len1 = (uint)cmd.GetLen();
-				cmd.ToBinary(numPointer);
-				eldeniaFC.Update(numPointer, len1);
-				numPointer = numPointer + len1;
+				uint cmdLen = (uint)cmd.GetLen();
+				cmd.ToBinary(p);
+				fcs.Update(p, cmdLen);
+				p = p + cmdLen;
 			}
 			switch (Module1.ix)
 			{
 				case 0:
 				{
-					*numPointer++ = eldeniaFC.HiByte();
-					*numPointer++ = eldeniaFC.LoByte();
+					*p++ = fcs.HiByte();
+					*p++ = fcs.LoByte();
 					break;
 				}
 				case 1:
 				{
-					*numPointer++ = (byte)(-eldeniaFC.Checksum());
+					*p++ = (byte)(-fcs.Checksum());
 					break;
 				}
 			}
-			byte* numPointer1 = this.m_buildBuf;
-			int num5 = (int)(numPointer - numPointer1);
-			this.m_buildLen = (uint)num5;
-			int num6 = CEldeniaComBase.ToAsciiHex(this.m_outBuf, numPointer1, 7, num5);
-			this.m_outLen = (uint)num6;
-			this.m_outBuf[num6] = 255;
+			int buildLen = (int)(p - this.m_buildBuf);
+			this.m_buildLen = (uint)buildLen;
+			int hexLen = CEldeniaComBase.ToAsciiHex(this.m_outBuf, this.m_buildBuf, 7, buildLen);
+			this.m_outLen = (uint)hexLen;
+			this.m_outBuf[hexLen] = 255;
 			this.m_outLen = this.m_outLen + 1;
 		}
 
 		private unsafe void LibBuildCommand(ELDENIA_COMMAND_TYPE type, CEldeniaCmdData cmd)
 		{
-			byte* numPointer = this.m_outBuf;
+			byte* p = this.m_outBuf;
 			int len;
 			if (cmd == null)
 			{
@@ -385,51 +379,51 @@ namespace DalnoVan.RdrAccess
 			{
 				len = cmd.GetLen();
 			}
-			ushort num = (ushort)len;
-			byte num1 = (byte)type;
-			if (num >= 256)
+			ushort dataLen = (ushort)len;
+			byte typeByte = (byte)type;
+			if (dataLen >= 256)
 			{
-				num1 = (byte)(num1 | 128);
+				typeByte = (byte)(typeByte | 128);
 			}
-			CEldeniaFCS eldeniaFC = new CEldeniaFCS();
-			*numPointer++ = 255;
-			*numPointer++ = 10;
-			*numPointer++ = this.m_owner.GetAddress();
-			eldeniaFC.Update(this.m_owner.GetAddress());
-			*numPointer++ = num1;
-			eldeniaFC.Update(num1);
-			byte num3 = (byte)(num & 255);
-			*numPointer++ = num3;
-			eldeniaFC.Update(num3);
-			if ((num1 & 128) != 0)
+			CEldeniaFCS fcs = new CEldeniaFCS();
+			*p++ = 255;
+			*p++ = 10;
+			*p++ = this.m_owner.GetAddress();
+			fcs.Update(this.m_owner.GetAddress());
+			*p++ = typeByte;
+			fcs.Update(typeByte);
+			byte lo = (byte)(dataLen & 255);
+			*p++ = lo;
+			fcs.Update(lo);
+			if ((typeByte & 128) != 0)
 			{
-				byte num4 = (byte)((uint)num >> 8 & 255);
-				*numPointer++ = num4;
-				eldeniaFC.Update(num4);
+				byte hi = (byte)(dataLen >> 8 & 255);
+				*p++ = hi;
+				fcs.Update(hi);
 			}
 			if (cmd != null)
 			{
-				cmd.ToBinary(numPointer);
-				int len1 = cmd.GetLen();
-				eldeniaFC.Update(numPointer, (uint)len1);
-				numPointer = cmd.GetLen() + numPointer;
+				cmd.ToBinary(p);
+				int cmdLen = cmd.GetLen();
+				fcs.Update(p, (uint)cmdLen);
+				p = cmd.GetLen() + p;
 			}
 			switch (Module1.ix)
 			{
 				case 0:
 				{
-					*numPointer++ = eldeniaFC.LoByte();
-					*numPointer++ = eldeniaFC.HiByte();
+					*p++ = fcs.LoByte();
+					*p++ = fcs.HiByte();
 					break;
 				}
 				case 1:
 				{
-					*numPointer++ = (byte)(-eldeniaFC.Checksum());
+					*p++ = (byte)(-fcs.Checksum());
 					break;
 				}
 			}
-			*numPointer = 255;
-			this.m_outLen = (uint)(numPointer - this.m_outBuf + 1);
+			*p = 255;
+			this.m_outLen = (uint)(p - this.m_outBuf + 1);
 		}
 
 		private CEldeniaCmdData GetCurrentCommandData()
