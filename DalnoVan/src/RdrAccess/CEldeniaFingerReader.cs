@@ -34,15 +34,15 @@ namespace DalnoVan.RdrAccess
 
 		public CEldeniaFingerReader(CEldeniaComHandle com, byte addr) : base(com, addr)
 		{
-			bool flag = false;
+			bool ctorOk = false;
 			try
 			{
 				this.Init();
-				flag = true;
+				ctorOk = true;
 			}
 			finally
 			{
-				if (!flag)
+				if (!ctorOk)
 				{
 					this.CleanUpFailedCtor();
 				}
@@ -51,16 +51,16 @@ namespace DalnoVan.RdrAccess
 
 		public CEldeniaFingerReader(CEldeniaNetwork net, byte addr) : base(net, addr)
 		{
-			bool flag = false;
+			bool ctorOk = false;
 			try
 			{
 				this.Init();
 				net.Attach(this);
-				flag = true;
+				ctorOk = true;
 			}
 			finally
 			{
-				if (!flag)
+				if (!ctorOk)
 				{
 					this.CleanUpFailedCtor();
 				}
@@ -69,15 +69,15 @@ namespace DalnoVan.RdrAccess
 
 		public CEldeniaFingerReader()
 		{
-			bool flag = false;
+			bool ctorOk = false;
 			try
 			{
 				this.Init();
-				flag = true;
+				ctorOk = true;
 			}
 			finally
 			{
-				if (!flag)
+				if (!ctorOk)
 				{
 					this.CleanUpFailedCtor();
 				}

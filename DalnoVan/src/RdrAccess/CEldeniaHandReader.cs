@@ -36,15 +36,15 @@ namespace DalnoVan.RdrAccess
 
 		public CEldeniaHandReader(CEldeniaComHandle com, byte addr) : base(com, addr)
 		{
-			bool flag = false;
+			bool ctorOk = false;
 			try
 			{
 				this.Init();
-				flag = true;
+				ctorOk = true;
 			}
 			finally
 			{
-				if (!flag)
+				if (!ctorOk)
 				{
 					this.CleanUpFailedCtor();
 				}
@@ -53,17 +53,17 @@ namespace DalnoVan.RdrAccess
 
 		public CEldeniaHandReader(CEldeniaNetwork net, byte addr) : base(net, addr)
 		{
-			bool flag = false;
+			bool ctorOk = false;
 			try
 			{
 				this.Init();
 				this.address = addr;
 				net.Attach(this);
-				flag = true;
+				ctorOk = true;
 			}
 			finally
 			{
-				if (!flag)
+				if (!ctorOk)
 				{
 					this.CleanUpFailedCtor();
 				}
@@ -72,15 +72,15 @@ namespace DalnoVan.RdrAccess
 
 		public CEldeniaHandReader()
 		{
-			bool flag = false;
+			bool ctorOk = false;
 			try
 			{
 				this.Init();
-				flag = true;
+				ctorOk = true;
 			}
 			finally
 			{
-				if (!flag)
+				if (!ctorOk)
 				{
 					this.CleanUpFailedCtor();
 				}
@@ -95,22 +95,22 @@ namespace DalnoVan.RdrAccess
 
 		public int CmdPutSetup(ELDENIA_SETUP_DATA pCmd)
 		{
-			return this.CmdPutSetup(pCmd, (ELDENIA_STATUS)null);
+			return this.CmdPutSetup(pCmd, null);
 		}
 
 		public int CmdPutSetup(ELDENIA_SETUP_DATA pCmd, ELDENIA_STATUS pRsp)
 		{
-			byte num;
-			int num1 = base.CmdPutSetup(pCmd, pRsp);
-			if (1 == num1)
+			byte newAddress;
+			int result = base.CmdPutSetup(pCmd, pRsp);
+			if (1 == result)
 			{
-				num = pCmd.readerAddress;
-				if (num != this.address)
+				newAddress = pCmd.readerAddress;
+				if (newAddress != this.address)
 				{
-					this.address = num;
+					this.address = newAddress;
 				}
 			}
-			return num1;
+			return result;
 		}
 
 		public ELDENIA_READER_INFO GetInfo()
@@ -148,7 +148,7 @@ namespace DalnoVan.RdrAccess
 
 		private int IsCommandComplete()
 		{
-			return (!(this.net.StillWaiting() == 0) ? 0 : 1);
+			return (this.net.StillWaiting() == 0 ? 1 : 0);
 		}
 
 		private uint GetPromVersion()
