@@ -89,7 +89,7 @@ namespace DalnoVan.RdrAccess {
 			    result = (byte)(ch - 48);
             else if ((byte)(ch - 'A') <= (byte)('F'-'A'))
 			    result = (byte)((ch - 'A') + 10);
-		    return ((byte)result);
+		    return (result);
 	    }
     	
 	    /**
@@ -109,8 +109,8 @@ namespace DalnoVan.RdrAccess {
 		    //
 		    IntPtr pArray = Marshal.AllocHGlobal(length);
 		    Marshal.Copy(data, 0, pArray, length);
-            byte* pMong = (byte*)pArray.ToPointer();
-		    TxBuf(pMong, (uint)length);
+            byte* pBuf = (byte*)pArray.ToPointer();
+		    TxBuf(pBuf, (uint)length);
 		    Marshal.FreeHGlobal(pArray);
 	    }
 
@@ -124,11 +124,11 @@ namespace DalnoVan.RdrAccess {
         {
 		    //Convert string to U8* ptr:
 		    IntPtr pArray = Marshal.StringToHGlobalAnsi(stringBuf);
-            byte* pMong = (byte*)pArray.ToPointer();
+            byte* pBuf = (byte*)pArray.ToPointer();
 		    // Sends stringBuf.Length bytes of the ANSI copy; characters that become several bytes
 		    // under the ANSI code page would be cut off.
-		    TxBuf(pMong, (uint)stringBuf.Length);
-		    IntPtr pFixed = new System.IntPtr(pMong);	//Obtain in internal pointer for freeing.
+		    TxBuf(pBuf, (uint)stringBuf.Length);
+		    IntPtr pFixed = new System.IntPtr(pBuf);	//Obtain in internal pointer for freeing.
 		    Marshal.FreeHGlobal(pFixed);
 	    }
 
@@ -175,9 +175,9 @@ namespace DalnoVan.RdrAccess {
             int actLen;
             int localMaxLen = data.Length;
 		    IntPtr pArray = Marshal.AllocHGlobal(localMaxLen);
-            byte* pMong = (byte*)pArray.ToPointer();
+            byte* pBuf = (byte*)pArray.ToPointer();
             //
-            RxBuf(pMong, (uint)localMaxLen);
+            RxBuf(pBuf, (uint)localMaxLen);
 		    // Copies only the m_rxActual bytes that were received, which must not exceed
 		    // data.Length.
 		    actLen = (int)m_rxActual;
@@ -199,9 +199,9 @@ namespace DalnoVan.RdrAccess {
             string result;
 
 		    IntPtr pArray = Marshal.AllocHGlobal((Int32)(maxlen));
-            byte* pMong = (byte*)pArray.ToPointer();
-		    RxBuf(pMong, maxlen);
-		    IntPtr pFixed = new System.IntPtr(pMong);
+            byte* pBuf = (byte*)pArray.ToPointer();
+		    RxBuf(pBuf, maxlen);
+		    IntPtr pFixed = new System.IntPtr(pBuf);
 		    uint count =  m_rxActual;
 
             result = Marshal.PtrToStringAnsi(pFixed, (Int32)(count));
@@ -248,7 +248,7 @@ namespace DalnoVan.RdrAccess {
             string result;
 		    //
 		    //Convert byte[] to byte* ptr:
-		    IntPtr pArray = Marshal.AllocHGlobal((Int32)(length));
+		    IntPtr pArray = Marshal.AllocHGlobal(length);
 		    Marshal.Copy(data, 0, pArray, length);
             result = DumpBufPtrToString((byte*)pArray.ToPointer(), length);
 		    Marshal.FreeHGlobal(pArray); //Free temporary array
@@ -297,9 +297,8 @@ namespace DalnoVan.RdrAccess {
                 pLocalTo[0] = hexTable[charValueOfNybble];
                 ++pLocalTo;
             }
-            int length = (int)(pLocalTo - pToBuf);
             //
-            return length;
+            return (int)(pLocalTo - pToBuf);
         }
 	    //
 	    public unsafe static int ToAsciiHex(byte[] baToBuf, byte[] baFromBuf, int iStartingIndex, int iLength)
@@ -319,7 +318,7 @@ namespace DalnoVan.RdrAccess {
             pFromBuf = (byte*)(pFromArray.ToPointer());
             // The scratch buffer is sized to baToBuf, which must hold iStartingIndex +
             // 2*(iLength-iStartingIndex) bytes.
-            iSizeOfNewBuf = (Int32)(baToBuf.Length);
+            iSizeOfNewBuf = baToBuf.Length;
             pToBuf = (byte*)Marshal.AllocHGlobal(iSizeOfNewBuf).ToPointer();
             returnLength = ToAsciiHex(pToBuf, pFromBuf, iStartingIndex, iLength);
 		    pToArray = new IntPtr((void*)pToBuf);
