@@ -144,7 +144,7 @@ namespace DalnoVan.RdrAccess
 			{
 				// If construction threw partway, CleanUpFailedCtor runs so partially acquired resources are
 				// released before the exception propagates.
-				if((false == ctorOk) == true )
+				if(!ctorOk)
 				{
 					CleanUpFailedCtor();
 				}
@@ -251,7 +251,7 @@ namespace DalnoVan.RdrAccess
 			if(m_index != modemIndex)
 			{
 			   m_index = modemIndex;
-			   m_deviceID = (uint)m_modemID[modemIndex];
+			   m_deviceID = m_modemID[modemIndex];
 			   SetName(m_modemName[modemIndex]);
 			}
 			return 1;
@@ -283,7 +283,7 @@ namespace DalnoVan.RdrAccess
 					IntPtr ip2 = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(modemName);
 					q = (sbyte *)ip2.ToPointer();
 					sbyte v1 = *p;
-					sbyte v2 = *(sbyte *)q;
+					sbyte v2 = *q;
 					// Hand-expanded strcmp: diff is the distance between the two buffers, so diff
 					// + q reads the stored name at the same offset as q reads the requested name,
 					// and a terminating zero while equal means a full match.
@@ -298,9 +298,9 @@ namespace DalnoVan.RdrAccess
 								System.Runtime.InteropServices.Marshal.FreeHGlobal(ip2);
 								return Select(i);
 							}
-							q = ((sbyte *)q + 1);
-							v1 = *(sbyte *)(diff + q );
-							v2 = *(sbyte *)q;
+							q = q + 1;
+							v1 = *(diff + q );
+							v2 = *q;
 							if( v1 < v2 ) break; /* strcmp < */
 						}
 					}
@@ -372,7 +372,7 @@ namespace DalnoVan.RdrAccess
 		{
 			if(modemIndex < m_dwNumModems)
 			{
-			   return (uint)m_modemID[modemIndex];
+			   return m_modemID[modemIndex];
 			}
 			else
 			{
@@ -443,14 +443,14 @@ namespace DalnoVan.RdrAccess
 			}
 			if(instance != -1)
 			{
-				int qqq = instance + 1;
-				if(qqq >= maxModemInstances)
+				int next = instance + 1;
+				if(next >= maxModemInstances)
 				{
 					m_instanceRegistryNextIndex = 0;
 				}
 				else
 				{
-					m_instanceRegistryNextIndex = qqq;
+					m_instanceRegistryNextIndex = next;
 				}
 			}
 			return instance;
@@ -518,13 +518,13 @@ namespace DalnoVan.RdrAccess
 		{
 			  // Dereferences the line handle storage; valid only while m_phLine is allocated, that
 			  // is, before Dispose frees it.
-			  return (uint)*m_phLine;
+			  return *m_phLine;
 		}
 
 		// used internally
 		private unsafe uint GetCall()
 		{
-		   return (uint)*m_phCall;
+		   return *m_phCall;
 		}
 
 		// used internally
