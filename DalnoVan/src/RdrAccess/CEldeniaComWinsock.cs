@@ -259,7 +259,7 @@ namespace DalnoVan.RdrAccess
 			int _res;
 			_Socket = refSocket;
 			// Zero and all bits set both mean there is no socket.
-			if(((uint)0 != _Socket) && (uint.MaxValue != _Socket))// hvos = (DWORD) INVALID_HANDLE_VALUE
+			if((0 != _Socket) && (uint.MaxValue != _Socket))// uint.MaxValue = (DWORD) INVALID_HANDLE_VALUE
 			{
 				_res = 1;
 			}
@@ -267,8 +267,7 @@ namespace DalnoVan.RdrAccess
 			{
 				_res = 0;
 			}
-			bool hvos = _res != 0;
-			return hvos;
+			return _res != 0;
 		}
 
 		private unsafe int FailSafeTimeout(int value)
@@ -363,7 +362,7 @@ namespace DalnoVan.RdrAccess
 		  /* Add left-over byte, if any */
 		  if (size > 1)
 		  {
-		   delta = (uint)(ushort)*buffer;
+		   delta = *buffer;
 		   buffer += 1;
 		   size -= 2;
 		  }
@@ -403,16 +402,16 @@ namespace DalnoVan.RdrAccess
 		  {
 		    return 0;
 		  }
-		  int q;
+		  int result;
 		  if(*(int *)((byte *)pFromAddr + 4) == (int)inaddr)
 		  {
-			  q = 1;
+			  result = 1;
 		  }
 		  else
 		  {
-			  q = 0;
+			  result = 0;
 		  }
-		  return q;
+		  return result;
 
 		}
 		#endregion
