@@ -121,10 +121,7 @@ namespace RdrAccess {
          */
         protected ELDENIA_WAIT_RESULT StartWaiting(CEldeniaEvent actionEvent)
         {
-            ELDENIA_WAIT_RESULT wr;
-	        //
-	        wr = StartWaiting(actionEvent, uint.MaxValue);
-	        return(wr);
+	        return(StartWaiting(actionEvent, uint.MaxValue));
         }
 	    //
 	    protected virtual void StopWaiting(ELDENIA_WAIT_RESULT result)

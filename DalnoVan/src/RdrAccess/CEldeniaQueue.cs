@@ -50,7 +50,7 @@ namespace DalnoVan.RdrAccess
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool IsEmpty()
 		{
-			return (byte)(0 == this.GetCount() ? 1 : 0) != 0;
+			return 0 == this.GetCount();
 		}
 
 		public virtual void Dispose()

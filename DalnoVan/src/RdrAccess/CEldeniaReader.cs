@@ -292,8 +292,7 @@ namespace DalnoVan.RdrAccess
 	 	{
 		 	result[i] = helperStr[i];
 	 	}
-			void* vp = (void*)pBCDArray;
-			eldenia_custom.EldeniaCustom.delete(vp);
+			eldenia_custom.EldeniaCustom.delete(pBCDArray);
 	 	return result;
 	}
 
@@ -309,7 +308,7 @@ namespace DalnoVan.RdrAccess
             //load result from ptr
             for (i = 0; i < returnLen; i++)
             {
-                 result[i] = (byte)(*(p + i));
+                 result[i] = *(p + i);
             }
             return result;
         }
