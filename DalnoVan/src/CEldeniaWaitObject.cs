@@ -129,12 +129,12 @@ namespace RdrAccess {
 		    waitResult = result;
 		    // A cancel notifies the application only when option bit 0 is set. Option bit 1 keeps
 		    // a manual app event signalled; otherwise a manual event is set and immediately reset.
-		    if (result != ELDENIA_WAIT_RESULT.ELDENIA_WAIT_CANCELED || (options & 1u) != 0)
+		    if (result != ELDENIA_WAIT_RESULT.ELDENIA_WAIT_CANCELED || (options & (uint)ELDENIA_WAIT_NOTIFY_OPTIONS.ELDENIA_WAIT_NOTIFY_CANCEL) != 0)
 		    {
 			    CEldeniaEvent pEvent = appEvent;
                 if (pEvent != null)
 			    {
-				    if ((options & 2u) != 0)
+				    if ((options & (uint)ELDENIA_WAIT_NOTIFY_OPTIONS.ELDENIA_WAIT_NOTIFY_SETEVENT) != 0)
 					    pEvent.Set();
 				    else
 				    {
