@@ -166,11 +166,10 @@ namespace DalnoVan.RdrAccess
         public unsafe ELDENIA_ID()
         {
             int i;
-            void* vptr0 = Module1.@new((uint)sizeof(byte) * 5u);
-            pBCD = (byte*)vptr0;
+            pBCD = (byte*)Module1.@new((uint)sizeof(byte) * 5u);
             for (i = 0; i < 5; i++)
             {
-                *(sbyte*)((byte*)vptr0 + (nint)i * (nint)sizeof(byte)) = 0;
+                *(pBCD + i) = 0;
             }
         }
 
@@ -187,7 +186,7 @@ namespace DalnoVan.RdrAccess
                 {
                     for (i = 0; i < 5; i++)
                     {
-                        *(byte*)(pBCD + i) = *(byte*)(ptr2 + i);
+                        *(pBCD + i) = *(ptr2 + i);
                     }
                     result = true;
                 }
@@ -235,7 +234,7 @@ namespace DalnoVan.RdrAccess
             bool valid = false;
             for (i = 0; i < 5; i++)
             {
-                if (*(byte*)(pBCD + i) != 0)
+                if (*(pBCD + i) != 0)
                 {
                     valid = true;
                     break;
@@ -254,7 +253,7 @@ namespace DalnoVan.RdrAccess
             ELDENIA_ID result = new ELDENIA_ID();
             for (i = 0; i < 5; i++)
             {
-                *(byte*)(result.pBCD + i) = *(byte*)(pBCD + i);
+                *(result.pBCD + i) = *(pBCD + i);
             }
             return result;
         }
@@ -270,7 +269,7 @@ namespace DalnoVan.RdrAccess
                 int i = 0;
                 do
                 {
-                    *(byte*)(pBCD + i) = *(byte*)(pID.pBCD + i);
+                    *(pBCD + i) = *(pID.pBCD + i);
                     i++;
                 }
                 while (i < 5);
@@ -282,10 +281,9 @@ namespace DalnoVan.RdrAccess
         /// </summary>
         public unsafe void Dispose()
         {
-            byte* ptr = pBCD;
-            if (ptr != null)
+            if (pBCD != null)
             {
-                Module1.delete(ptr);
+                Module1.delete(pBCD);
                 this.pBCD = null;
             }
             GC.SuppressFinalize(this);
@@ -303,20 +301,18 @@ namespace DalnoVan.RdrAccess
         public unsafe ELDENIA_BCD_4()
         {
             int i;
-            void* vptr0 = Module1.@new((uint)sizeof(byte) * 4u);
-            pBCD = (byte*)vptr0;
+            pBCD = (byte*)Module1.@new((uint)sizeof(byte) * 4u);
             for (i = 0; i < 4; i++)
             {
-                *(sbyte*)((byte*)vptr0 + (nint)i * (nint)sizeof(byte)) = 0;
+                *(pBCD + i) = 0;
             }
         }
 
         public unsafe void Dispose()
         {
-            byte* ptr = pBCD;
-            if (ptr != null)
+            if (pBCD != null)
             {
-                Module1.delete(ptr);
+                Module1.delete(pBCD);
                 this.pBCD = null;
             }
             GC.SuppressFinalize(this);
@@ -335,7 +331,7 @@ namespace DalnoVan.RdrAccess
                 {
                     for (i = 0; i < 4; i++)
                     {
-                        *(byte*)(pBCD + i) = *(byte*)(ptr2 + i);
+                        *(pBCD + i) = *(ptr2 + i);
                     }
                     result = true;
                 }
@@ -355,7 +351,7 @@ namespace DalnoVan.RdrAccess
                 int i = 0;
                 do
                 {
-                    *(byte*)(pBCD + i) = *(byte*)(pBCD4.pBCD + i);
+                    *(pBCD + i) = *(pBCD4.pBCD + i);
                     i++;
                 }
                 while (i < 4);
@@ -372,7 +368,7 @@ namespace DalnoVan.RdrAccess
                 int i = 0;
                 do
                 {
-                    *(byte*)(pBCD + i) = *(byte*)(pID.pBCD + i + 1);
+                    *(pBCD + i) = *(pID.pBCD + i + 1);
                     i++;
                 }
                 while (i < 4);
@@ -402,11 +398,10 @@ namespace DalnoVan.RdrAccess
             nAvgTmplArrayLen = 0;
             nAvgTmplSet = 0;
             int i;
-            void* vptr0 = Module1.@new((uint)sizeof(byte) * 9u);
-            str = (byte*)vptr0;
+            str = (byte*)Module1.@new((uint)sizeof(byte) * 9u);
             for (i = 0; i < 9; i++)
             {
-                *(sbyte*)((byte*)vptr0 + (nint)i * (nint)sizeof(byte)) = 0;
+                *(str + i) = 0;
             }
         }
 
@@ -431,8 +426,8 @@ namespace DalnoVan.RdrAccess
                 {
                     byte* ptr0 = pRefTemplate.str;
                     byte* refTemplate = str;
-                    refbyte = *(byte*)(ptr0 + i);
-                    byte procbyte = *(byte*)(refTemplate + i);
+                    refbyte = *(ptr0 + i);
+                    byte procbyte = *(refTemplate + i);
                     // When the reference byte lies outside 32..224, both bytes are shifted by 64
                     // with byte wraparound. This keeps values near the 0/255 boundary close
                     // together; for example 250 and 2 become 58 and 66, a difference of 8 instead
@@ -564,7 +559,7 @@ namespace DalnoVan.RdrAccess
                     for (AvgTmpltArrayLen = cnt; i < AvgTmpltArrayLen; i++)
                     {
                         pAARef = ppAvgTmplArray;
-                        templateByte = *(byte*)(pAARef[i].str + n);
+                        templateByte = *(pAARef[i].str + n);
                         // With byte wraparound this test holds exactly for bytes 32..224, the same
                         // band Score treats as unshifted.
                         if ((byte)((uint)templateByte + 224u) <= 192u)
@@ -579,7 +574,7 @@ namespace DalnoVan.RdrAccess
                         avg = 0f;
                         for (j = 0; j < AvgTmpltArrayLen; j++)
                         {
-                            avg += (float)(byte)(*(byte*)(pAARef[j].str + n) + 64);
+                            avg += (float)(byte)(*(pAARef[j].str + n) + 64);
                         }
                         break;
                     }
@@ -592,7 +587,7 @@ namespace DalnoVan.RdrAccess
                     // while an average of 100.4 stores 100. The & 0xFF keeps the result to one
                     // byte.
                     int num = (((double)avg - (double)(float)(int)(double)avg < 0.5) ? ((int)(uint)(double)avg & 0xFF) : (((int)(uint)(double)avg & 0xFF) + 1));
-                    *(sbyte*)((byte*)str + n * sizeof(byte)) = (sbyte)num;
+                    *(sbyte*)(str + n) = (sbyte)num;
                 }
             }
             else
@@ -608,7 +603,7 @@ namespace DalnoVan.RdrAccess
             ELDENIA_TEMPLATE result = new ELDENIA_TEMPLATE();
             for (i = 0; i < 9; i++)
             {
-                *(byte*)(result.str + i) = *(byte*)(str + i);
+                *(result.str + i) = *(str + i);
             }
             return result;
         }
@@ -620,7 +615,7 @@ namespace DalnoVan.RdrAccess
                 int i = 0;
                 do
                 {
-                    *(byte*)(str + i) = *(byte*)(spTemplate.str + i);
+                    *(str + i) = *(spTemplate.str + i);
                     i++;
                 }
                 while (i < 9);
@@ -633,7 +628,7 @@ namespace DalnoVan.RdrAccess
             byte* ptr = str;
             // A template is invalid only when byte 1 is 255 and byte 0 is 250 or more; any other
             // content passes.
-            return ((*(byte*)(ptr + 1) != 255 || *(byte*)ptr < 250u) ? 1 : 0) != 0;
+            return *(ptr + 1) != 255 || *ptr < 250u;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
@@ -643,10 +638,10 @@ namespace DalnoVan.RdrAccess
             byte* ptr;
             bool spec = true;
             ptr = str;
-            byte tlate = *(byte*)ptr;
+            byte tlate = *ptr;
             for (i = 1; i < 9; i++)
             {
-                if (tlate != *(byte*)(ptr + i))
+                if (tlate != *(ptr + i))
                 {
                     spec = false;
                     break;
@@ -663,7 +658,7 @@ namespace DalnoVan.RdrAccess
             i = 0;
             while (i < 9)
             {
-                cmp = (*(byte*)(str + i) == *(byte*)(refTmplt.str + i)) ? true : false;
+                cmp = (*(str + i) == *(refTmplt.str + i)) ? true : false;
                 i++;
                 if (!cmp)
                 {
@@ -682,7 +677,7 @@ namespace DalnoVan.RdrAccess
             {
                 for (i = 0; i < 9; i++)
                 {
-                    *(byte*)(str + i) = aTemplate[i];
+                    *(str + i) = aTemplate[i];
                 }
                 result = true;
             }
@@ -695,7 +690,7 @@ namespace DalnoVan.RdrAccess
             byte[] data = new byte[9];
             for (i = 0; i < 9; i++)
             {
-                data[i] = *(byte*)(str + i);
+                data[i] = *(str + i);
             }
             return data;
         }
@@ -706,10 +701,9 @@ namespace DalnoVan.RdrAccess
         /// </summary>
         public unsafe void Dispose()
         {
-            byte* ptr = str;
-            if (ptr != null)
+            if (str != null)
             {
-                Module1.delete(ptr);
+                Module1.delete(str);
                 this.str = null;
             }
             if (nAvgTmplArrayLen != 0)
@@ -733,11 +727,10 @@ namespace DalnoVan.RdrAccess
         public unsafe ELDENIA_MESSAGE_TEXT()
         {
             int i;
-            void* vptr0 = Module1.@new((uint)sizeof(byte) * 32u);
-            str = (byte*)vptr0;
+            str = (byte*)Module1.@new((uint)sizeof(byte) * 32u);
             for (i = 0; i < ELDENIA_LEN_MESSAGE; i++)
             {
-                *(sbyte*)((byte*)vptr0 + (nint)i * (nint)sizeof(byte)) = 0;
+                *(str + i) = 0;
             }
         }
 
@@ -758,11 +751,11 @@ namespace DalnoVan.RdrAccess
                 for (i = 0; i < spStr.Length; i++)
                 {
                     if (i >= ELDENIA_LEN_MESSAGE) break;
-                    *(byte*)(str + i) = *(byte*)(ptr2 + i);
+                    *(str + i) = *(ptr2 + i);
                 }
                 if (i < ELDENIA_LEN_MESSAGE)
                 {
-                    *(sbyte*)((byte*)str + (nint)i * (nint)sizeof(byte)) = 0;
+                    *(str + i) = 0;
                 }
                 IntPtr ptr = new IntPtr(ptr2);
                 Marshal.FreeHGlobal(ptr);
@@ -781,7 +774,7 @@ namespace DalnoVan.RdrAccess
             i = 0;
             while (c != 0)
             {
-                c = *(byte*)(str + i);
+                c = *(str + i);
                 if (c != 0)
                 {
                     pt.Append(Convert.ToChar(c));
@@ -797,10 +790,9 @@ namespace DalnoVan.RdrAccess
 
         public unsafe void Dispose()
         {
-            byte* ptr = str;
-            if (ptr != null)
+            if (str != null)
             {
-                Module1.delete(ptr);
+                Module1.delete(str);
                 this.str = null;
             }
             GC.SuppressFinalize(this);
@@ -824,11 +816,10 @@ namespace DalnoVan.RdrAccess
         public unsafe ELDENIA_FK_PASSWORD()
         {
             int i;
-            void* vptr0 = Module1.@new((uint)sizeof(byte) * 11u);
-            pwd = (byte*)vptr0;
+            pwd = (byte*)Module1.@new((uint)sizeof(byte) * 11u);
             for (i = 0; i < ELDENIA_FK_LEN_PASSWORD; i++)
             {
-                *(sbyte*)((byte*)vptr0 + (nint)i * (nint)sizeof(byte)) = 0;
+                *(pwd + i) = 0;
             }
         }
 
@@ -845,8 +836,8 @@ namespace DalnoVan.RdrAccess
             i = 0;
             while (c != 0)
             {
-                c = *(byte*)(pwd + i);
-                if (c != *(byte*)((byte*)spPwd.pwd + (nint)i * (nint)sizeof(byte)))
+                c = *(pwd + i);
+                if (c != *(spPwd.pwd + i))
                 {
                     result = false;
                     break;
@@ -876,9 +867,9 @@ namespace DalnoVan.RdrAccess
                 for (i = 0; i < spPwd.Length; i++)
                 {
                     if (i >= ELDENIA_FK_MAX_PASSWORD_LEN) break;
-                    *(byte*)(pwd + i) = *(byte*)((byte*)ptr2 + (nint)i * (nint)sizeof(byte));
+                    *(pwd + i) = *(ptr2 + i);
                 }
-                *(sbyte*)((byte*)pwd + (nint)i * (nint)sizeof(byte)) = 0;
+                *(pwd + i) = 0;
                 IntPtr ptr = new IntPtr(ptr2);
                 Marshal.FreeHGlobal(ptr);
             }
@@ -886,10 +877,9 @@ namespace DalnoVan.RdrAccess
 
         public unsafe void Dispose()
         {
-            byte* ptr = pwd;
-            if (ptr != null)
+            if (pwd != null)
             {
-                Module1.delete(ptr);
+                Module1.delete(pwd);
                 this.pwd = null;
             }
             GC.SuppressFinalize(this);
@@ -909,11 +899,10 @@ namespace DalnoVan.RdrAccess
         public unsafe ELDENIA_PASSWORD()
         {
             int i;
-            void* vptr0 = Module1.@new((uint)sizeof(byte) * 12u);
-            pwd = (byte*)vptr0;
+            pwd = (byte*)Module1.@new((uint)sizeof(byte) * 12u);
             for (i = 0; i < ELDENIA_LEN_PASSWORD; i++)
             {
-                *(sbyte*)((byte*)vptr0 + (nint)i * (nint)sizeof(byte)) = 0;
+                *(pwd + i) = 0;
             }
         }
 
@@ -926,8 +915,8 @@ namespace DalnoVan.RdrAccess
             i = 0;
             while (c != 0)
             {
-                c = *(byte*)(pwd + i);
-                if (c != *(byte*)((byte*)spPwd.pwd + (nint)i * (nint)sizeof(byte)))
+                c = *(pwd + i);
+                if (c != *(spPwd.pwd + i))
                 {
                     result = false;
                     break;
@@ -957,9 +946,9 @@ namespace DalnoVan.RdrAccess
                 for (i = 0; i < spPwd.Length; i++)
                 {
                     if (i >= 10) break;
-                    *(byte*)(pwd + i) = *(byte*)((byte*)ptr2 + (nint)i * (nint)sizeof(byte));
+                    *(pwd + i) = *(ptr2 + i);
                 }
-                *(sbyte*)((byte*)pwd + (nint)i * (nint)sizeof(byte)) = 0;
+                *(pwd + i) = 0;
                 IntPtr ptr = new IntPtr(ptr2);
                 Marshal.FreeHGlobal(ptr);
             }
@@ -967,10 +956,9 @@ namespace DalnoVan.RdrAccess
 
         public unsafe void Dispose()
         {
-            byte* ptr = pwd;
-            if (ptr != null)
+            if (pwd != null)
             {
-                Module1.delete(ptr);
+                Module1.delete(pwd);
                 this.pwd = null;
             }
             GC.SuppressFinalize(this);
@@ -1003,8 +991,8 @@ namespace DalnoVan.RdrAccess
             i = 0;
             while (c != 0)
             {
-                c = *(byte*)(str + i);
-                if (c != *(byte*)((byte*)spStr.str + (nint)i * (nint)sizeof(byte)))
+                c = *(str + i);
+                if (c != *(spStr.str + i))
                 {
                     result = false;
                     break;
@@ -1033,9 +1021,9 @@ namespace DalnoVan.RdrAccess
                 for (i = 0; i < spStr.Length; i++)
                 {
                     if (i >= ELDENIA_FK_MAX_READY_STR_LEN) break;
-                    *(byte*)(str + i) = *(byte*)((byte*)ptr2 + (nint)i * (nint)sizeof(byte));
+                    *(str + i) = *(ptr2 + i);
                 }
-                *(sbyte*)((byte*)str + (nint)i * (nint)sizeof(byte)) = 0;
+                *(str + i) = 0;
                 IntPtr ptr = new IntPtr(ptr2);
                 Marshal.FreeHGlobal(ptr);
             }
@@ -1043,10 +1031,9 @@ namespace DalnoVan.RdrAccess
 
         public unsafe void Dispose()
         {
-            byte* ptr = str;
-            if (ptr != null)
+            if (str != null)
             {
-                Module1.delete(ptr);
+                Module1.delete(str);
                 this.str = null;
             }
             GC.SuppressFinalize(this);
@@ -1076,8 +1063,8 @@ namespace DalnoVan.RdrAccess
             i = 0;
             while (c != 0)
             {
-                c = *(byte*)(str + i);
-                if (c != *(byte*)((byte*)spStr.str + (nint)i * (nint)sizeof(byte)))
+                c = *(str + i);
+                if (c != *(spStr.str + i))
                 {
                     result = false;
                     break;
@@ -1107,7 +1094,7 @@ namespace DalnoVan.RdrAccess
                 ptr3 = (byte*)iptr2.ToPointer();
                 for (i = 0; i < ELDENIA_LEN_READY_STR; i++)
                 {
-                    *(sbyte*)((byte*)str + (nint)i * (nint)sizeof(byte)) = 32;
+                    *(str + i) = 32;
                 }
                 int k = (ELDENIA_LEN_READY_STR - spStr.Length) / 2;
                 if (k <= 0)
@@ -1118,7 +1105,7 @@ namespace DalnoVan.RdrAccess
                 for (j = 0; j < spStr.Length; j++)
                 {
                     if (center >= ELDENIA_LEN_READY_STR) break;
-                    *(byte*)(str + center) = *(byte*)((byte*)ptr3 + (nint)j * (nint)sizeof(byte));
+                    *(str + center) = *(ptr3 + j);
                     center++;
                 }
                 IntPtr ptr = new IntPtr(ptr3);
@@ -1128,10 +1115,9 @@ namespace DalnoVan.RdrAccess
 
         public unsafe void Dispose()
         {
-            byte* ptr = str;
-            if (ptr != null)
+            if (str != null)
             {
-                Module1.delete(ptr);
+                Module1.delete(str);
                 this.str = null;
             }
             GC.SuppressFinalize(this);
@@ -1150,11 +1136,10 @@ namespace DalnoVan.RdrAccess
         public unsafe ELDENIA_NAME()
         {
             int i;
-            void* vptr0 = Module1.@new((uint)sizeof(byte) * 16u);
-            str = (byte*)vptr0;
+            str = (byte*)Module1.@new((uint)sizeof(byte) * 16u);
             for (i = 0; i < ELDENIA_LEN_USER_NAME; i++)
             {
-                *(sbyte*)((byte*)vptr0 + (nint)i * (nint)sizeof(byte)) = 0;
+                *(str + i) = 0;
             }
         }
 
@@ -1171,8 +1156,8 @@ namespace DalnoVan.RdrAccess
             i = 0;
             while (c != 0)
             {
-                c = *(byte*)(str + i);
-                if (c != *(byte*)((byte*)spStr.str + (nint)i * (nint)sizeof(byte)))
+                c = *(str + i);
+                if (c != *(spStr.str + i))
                 {
                     result = false;
                     break;
@@ -1202,11 +1187,11 @@ namespace DalnoVan.RdrAccess
                 for (i = 0; i < spStr.Length; i++)
                 {
                     if (i >= ELDENIA_LEN_USER_NAME) break;
-                    *(byte*)(str + i) = *(byte*)((byte*)ptr2 + (nint)i * (nint)sizeof(byte));
+                    *(str + i) = *(ptr2 + i);
                 }
                 if (i < ELDENIA_LEN_USER_NAME)
                 {
-                    *(sbyte*)((byte*)str + (nint)i * (nint)sizeof(byte)) = 0;
+                    *(str + i) = 0;
                 }
                 IntPtr ptr = new IntPtr(ptr2);
                 Marshal.FreeHGlobal(ptr);
@@ -1215,10 +1200,9 @@ namespace DalnoVan.RdrAccess
 
         public unsafe void Dispose()
         {
-            byte* ptr = str;
-            if (ptr != null)
+            if (str != null)
             {
-                Module1.delete(ptr);
+                Module1.delete(str);
                 this.str = null;
             }
             GC.SuppressFinalize(this);
@@ -1246,10 +1230,9 @@ namespace DalnoVan.RdrAccess
 
         public unsafe void Dispose()
         {
-            byte* ptr = str;
-            if (ptr != null)
+            if (str != null)
             {
-                Module1.delete(ptr);
+                Module1.delete(str);
                 this.str = null;
             }
             GC.SuppressFinalize(this);
@@ -1276,10 +1259,9 @@ namespace DalnoVan.RdrAccess
 
         public unsafe void Dispose()
         {
-            byte* ptr = str;
-            if (ptr != null)
+            if (str != null)
             {
-                Module1.delete(ptr);
+                Module1.delete(str);
                 this.str = null;
             }
             GC.SuppressFinalize(this);
@@ -1303,10 +1285,9 @@ namespace DalnoVan.RdrAccess
 
         public unsafe void Dispose()
         {
-            byte* ptr = str;
-            if (ptr != null)
+            if (str != null)
             {
-                Module1.delete(ptr);
+                Module1.delete(str);
                 this.str = null;
             }
             GC.SuppressFinalize(this);
@@ -1330,10 +1311,9 @@ namespace DalnoVan.RdrAccess
 
         public unsafe void Dispose()
         {
-            byte* ptr = str;
-            if (ptr != null)
+            if (str != null)
             {
-                Module1.delete(ptr);
+                Module1.delete(str);
                 this.str = null;
             }
             GC.SuppressFinalize(this);
@@ -1357,10 +1337,9 @@ namespace DalnoVan.RdrAccess
 
         public unsafe void Dispose()
         {
-            byte* ptr = str;
-            if (ptr != null)
+            if (str != null)
             {
-                Module1.delete(ptr);
+                Module1.delete(str);
                 this.str = null;
             }
             GC.SuppressFinalize(this);
@@ -1384,10 +1363,9 @@ namespace DalnoVan.RdrAccess
 
         public unsafe void Dispose()
         {
-            byte* ptr = str;
-            if (ptr != null)
+            if (str != null)
             {
-                Module1.delete(ptr);
+                Module1.delete(str);
                 this.str = null;
             }
             GC.SuppressFinalize(this);
