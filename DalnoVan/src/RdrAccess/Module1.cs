@@ -166,8 +166,8 @@ namespace DalnoVan.RdrAccess
         public unsafe ELDENIA_ID()
         {
             int i;
-            pBCD = (byte*)Module1.@new((uint)sizeof(byte) * 5u);
-            for (i = 0; i < 5; i++)
+            pBCD = (byte*)Module1.@new((uint)ELDENIA_LEN_ID);
+            for (i = 0; i < ELDENIA_LEN_ID; i++)
             {
                 *(pBCD + i) = 0;
             }
@@ -181,10 +181,10 @@ namespace DalnoVan.RdrAccess
             bool result = false;
             if (spID != null)
             {
-                ptr2 = CEldeniaReader.StringToBCD(spID, 5);
+                ptr2 = CEldeniaReader.StringToBCD(spID, ELDENIA_LEN_ID);
                 if (ptr2 != null)
                 {
-                    for (i = 0; i < 5; i++)
+                    for (i = 0; i < ELDENIA_LEN_ID; i++)
                     {
                         *(pBCD + i) = *(ptr2 + i);
                     }
@@ -201,7 +201,7 @@ namespace DalnoVan.RdrAccess
         public unsafe string GetID([MarshalAs(UnmanagedType.U1)] bool sbSurpressLeadingZeros)
         {
             int i;
-            string str = CEldeniaReader.BCDtoString(pBCD, 5);
+            string str = CEldeniaReader.BCDtoString(pBCD, ELDENIA_LEN_ID);
             if (sbSurpressLeadingZeros)
             {
                 char[] ideArray = str.ToCharArray();
@@ -232,7 +232,7 @@ namespace DalnoVan.RdrAccess
         {
             int i;
             bool valid = false;
-            for (i = 0; i < 5; i++)
+            for (i = 0; i < ELDENIA_LEN_ID; i++)
             {
                 if (*(pBCD + i) != 0)
                 {
@@ -251,7 +251,7 @@ namespace DalnoVan.RdrAccess
         {
             int i;
             ELDENIA_ID result = new ELDENIA_ID();
-            for (i = 0; i < 5; i++)
+            for (i = 0; i < ELDENIA_LEN_ID; i++)
             {
                 *(result.pBCD + i) = *(pBCD + i);
             }
@@ -272,7 +272,7 @@ namespace DalnoVan.RdrAccess
                     *(pBCD + i) = *(pID.pBCD + i);
                     i++;
                 }
-                while (i < 5);
+                while (i < ELDENIA_LEN_ID);
             }
         }
 
@@ -398,8 +398,8 @@ namespace DalnoVan.RdrAccess
             nAvgTmplArrayLen = 0;
             nAvgTmplSet = 0;
             int i;
-            str = (byte*)Module1.@new((uint)sizeof(byte) * 9u);
-            for (i = 0; i < 9; i++)
+            str = (byte*)Module1.@new((uint)ELDENIA_LEN_TEMPLATE);
+            for (i = 0; i < ELDENIA_LEN_TEMPLATE; i++)
             {
                 *(str + i) = 0;
             }
@@ -422,7 +422,7 @@ namespace DalnoVan.RdrAccess
             sum = 0;
             if (IsValid() && pRefTemplate.IsValid())
             {
-                for (i = 0; i < 9; i++)
+                for (i = 0; i < ELDENIA_LEN_TEMPLATE; i++)
                 {
                     byte* ptr0 = pRefTemplate.str;
                     byte* refTemplate = str;
@@ -453,7 +453,7 @@ namespace DalnoVan.RdrAccess
                     }
                     sum += diff * diff;
                 }
-                score = sum / 9;
+                score = sum / ELDENIA_LEN_TEMPLATE;
             }
             return score;
         }
@@ -550,7 +550,7 @@ namespace DalnoVan.RdrAccess
             int result = 1;
             if (ppAvgTmplArray != null && nAvgTmplArrayLen != 0)
             {
-                for (n = 0; n < 9; n++)
+                for (n = 0; n < ELDENIA_LEN_TEMPLATE; n++)
                 {
                     avg = 0f;
                     bytesNotAlpha = false;
@@ -601,7 +601,7 @@ namespace DalnoVan.RdrAccess
         {
             int i;
             ELDENIA_TEMPLATE result = new ELDENIA_TEMPLATE();
-            for (i = 0; i < 9; i++)
+            for (i = 0; i < ELDENIA_LEN_TEMPLATE; i++)
             {
                 *(result.str + i) = *(str + i);
             }
@@ -618,7 +618,7 @@ namespace DalnoVan.RdrAccess
                     *(str + i) = *(spTemplate.str + i);
                     i++;
                 }
-                while (i < 9);
+                while (i < ELDENIA_LEN_TEMPLATE);
             }
         }
 
@@ -639,7 +639,7 @@ namespace DalnoVan.RdrAccess
             bool spec = true;
             ptr = str;
             byte tlate = *ptr;
-            for (i = 1; i < 9; i++)
+            for (i = 1; i < ELDENIA_LEN_TEMPLATE; i++)
             {
                 if (tlate != *(ptr + i))
                 {
@@ -656,7 +656,7 @@ namespace DalnoVan.RdrAccess
             int i;
             bool cmp = true;
             i = 0;
-            while (i < 9)
+            while (i < ELDENIA_LEN_TEMPLATE)
             {
                 cmp = (*(str + i) == *(refTmplt.str + i)) ? true : false;
                 i++;
@@ -673,9 +673,9 @@ namespace DalnoVan.RdrAccess
         {
             int i;
             bool result = false;
-            if (aTemplate.Length == 9)
+            if (aTemplate.Length == ELDENIA_LEN_TEMPLATE)
             {
-                for (i = 0; i < 9; i++)
+                for (i = 0; i < ELDENIA_LEN_TEMPLATE; i++)
                 {
                     *(str + i) = aTemplate[i];
                 }
@@ -687,8 +687,8 @@ namespace DalnoVan.RdrAccess
         public unsafe byte[] Get()
         {
             int i;
-            byte[] data = new byte[9];
-            for (i = 0; i < 9; i++)
+            byte[] data = new byte[ELDENIA_LEN_TEMPLATE];
+            for (i = 0; i < ELDENIA_LEN_TEMPLATE; i++)
             {
                 data[i] = *(str + i);
             }
@@ -727,7 +727,7 @@ namespace DalnoVan.RdrAccess
         public unsafe ELDENIA_MESSAGE_TEXT()
         {
             int i;
-            str = (byte*)Module1.@new((uint)sizeof(byte) * 32u);
+            str = (byte*)Module1.@new((uint)ELDENIA_LEN_MESSAGE);
             for (i = 0; i < ELDENIA_LEN_MESSAGE; i++)
             {
                 *(str + i) = 0;
@@ -816,7 +816,7 @@ namespace DalnoVan.RdrAccess
         public unsafe ELDENIA_FK_PASSWORD()
         {
             int i;
-            pwd = (byte*)Module1.@new((uint)sizeof(byte) * 11u);
+            pwd = (byte*)Module1.@new((uint)ELDENIA_FK_LEN_PASSWORD);
             for (i = 0; i < ELDENIA_FK_LEN_PASSWORD; i++)
             {
                 *(pwd + i) = 0;
@@ -899,7 +899,7 @@ namespace DalnoVan.RdrAccess
         public unsafe ELDENIA_PASSWORD()
         {
             int i;
-            pwd = (byte*)Module1.@new((uint)sizeof(byte) * 12u);
+            pwd = (byte*)Module1.@new((uint)ELDENIA_LEN_PASSWORD);
             for (i = 0; i < ELDENIA_LEN_PASSWORD; i++)
             {
                 *(pwd + i) = 0;
@@ -1136,7 +1136,7 @@ namespace DalnoVan.RdrAccess
         public unsafe ELDENIA_NAME()
         {
             int i;
-            str = (byte*)Module1.@new((uint)sizeof(byte) * 16u);
+            str = (byte*)Module1.@new((uint)ELDENIA_LEN_USER_NAME);
             for (i = 0; i < ELDENIA_LEN_USER_NAME; i++)
             {
                 *(str + i) = 0;
@@ -1225,7 +1225,7 @@ namespace DalnoVan.RdrAccess
         /// </summary>
         public unsafe ELDENIA_RI_RESERVED()
         {
-            str = (byte*)Module1.@new((uint)sizeof(byte) * 50u);
+            str = (byte*)Module1.@new((uint)ELDENIA_LEN_RI_RESERVED);
         }
 
         public unsafe void Dispose()
@@ -1254,7 +1254,7 @@ namespace DalnoVan.RdrAccess
         /// </summary>
         public unsafe ELDENIA_DATA_BANK()
         {
-            str = (byte*)Module1.@new((uint)sizeof(byte) * 4096u);
+            str = (byte*)Module1.@new((uint)ELDENIA_LEN_DATA_BANK);
         }
 
         public unsafe void Dispose()
@@ -1280,7 +1280,7 @@ namespace DalnoVan.RdrAccess
 
         public unsafe ELDENIA_FKEY_DATA()
         {
-            str = (byte*)Module1.@new((uint)sizeof(byte) * 4096u);
+            str = (byte*)Module1.@new((uint)ELDENIA_LEN_FKEY_DATA);
         }
 
         public unsafe void Dispose()
@@ -1306,7 +1306,7 @@ namespace DalnoVan.RdrAccess
 
         public unsafe ELDENIA_PROM_DATE()
         {
-            str = (byte*)Module1.@new((uint)sizeof(byte) * 20u);
+            str = (byte*)Module1.@new((uint)ELDENIA_LEN_PROM_DATE);
         }
 
         public unsafe void Dispose()
@@ -1332,7 +1332,7 @@ namespace DalnoVan.RdrAccess
 
         public unsafe ELDENIA_PROM_NAME()
         {
-            str = (byte*)Module1.@new((uint)sizeof(byte) * 17u);
+            str = (byte*)Module1.@new((uint)ELDENIA_LEN_PROM_NAME);
         }
 
         public unsafe void Dispose()
@@ -1358,7 +1358,7 @@ namespace DalnoVan.RdrAccess
 
         public unsafe ELDENIA_CONFIG_TEXT()
         {
-            str = (byte*)Module1.@new((uint)sizeof(byte) * 14u);
+            str = (byte*)Module1.@new((uint)ELDENIA_LEN_CONFIG_TEXT);
         }
 
         public unsafe void Dispose()
