@@ -424,10 +424,10 @@ namespace DalnoVan.RdrAccess
             {
                 for (i = 0; i < ELDENIA_LEN_TEMPLATE; i++)
                 {
-                    byte* ptr0 = pRefTemplate.str;
-                    byte* refTemplate = str;
-                    refbyte = *(ptr0 + i);
-                    byte procbyte = *(refTemplate + i);
+                    byte* refTemplate = pRefTemplate.str;
+                    byte* procTemplate = str;
+                    refbyte = *(refTemplate + i);
+                    byte procbyte = *(procTemplate + i);
                     // When the reference byte lies outside 32..224, both bytes are shifted by 64
                     // with byte wraparound. This keeps values near the 0/255 boundary close
                     // together; for example 250 and 2 become 58 and 66, a difference of 8 instead
