@@ -177,16 +177,16 @@ namespace DalnoVan.RdrAccess
         public unsafe bool SetID(string spID)
         {
             int i;
-            byte* ptr2;
+            byte* bcd;
             bool result = false;
             if (spID != null)
             {
-                ptr2 = CEldeniaReader.StringToBCD(spID, ELDENIA_LEN_ID);
-                if (ptr2 != null)
+                bcd = CEldeniaReader.StringToBCD(spID, ELDENIA_LEN_ID);
+                if (bcd != null)
                 {
                     for (i = 0; i < ELDENIA_LEN_ID; i++)
                     {
-                        *(pBCD + i) = *(ptr2 + i);
+                        *(pBCD + i) = *(bcd + i);
                     }
                     result = true;
                 }
@@ -322,16 +322,16 @@ namespace DalnoVan.RdrAccess
         public unsafe bool Set(string spStr)
         {
             int i;
-            byte* ptr2;
+            byte* bcd;
             bool result = false;
             if (spStr != null)
             {
-                ptr2 = CEldeniaReader.StringToBCD(spStr, 4);
-                if (ptr2 != null)
+                bcd = CEldeniaReader.StringToBCD(spStr, 4);
+                if (bcd != null)
                 {
                     for (i = 0; i < 4; i++)
                     {
-                        *(pBCD + i) = *(ptr2 + i);
+                        *(pBCD + i) = *(bcd + i);
                     }
                     result = true;
                 }
@@ -744,21 +744,20 @@ namespace DalnoVan.RdrAccess
             if (spStr != null)
             {
                 int i;
-                byte* ptr2;
-                IntPtr iptr1;
-                iptr1 = Marshal.StringToHGlobalAnsi(spStr);
-                ptr2 = (byte*)iptr1.ToPointer();
+                byte* pAnsi;
+                IntPtr hAnsi;
+                hAnsi = Marshal.StringToHGlobalAnsi(spStr);
+                pAnsi = (byte*)hAnsi.ToPointer();
                 for (i = 0; i < spStr.Length; i++)
                 {
                     if (i >= ELDENIA_LEN_MESSAGE) break;
-                    *(str + i) = *(ptr2 + i);
+                    *(str + i) = *(pAnsi + i);
                 }
                 if (i < ELDENIA_LEN_MESSAGE)
                 {
                     *(str + i) = 0;
                 }
-                IntPtr ptr = new IntPtr(ptr2);
-                Marshal.FreeHGlobal(ptr);
+                Marshal.FreeHGlobal(hAnsi);
             }
         }
 
@@ -860,18 +859,17 @@ namespace DalnoVan.RdrAccess
             if (spPwd != null)
             {
                 int i;
-                byte* ptr2;
-                IntPtr iptr1;
-                iptr1 = Marshal.StringToHGlobalAnsi(spPwd);
-                ptr2 = (byte*)iptr1.ToPointer();
+                byte* pAnsi;
+                IntPtr hAnsi;
+                hAnsi = Marshal.StringToHGlobalAnsi(spPwd);
+                pAnsi = (byte*)hAnsi.ToPointer();
                 for (i = 0; i < spPwd.Length; i++)
                 {
                     if (i >= ELDENIA_FK_MAX_PASSWORD_LEN) break;
-                    *(pwd + i) = *(ptr2 + i);
+                    *(pwd + i) = *(pAnsi + i);
                 }
                 *(pwd + i) = 0;
-                IntPtr ptr = new IntPtr(ptr2);
-                Marshal.FreeHGlobal(ptr);
+                Marshal.FreeHGlobal(hAnsi);
             }
         }
 
@@ -939,18 +937,17 @@ namespace DalnoVan.RdrAccess
             if (spPwd != null)
             {
                 int i;
-                byte* ptr2;
-                IntPtr iptr1;
-                iptr1 = Marshal.StringToHGlobalAnsi(spPwd);
-                ptr2 = (byte*)iptr1.ToPointer();
+                byte* pAnsi;
+                IntPtr hAnsi;
+                hAnsi = Marshal.StringToHGlobalAnsi(spPwd);
+                pAnsi = (byte*)hAnsi.ToPointer();
                 for (i = 0; i < spPwd.Length; i++)
                 {
                     if (i >= 10) break;
-                    *(pwd + i) = *(ptr2 + i);
+                    *(pwd + i) = *(pAnsi + i);
                 }
                 *(pwd + i) = 0;
-                IntPtr ptr = new IntPtr(ptr2);
-                Marshal.FreeHGlobal(ptr);
+                Marshal.FreeHGlobal(hAnsi);
             }
         }
 
@@ -1014,18 +1011,17 @@ namespace DalnoVan.RdrAccess
             if (spStr != null)
             {
                 int i;
-                byte* ptr2;
-                IntPtr iptr1;
-                iptr1 = Marshal.StringToHGlobalAnsi(spStr);
-                ptr2 = (byte*)iptr1.ToPointer();
+                byte* pAnsi;
+                IntPtr hAnsi;
+                hAnsi = Marshal.StringToHGlobalAnsi(spStr);
+                pAnsi = (byte*)hAnsi.ToPointer();
                 for (i = 0; i < spStr.Length; i++)
                 {
                     if (i >= ELDENIA_FK_MAX_READY_STR_LEN) break;
-                    *(str + i) = *(ptr2 + i);
+                    *(str + i) = *(pAnsi + i);
                 }
                 *(str + i) = 0;
-                IntPtr ptr = new IntPtr(ptr2);
-                Marshal.FreeHGlobal(ptr);
+                Marshal.FreeHGlobal(hAnsi);
             }
         }
 
@@ -1088,10 +1084,10 @@ namespace DalnoVan.RdrAccess
             if (spStr != null)
             {
                 int i, j, center;
-                byte* ptr3;
-                IntPtr iptr2;
-                iptr2 = Marshal.StringToHGlobalAnsi(spStr);
-                ptr3 = (byte*)iptr2.ToPointer();
+                byte* pAnsi;
+                IntPtr hAnsi;
+                hAnsi = Marshal.StringToHGlobalAnsi(spStr);
+                pAnsi = (byte*)hAnsi.ToPointer();
                 for (i = 0; i < ELDENIA_LEN_READY_STR; i++)
                 {
                     *(str + i) = 32;
@@ -1105,11 +1101,10 @@ namespace DalnoVan.RdrAccess
                 for (j = 0; j < spStr.Length; j++)
                 {
                     if (center >= ELDENIA_LEN_READY_STR) break;
-                    *(str + center) = *(ptr3 + j);
+                    *(str + center) = *(pAnsi + j);
                     center++;
                 }
-                IntPtr ptr = new IntPtr(ptr3);
-                Marshal.FreeHGlobal(ptr);
+                Marshal.FreeHGlobal(hAnsi);
             }
         }
 
@@ -1180,21 +1175,20 @@ namespace DalnoVan.RdrAccess
             if (spStr != null)
             {
                 int i;
-                byte* ptr2;
-                IntPtr iptr1;
-                iptr1 = Marshal.StringToHGlobalAnsi(spStr);
-                ptr2 = (byte*)iptr1.ToPointer();
+                byte* pAnsi;
+                IntPtr hAnsi;
+                hAnsi = Marshal.StringToHGlobalAnsi(spStr);
+                pAnsi = (byte*)hAnsi.ToPointer();
                 for (i = 0; i < spStr.Length; i++)
                 {
                     if (i >= ELDENIA_LEN_USER_NAME) break;
-                    *(str + i) = *(ptr2 + i);
+                    *(str + i) = *(pAnsi + i);
                 }
                 if (i < ELDENIA_LEN_USER_NAME)
                 {
                     *(str + i) = 0;
                 }
-                IntPtr ptr = new IntPtr(ptr2);
-                Marshal.FreeHGlobal(ptr);
+                Marshal.FreeHGlobal(hAnsi);
             }
         }
 
