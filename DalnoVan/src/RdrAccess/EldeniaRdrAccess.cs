@@ -21,14 +21,14 @@ namespace DalnoVan.RdrAccess {
         /// </summary>
         public unsafe ELDENIA_UDF() {
             int index;
-            void* buffer = Module1.@new(24U);
+            void* buffer = Module1.@new((uint)ELDENIA_LEN_USER_DATA);
 			this.pData = ((byte*)buffer);
             index = 0;
             do {
 				*((sbyte*)((byte*)buffer + index)) = 0;
                 index = (index + 1);
             }
-            while ((index < 24));
+            while ((index < ELDENIA_LEN_USER_DATA));
         }
 
         [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
@@ -153,14 +153,14 @@ namespace DalnoVan.RdrAccess {
         /// Fills every array slot and member object, so none of them is null after construction.
         /// </summary>
         public ELDENIA_EXT_USER_DATA() {
-            this.pTI = new ELDENIA_EXT_TIME_INTERVAL[3];
+            this.pTI = new ELDENIA_EXT_TIME_INTERVAL[ELDENIA_LEN_NUM_XTI];
             int index;
             index = 0;
             do {
                 this.pTI[index] = new ELDENIA_EXT_TIME_INTERVAL();
                 index = (index + 1);
             }
-            while ((index < 3));
+            while ((index < ELDENIA_LEN_NUM_XTI));
             this.pName = new ELDENIA_NAME();
             this.pUDF = new ELDENIA_UDF();
         }
@@ -251,7 +251,7 @@ namespace DalnoVan.RdrAccess {
         /// <summary>
         /// 16 + 61 = 77, the base record length plus the extended user data length.
         /// </summary>
-        public static int ELDENIA_LEN_EXT_USER_REC = (16 + 61);
+        public static int ELDENIA_LEN_EXT_USER_REC = (ELDENIA_LEN_USER_REC + ELDENIA_EXT_USER_DATA.ELDENIA_LEN_EXT_UD);
         
         public ELDENIA_EXT_USER_RECORD() {
             this.pXUD = new ELDENIA_EXT_USER_DATA();
@@ -389,7 +389,7 @@ namespace DalnoVan.RdrAccess {
         public const int ELDENIA_NUM_DAYS = 31 ;
         
         public ELDENIA_HOLIDAY_ELEMENT() {
-            this.day = new int[31];
+            this.day = new int[ELDENIA_NUM_DAYS];
         }
         
         /// <summary>
@@ -405,7 +405,7 @@ namespace DalnoVan.RdrAccess {
                 newDays[index] = this.day[index];
                 index = (index + 1);
             }
-            while ((index < 31));
+            while ((index < ELDENIA_NUM_DAYS));
             return newHE;
         }
     }
@@ -441,14 +441,14 @@ namespace DalnoVan.RdrAccess {
         /// Creates all four intervals, so GetInterval never returns null for an index in 1..4.
         /// </summary>
         public ELDENIA_TIME_ZONE_ELEMENT() {
-            this.ptzInterval = new ELDENIA_TIME_ZONE_INTERVAL[4];
+            this.ptzInterval = new ELDENIA_TIME_ZONE_INTERVAL[ELDENIA_NUM_TIME_ZONE_INTERVALS];
             int index;
             index = 0;
             do {
                 this.ptzInterval[index] = new ELDENIA_TIME_ZONE_INTERVAL();
                 index = (index + 1);
             }
-            while ((index < 4));
+            while ((index < ELDENIA_NUM_TIME_ZONE_INTERVALS));
         }
         
         /// <summary>
@@ -456,7 +456,7 @@ namespace DalnoVan.RdrAccess {
         /// silently ignored.
         /// </summary>
         public void SetInterval(int sInterval, byte sStart, byte sStop, byte sDOWMask) {
-            if (((sInterval >= 1) && (sInterval <= 4))) {
+            if (((sInterval >= 1) && (sInterval <= ELDENIA_NUM_TIME_ZONE_INTERVALS))) {
                 int index = (sInterval - 1);
                 this.ptzInterval[index].start = sStart;
                 this.ptzInterval[index].stop = sStop;
@@ -472,7 +472,7 @@ namespace DalnoVan.RdrAccess {
             ELDENIA_TIME_ZONE_INTERVAL psTZI = null;
             ELDENIA_TIME_ZONE_INTERVAL[] intervals = this.ptzInterval;
             if (((intervals != null) 
-                        && ((sInterval >= 1) && (sInterval <= 4)))) {
+                        && ((sInterval >= 1) && (sInterval <= ELDENIA_NUM_TIME_ZONE_INTERVALS)))) {
                 psTZI = intervals[sInterval - 1];
             }
             return psTZI;
@@ -498,7 +498,7 @@ namespace DalnoVan.RdrAccess {
                 newIntervals[index] = psTZI;
                 index = (index + 1);
             }
-            while ((index < 4));
+            while ((index < ELDENIA_NUM_TIME_ZONE_INTERVALS));
             return NewTZE;
         }
     }
@@ -518,15 +518,15 @@ namespace DalnoVan.RdrAccess {
         /// without error.
         /// </summary>
         public void SetHoliday(int sMonth, int sDay) {
-            if ((((sMonth >= 1) && (sMonth <= 12)) 
-                        && ((sDay >= 1) && (sDay <= 31)))) {
+            if ((((sMonth >= 1) && (sMonth <= ELDENIA_NUM_MONTHS)) 
+                        && ((sDay >= 1) && (sDay <= ELDENIA_HOLIDAY_ELEMENT.ELDENIA_NUM_DAYS)))) {
                 this.holiday[sMonth - 1].day[sDay - 1] = 1;
             }
         }
         
         public void ClearHoliday(int sMonth, int sDay) {
-            if ((((sMonth >= 1) && (sMonth <= 12)) 
-                        && ((sDay >= 1) && (sDay <= 31)))) {
+            if ((((sMonth >= 1) && (sMonth <= ELDENIA_NUM_MONTHS)) 
+                        && ((sDay >= 1) && (sDay <= ELDENIA_HOLIDAY_ELEMENT.ELDENIA_NUM_DAYS)))) {
                 this.holiday[sMonth - 1].day[sDay - 1] = 0;
             }
         }
@@ -538,7 +538,7 @@ namespace DalnoVan.RdrAccess {
             ELDENIA_TIME_ZONE_ELEMENT psTZE = null;
             ELDENIA_TIME_ZONE_ELEMENT[] elements = this.timeZone;
             if (((elements != null) 
-                        && ((sElement >= 1) && (sElement <= 60)))) {
+                        && ((sElement >= 1) && (sElement <= ELDENIA_NUM_TIME_ZONE_TABLE_ITEMS)))) {
                 psTZE = elements[sElement - 1];
             }
             return psTZE;
@@ -549,7 +549,7 @@ namespace DalnoVan.RdrAccess {
         /// SetInterval.
         /// </summary>
         public void SetTimeZoneInterval(int sTimeZone, int sInterval, byte sStart, byte sStop, byte sDOWMask) {
-            if (((sTimeZone >= 1) && (sTimeZone <= 60))) {
+            if (((sTimeZone >= 1) && (sTimeZone <= ELDENIA_NUM_TIME_ZONE_TABLE_ITEMS))) {
                 this.timeZone[sTimeZone - 1].SetInterval(sInterval, sStart, sStop, sDOWMask);
             }
         }
@@ -559,21 +559,21 @@ namespace DalnoVan.RdrAccess {
         /// never meets null.
         /// </summary>
         public ELDENIA_TIME_ZONE_TABLE() {
-            this.holiday = new ELDENIA_HOLIDAY_ELEMENT[12];
+            this.holiday = new ELDENIA_HOLIDAY_ELEMENT[ELDENIA_NUM_MONTHS];
             int index;
             index = 0;
             do {
                 this.holiday[index] = new ELDENIA_HOLIDAY_ELEMENT();
                 index = (index + 1);
             }
-            while ((index < 12));
-            this.timeZone = new ELDENIA_TIME_ZONE_ELEMENT[60];
+            while ((index < ELDENIA_NUM_MONTHS));
+            this.timeZone = new ELDENIA_TIME_ZONE_ELEMENT[ELDENIA_NUM_TIME_ZONE_TABLE_ITEMS];
             index = 0;
             do {
                 this.timeZone[index] = new ELDENIA_TIME_ZONE_ELEMENT();
                 index = (index + 1);
             }
-            while ((index < 60));
+            while ((index < ELDENIA_NUM_TIME_ZONE_TABLE_ITEMS));
         }
         
         /// <summary>
@@ -591,14 +591,14 @@ namespace DalnoVan.RdrAccess {
                 newHolidays[holidayIndex] = this.holiday[holidayIndex].Clone();
                 holidayIndex = (holidayIndex + 1);
             }
-            while ((holidayIndex < 12));
+            while ((holidayIndex < ELDENIA_NUM_MONTHS));
             zoneIndex = 0;
             newTimeZones = NewTzTable.timeZone;
             do {
                 newTimeZones[zoneIndex] = this.timeZone[zoneIndex].Clone();
                 zoneIndex = (zoneIndex + 1);
             }
-            while ((zoneIndex < 60));
+            while ((zoneIndex < ELDENIA_NUM_TIME_ZONE_TABLE_ITEMS));
             return NewTzTable;
         }
     }
@@ -613,14 +613,14 @@ namespace DalnoVan.RdrAccess {
         /// All 100 bell entries start as zeroed elements rather than null.
         /// </summary>
         public ELDENIA_BELL_SCHEDULE_TABLE() {
-            this.bell = new ELDENIA_BELL_SCHEDULE_ELEMENT[100];
+            this.bell = new ELDENIA_BELL_SCHEDULE_ELEMENT[ELDENIA_NUM_BELL_SCHEDULE_ITEMS];
             int index;
             index = 0;
             do {
                 this.bell[index] = new ELDENIA_BELL_SCHEDULE_ELEMENT();
                 index = (index + 1);
             }
-            while ((index < 100));
+            while ((index < ELDENIA_NUM_BELL_SCHEDULE_ITEMS));
         }
     }
     
