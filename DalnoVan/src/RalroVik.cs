@@ -100,12 +100,12 @@ public partial class CEldeniaComHandle : CEldeniaComBase
 		// Drains up to 8 KB with the receive timeout cut to 10 ms so the purge returns quickly.
 		// The caller's timeout is saved and restored afterwards.
 		byte* pBuf = stackalloc byte[0x2000];
-		int rxto;
+		uint rxto;
 		//
-		rxto = (int)rxFailSafeTimeout;
+		rxto = rxFailSafeTimeout;
 		rxFailSafeTimeout = 10;
 		RxBuf(pBuf, 0x2000);
-		rxFailSafeTimeout = (uint)rxto;
+		rxFailSafeTimeout = rxto;
 		return(1);
 	}
 	//
@@ -288,13 +288,13 @@ public partial class CEldeniaComSerial : CEldeniaComHandle
 	//
 	public unsafe int EnableRS485(int state)
 	{
-		int result;
+		int function;
 
 		if (state == 0)
-			result = CLRRTS;
+			function = CLRRTS;
 		else
-			result = SETRTS;
-		return(Module1.EscapeCommFunction(new IntPtr(m_hComm), result));
+			function = SETRTS;
+		return(Module1.EscapeCommFunction(new IntPtr(m_hComm), function));
 	}
 	//
 	public override int LibSetTxTimeout(uint mult, uint constant)
