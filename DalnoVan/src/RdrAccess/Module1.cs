@@ -166,11 +166,10 @@ namespace DalnoVan.RdrAccess
         public unsafe ELDENIA_ID()
         {
             int i;
-            void* vptr0 = Module1.@new((uint)sizeof(byte) * 5u);
-            pBCD = (byte*)vptr0;
-            for (i = 0; i < 5; i++)
+            pBCD = (byte*)Module1.@new((uint)ELDENIA_LEN_ID);
+            for (i = 0; i < ELDENIA_LEN_ID; i++)
             {
-                *(sbyte*)((byte*)vptr0 + (nint)i * (nint)sizeof(byte)) = 0;
+                *(pBCD + i) = 0;
             }
         }
 
@@ -178,16 +177,16 @@ namespace DalnoVan.RdrAccess
         public unsafe bool SetID(string spID)
         {
             int i;
-            byte* ptr2;
+            byte* bcd;
             bool result = false;
             if (spID != null)
             {
-                ptr2 = CEldeniaReader.StringToBCD(spID, 5);
-                if (ptr2 != null)
+                bcd = CEldeniaReader.StringToBCD(spID, ELDENIA_LEN_ID);
+                if (bcd != null)
                 {
-                    for (i = 0; i < 5; i++)
+                    for (i = 0; i < ELDENIA_LEN_ID; i++)
                     {
-                        *(byte*)(pBCD + i) = *(byte*)(ptr2 + i);
+                        *(pBCD + i) = *(bcd + i);
                     }
                     result = true;
                 }
@@ -202,7 +201,7 @@ namespace DalnoVan.RdrAccess
         public unsafe string GetID([MarshalAs(UnmanagedType.U1)] bool sbSurpressLeadingZeros)
         {
             int i;
-            string str = CEldeniaReader.BCDtoString(pBCD, 5);
+            string str = CEldeniaReader.BCDtoString(pBCD, ELDENIA_LEN_ID);
             if (sbSurpressLeadingZeros)
             {
                 char[] ideArray = str.ToCharArray();
@@ -233,9 +232,9 @@ namespace DalnoVan.RdrAccess
         {
             int i;
             bool valid = false;
-            for (i = 0; i < 5; i++)
+            for (i = 0; i < ELDENIA_LEN_ID; i++)
             {
-                if (*(byte*)(pBCD + i) != 0)
+                if (*(pBCD + i) != 0)
                 {
                     valid = true;
                     break;
@@ -252,9 +251,9 @@ namespace DalnoVan.RdrAccess
         {
             int i;
             ELDENIA_ID result = new ELDENIA_ID();
-            for (i = 0; i < 5; i++)
+            for (i = 0; i < ELDENIA_LEN_ID; i++)
             {
-                *(byte*)(result.pBCD + i) = *(byte*)(pBCD + i);
+                *(result.pBCD + i) = *(pBCD + i);
             }
             return result;
         }
@@ -270,10 +269,10 @@ namespace DalnoVan.RdrAccess
                 int i = 0;
                 do
                 {
-                    *(byte*)(pBCD + i) = *(byte*)(pID.pBCD + i);
+                    *(pBCD + i) = *(pID.pBCD + i);
                     i++;
                 }
-                while (i < 5);
+                while (i < ELDENIA_LEN_ID);
             }
         }
 
@@ -282,10 +281,9 @@ namespace DalnoVan.RdrAccess
         /// </summary>
         public unsafe void Dispose()
         {
-            byte* ptr = pBCD;
-            if (ptr != null)
+            if (pBCD != null)
             {
-                Module1.delete(ptr);
+                Module1.delete(pBCD);
                 this.pBCD = null;
             }
             GC.SuppressFinalize(this);
@@ -303,20 +301,18 @@ namespace DalnoVan.RdrAccess
         public unsafe ELDENIA_BCD_4()
         {
             int i;
-            void* vptr0 = Module1.@new((uint)sizeof(byte) * 4u);
-            pBCD = (byte*)vptr0;
+            pBCD = (byte*)Module1.@new((uint)sizeof(byte) * 4u);
             for (i = 0; i < 4; i++)
             {
-                *(sbyte*)((byte*)vptr0 + (nint)i * (nint)sizeof(byte)) = 0;
+                *(pBCD + i) = 0;
             }
         }
 
         public unsafe void Dispose()
         {
-            byte* ptr = pBCD;
-            if (ptr != null)
+            if (pBCD != null)
             {
-                Module1.delete(ptr);
+                Module1.delete(pBCD);
                 this.pBCD = null;
             }
             GC.SuppressFinalize(this);
@@ -326,16 +322,16 @@ namespace DalnoVan.RdrAccess
         public unsafe bool Set(string spStr)
         {
             int i;
-            byte* ptr2;
+            byte* bcd;
             bool result = false;
             if (spStr != null)
             {
-                ptr2 = CEldeniaReader.StringToBCD(spStr, 4);
-                if (ptr2 != null)
+                bcd = CEldeniaReader.StringToBCD(spStr, 4);
+                if (bcd != null)
                 {
                     for (i = 0; i < 4; i++)
                     {
-                        *(byte*)(pBCD + i) = *(byte*)(ptr2 + i);
+                        *(pBCD + i) = *(bcd + i);
                     }
                     result = true;
                 }
@@ -355,7 +351,7 @@ namespace DalnoVan.RdrAccess
                 int i = 0;
                 do
                 {
-                    *(byte*)(pBCD + i) = *(byte*)(pBCD4.pBCD + i);
+                    *(pBCD + i) = *(pBCD4.pBCD + i);
                     i++;
                 }
                 while (i < 4);
@@ -372,7 +368,7 @@ namespace DalnoVan.RdrAccess
                 int i = 0;
                 do
                 {
-                    *(byte*)(pBCD + i) = *(byte*)(pID.pBCD + i + 1);
+                    *(pBCD + i) = *(pID.pBCD + i + 1);
                     i++;
                 }
                 while (i < 4);
@@ -402,11 +398,10 @@ namespace DalnoVan.RdrAccess
             nAvgTmplArrayLen = 0;
             nAvgTmplSet = 0;
             int i;
-            void* vptr0 = Module1.@new((uint)sizeof(byte) * 9u);
-            str = (byte*)vptr0;
-            for (i = 0; i < 9; i++)
+            str = (byte*)Module1.@new((uint)ELDENIA_LEN_TEMPLATE);
+            for (i = 0; i < ELDENIA_LEN_TEMPLATE; i++)
             {
-                *(sbyte*)((byte*)vptr0 + (nint)i * (nint)sizeof(byte)) = 0;
+                *(str + i) = 0;
             }
         }
 
@@ -427,12 +422,12 @@ namespace DalnoVan.RdrAccess
             sum = 0;
             if (IsValid() && pRefTemplate.IsValid())
             {
-                for (i = 0; i < 9; i++)
+                for (i = 0; i < ELDENIA_LEN_TEMPLATE; i++)
                 {
-                    byte* ptr0 = pRefTemplate.str;
-                    byte* refTemplate = str;
-                    refbyte = *(byte*)(ptr0 + i);
-                    byte procbyte = *(byte*)(refTemplate + i);
+                    byte* refTemplate = pRefTemplate.str;
+                    byte* procTemplate = str;
+                    refbyte = *(refTemplate + i);
+                    byte procbyte = *(procTemplate + i);
                     // When the reference byte lies outside 32..224, both bytes are shifted by 64
                     // with byte wraparound. This keeps values near the 0/255 boundary close
                     // together; for example 250 and 2 become 58 and 66, a difference of 8 instead
@@ -458,7 +453,7 @@ namespace DalnoVan.RdrAccess
                     }
                     sum += diff * diff;
                 }
-                score = sum / 9;
+                score = sum / ELDENIA_LEN_TEMPLATE;
             }
             return score;
         }
@@ -555,7 +550,7 @@ namespace DalnoVan.RdrAccess
             int result = 1;
             if (ppAvgTmplArray != null && nAvgTmplArrayLen != 0)
             {
-                for (n = 0; n < 9; n++)
+                for (n = 0; n < ELDENIA_LEN_TEMPLATE; n++)
                 {
                     avg = 0f;
                     bytesNotAlpha = false;
@@ -564,7 +559,7 @@ namespace DalnoVan.RdrAccess
                     for (AvgTmpltArrayLen = cnt; i < AvgTmpltArrayLen; i++)
                     {
                         pAARef = ppAvgTmplArray;
-                        templateByte = *(byte*)(pAARef[i].str + n);
+                        templateByte = *(pAARef[i].str + n);
                         // With byte wraparound this test holds exactly for bytes 32..224, the same
                         // band Score treats as unshifted.
                         if ((byte)((uint)templateByte + 224u) <= 192u)
@@ -579,7 +574,7 @@ namespace DalnoVan.RdrAccess
                         avg = 0f;
                         for (j = 0; j < AvgTmpltArrayLen; j++)
                         {
-                            avg += (float)(byte)(*(byte*)(pAARef[j].str + n) + 64);
+                            avg += (float)(byte)(*(pAARef[j].str + n) + 64);
                         }
                         break;
                     }
@@ -592,7 +587,7 @@ namespace DalnoVan.RdrAccess
                     // while an average of 100.4 stores 100. The & 0xFF keeps the result to one
                     // byte.
                     int num = (((double)avg - (double)(float)(int)(double)avg < 0.5) ? ((int)(uint)(double)avg & 0xFF) : (((int)(uint)(double)avg & 0xFF) + 1));
-                    *(sbyte*)((byte*)str + n * sizeof(byte)) = (sbyte)num;
+                    *(sbyte*)(str + n) = (sbyte)num;
                 }
             }
             else
@@ -606,9 +601,9 @@ namespace DalnoVan.RdrAccess
         {
             int i;
             ELDENIA_TEMPLATE result = new ELDENIA_TEMPLATE();
-            for (i = 0; i < 9; i++)
+            for (i = 0; i < ELDENIA_LEN_TEMPLATE; i++)
             {
-                *(byte*)(result.str + i) = *(byte*)(str + i);
+                *(result.str + i) = *(str + i);
             }
             return result;
         }
@@ -620,10 +615,10 @@ namespace DalnoVan.RdrAccess
                 int i = 0;
                 do
                 {
-                    *(byte*)(str + i) = *(byte*)(spTemplate.str + i);
+                    *(str + i) = *(spTemplate.str + i);
                     i++;
                 }
-                while (i < 9);
+                while (i < ELDENIA_LEN_TEMPLATE);
             }
         }
 
@@ -633,7 +628,7 @@ namespace DalnoVan.RdrAccess
             byte* ptr = str;
             // A template is invalid only when byte 1 is 255 and byte 0 is 250 or more; any other
             // content passes.
-            return ((*(byte*)(ptr + 1) != 255 || *(byte*)ptr < 250u) ? 1 : 0) != 0;
+            return *(ptr + 1) != 255 || *ptr < 250u;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
@@ -643,10 +638,10 @@ namespace DalnoVan.RdrAccess
             byte* ptr;
             bool spec = true;
             ptr = str;
-            byte tlate = *(byte*)ptr;
-            for (i = 1; i < 9; i++)
+            byte tlate = *ptr;
+            for (i = 1; i < ELDENIA_LEN_TEMPLATE; i++)
             {
-                if (tlate != *(byte*)(ptr + i))
+                if (tlate != *(ptr + i))
                 {
                     spec = false;
                     break;
@@ -661,9 +656,9 @@ namespace DalnoVan.RdrAccess
             int i;
             bool cmp = true;
             i = 0;
-            while (i < 9)
+            while (i < ELDENIA_LEN_TEMPLATE)
             {
-                cmp = (*(byte*)(str + i) == *(byte*)(refTmplt.str + i)) ? true : false;
+                cmp = (*(str + i) == *(refTmplt.str + i)) ? true : false;
                 i++;
                 if (!cmp)
                 {
@@ -678,11 +673,11 @@ namespace DalnoVan.RdrAccess
         {
             int i;
             bool result = false;
-            if (aTemplate.Length == 9)
+            if (aTemplate.Length == ELDENIA_LEN_TEMPLATE)
             {
-                for (i = 0; i < 9; i++)
+                for (i = 0; i < ELDENIA_LEN_TEMPLATE; i++)
                 {
-                    *(byte*)(str + i) = aTemplate[i];
+                    *(str + i) = aTemplate[i];
                 }
                 result = true;
             }
@@ -692,10 +687,10 @@ namespace DalnoVan.RdrAccess
         public unsafe byte[] Get()
         {
             int i;
-            byte[] data = new byte[9];
-            for (i = 0; i < 9; i++)
+            byte[] data = new byte[ELDENIA_LEN_TEMPLATE];
+            for (i = 0; i < ELDENIA_LEN_TEMPLATE; i++)
             {
-                data[i] = *(byte*)(str + i);
+                data[i] = *(str + i);
             }
             return data;
         }
@@ -706,10 +701,9 @@ namespace DalnoVan.RdrAccess
         /// </summary>
         public unsafe void Dispose()
         {
-            byte* ptr = str;
-            if (ptr != null)
+            if (str != null)
             {
-                Module1.delete(ptr);
+                Module1.delete(str);
                 this.str = null;
             }
             if (nAvgTmplArrayLen != 0)
@@ -733,11 +727,10 @@ namespace DalnoVan.RdrAccess
         public unsafe ELDENIA_MESSAGE_TEXT()
         {
             int i;
-            void* vptr0 = Module1.@new((uint)sizeof(byte) * 32u);
-            str = (byte*)vptr0;
+            str = (byte*)Module1.@new((uint)ELDENIA_LEN_MESSAGE);
             for (i = 0; i < ELDENIA_LEN_MESSAGE; i++)
             {
-                *(sbyte*)((byte*)vptr0 + (nint)i * (nint)sizeof(byte)) = 0;
+                *(str + i) = 0;
             }
         }
 
@@ -751,21 +744,20 @@ namespace DalnoVan.RdrAccess
             if (spStr != null)
             {
                 int i;
-                byte* ptr2;
-                IntPtr iptr1;
-                iptr1 = Marshal.StringToHGlobalAnsi(spStr);
-                ptr2 = (byte*)iptr1.ToPointer();
+                byte* pAnsi;
+                IntPtr hAnsi;
+                hAnsi = Marshal.StringToHGlobalAnsi(spStr);
+                pAnsi = (byte*)hAnsi.ToPointer();
                 for (i = 0; i < spStr.Length; i++)
                 {
                     if (i >= ELDENIA_LEN_MESSAGE) break;
-                    *(byte*)(str + i) = *(byte*)(ptr2 + i);
+                    *(str + i) = *(pAnsi + i);
                 }
                 if (i < ELDENIA_LEN_MESSAGE)
                 {
-                    *(sbyte*)((byte*)str + (nint)i * (nint)sizeof(byte)) = 0;
+                    *(str + i) = 0;
                 }
-                IntPtr ptr = new IntPtr(ptr2);
-                Marshal.FreeHGlobal(ptr);
+                Marshal.FreeHGlobal(hAnsi);
             }
         }
 
@@ -781,7 +773,7 @@ namespace DalnoVan.RdrAccess
             i = 0;
             while (c != 0)
             {
-                c = *(byte*)(str + i);
+                c = *(str + i);
                 if (c != 0)
                 {
                     pt.Append(Convert.ToChar(c));
@@ -797,10 +789,9 @@ namespace DalnoVan.RdrAccess
 
         public unsafe void Dispose()
         {
-            byte* ptr = str;
-            if (ptr != null)
+            if (str != null)
             {
-                Module1.delete(ptr);
+                Module1.delete(str);
                 this.str = null;
             }
             GC.SuppressFinalize(this);
@@ -824,11 +815,10 @@ namespace DalnoVan.RdrAccess
         public unsafe ELDENIA_FK_PASSWORD()
         {
             int i;
-            void* vptr0 = Module1.@new((uint)sizeof(byte) * 11u);
-            pwd = (byte*)vptr0;
+            pwd = (byte*)Module1.@new((uint)ELDENIA_FK_LEN_PASSWORD);
             for (i = 0; i < ELDENIA_FK_LEN_PASSWORD; i++)
             {
-                *(sbyte*)((byte*)vptr0 + (nint)i * (nint)sizeof(byte)) = 0;
+                *(pwd + i) = 0;
             }
         }
 
@@ -845,8 +835,8 @@ namespace DalnoVan.RdrAccess
             i = 0;
             while (c != 0)
             {
-                c = *(byte*)(pwd + i);
-                if (c != *(byte*)((byte*)spPwd.pwd + (nint)i * (nint)sizeof(byte)))
+                c = *(pwd + i);
+                if (c != *(spPwd.pwd + i))
                 {
                     result = false;
                     break;
@@ -869,27 +859,25 @@ namespace DalnoVan.RdrAccess
             if (spPwd != null)
             {
                 int i;
-                byte* ptr2;
-                IntPtr iptr1;
-                iptr1 = Marshal.StringToHGlobalAnsi(spPwd);
-                ptr2 = (byte*)iptr1.ToPointer();
+                byte* pAnsi;
+                IntPtr hAnsi;
+                hAnsi = Marshal.StringToHGlobalAnsi(spPwd);
+                pAnsi = (byte*)hAnsi.ToPointer();
                 for (i = 0; i < spPwd.Length; i++)
                 {
                     if (i >= ELDENIA_FK_MAX_PASSWORD_LEN) break;
-                    *(byte*)(pwd + i) = *(byte*)((byte*)ptr2 + (nint)i * (nint)sizeof(byte));
+                    *(pwd + i) = *(pAnsi + i);
                 }
-                *(sbyte*)((byte*)pwd + (nint)i * (nint)sizeof(byte)) = 0;
-                IntPtr ptr = new IntPtr(ptr2);
-                Marshal.FreeHGlobal(ptr);
+                *(pwd + i) = 0;
+                Marshal.FreeHGlobal(hAnsi);
             }
         }
 
         public unsafe void Dispose()
         {
-            byte* ptr = pwd;
-            if (ptr != null)
+            if (pwd != null)
             {
-                Module1.delete(ptr);
+                Module1.delete(pwd);
                 this.pwd = null;
             }
             GC.SuppressFinalize(this);
@@ -909,11 +897,10 @@ namespace DalnoVan.RdrAccess
         public unsafe ELDENIA_PASSWORD()
         {
             int i;
-            void* vptr0 = Module1.@new((uint)sizeof(byte) * 12u);
-            pwd = (byte*)vptr0;
+            pwd = (byte*)Module1.@new((uint)ELDENIA_LEN_PASSWORD);
             for (i = 0; i < ELDENIA_LEN_PASSWORD; i++)
             {
-                *(sbyte*)((byte*)vptr0 + (nint)i * (nint)sizeof(byte)) = 0;
+                *(pwd + i) = 0;
             }
         }
 
@@ -926,8 +913,8 @@ namespace DalnoVan.RdrAccess
             i = 0;
             while (c != 0)
             {
-                c = *(byte*)(pwd + i);
-                if (c != *(byte*)((byte*)spPwd.pwd + (nint)i * (nint)sizeof(byte)))
+                c = *(pwd + i);
+                if (c != *(spPwd.pwd + i))
                 {
                     result = false;
                     break;
@@ -950,27 +937,25 @@ namespace DalnoVan.RdrAccess
             if (spPwd != null)
             {
                 int i;
-                byte* ptr2;
-                IntPtr iptr1;
-                iptr1 = Marshal.StringToHGlobalAnsi(spPwd);
-                ptr2 = (byte*)iptr1.ToPointer();
+                byte* pAnsi;
+                IntPtr hAnsi;
+                hAnsi = Marshal.StringToHGlobalAnsi(spPwd);
+                pAnsi = (byte*)hAnsi.ToPointer();
                 for (i = 0; i < spPwd.Length; i++)
                 {
                     if (i >= 10) break;
-                    *(byte*)(pwd + i) = *(byte*)((byte*)ptr2 + (nint)i * (nint)sizeof(byte));
+                    *(pwd + i) = *(pAnsi + i);
                 }
-                *(sbyte*)((byte*)pwd + (nint)i * (nint)sizeof(byte)) = 0;
-                IntPtr ptr = new IntPtr(ptr2);
-                Marshal.FreeHGlobal(ptr);
+                *(pwd + i) = 0;
+                Marshal.FreeHGlobal(hAnsi);
             }
         }
 
         public unsafe void Dispose()
         {
-            byte* ptr = pwd;
-            if (ptr != null)
+            if (pwd != null)
             {
-                Module1.delete(ptr);
+                Module1.delete(pwd);
                 this.pwd = null;
             }
             GC.SuppressFinalize(this);
@@ -1003,8 +988,8 @@ namespace DalnoVan.RdrAccess
             i = 0;
             while (c != 0)
             {
-                c = *(byte*)(str + i);
-                if (c != *(byte*)((byte*)spStr.str + (nint)i * (nint)sizeof(byte)))
+                c = *(str + i);
+                if (c != *(spStr.str + i))
                 {
                     result = false;
                     break;
@@ -1026,27 +1011,25 @@ namespace DalnoVan.RdrAccess
             if (spStr != null)
             {
                 int i;
-                byte* ptr2;
-                IntPtr iptr1;
-                iptr1 = Marshal.StringToHGlobalAnsi(spStr);
-                ptr2 = (byte*)iptr1.ToPointer();
+                byte* pAnsi;
+                IntPtr hAnsi;
+                hAnsi = Marshal.StringToHGlobalAnsi(spStr);
+                pAnsi = (byte*)hAnsi.ToPointer();
                 for (i = 0; i < spStr.Length; i++)
                 {
                     if (i >= ELDENIA_FK_MAX_READY_STR_LEN) break;
-                    *(byte*)(str + i) = *(byte*)((byte*)ptr2 + (nint)i * (nint)sizeof(byte));
+                    *(str + i) = *(pAnsi + i);
                 }
-                *(sbyte*)((byte*)str + (nint)i * (nint)sizeof(byte)) = 0;
-                IntPtr ptr = new IntPtr(ptr2);
-                Marshal.FreeHGlobal(ptr);
+                *(str + i) = 0;
+                Marshal.FreeHGlobal(hAnsi);
             }
         }
 
         public unsafe void Dispose()
         {
-            byte* ptr = str;
-            if (ptr != null)
+            if (str != null)
             {
-                Module1.delete(ptr);
+                Module1.delete(str);
                 this.str = null;
             }
             GC.SuppressFinalize(this);
@@ -1076,8 +1059,8 @@ namespace DalnoVan.RdrAccess
             i = 0;
             while (c != 0)
             {
-                c = *(byte*)(str + i);
-                if (c != *(byte*)((byte*)spStr.str + (nint)i * (nint)sizeof(byte)))
+                c = *(str + i);
+                if (c != *(spStr.str + i))
                 {
                     result = false;
                     break;
@@ -1101,13 +1084,13 @@ namespace DalnoVan.RdrAccess
             if (spStr != null)
             {
                 int i, j, center;
-                byte* ptr3;
-                IntPtr iptr2;
-                iptr2 = Marshal.StringToHGlobalAnsi(spStr);
-                ptr3 = (byte*)iptr2.ToPointer();
+                byte* pAnsi;
+                IntPtr hAnsi;
+                hAnsi = Marshal.StringToHGlobalAnsi(spStr);
+                pAnsi = (byte*)hAnsi.ToPointer();
                 for (i = 0; i < ELDENIA_LEN_READY_STR; i++)
                 {
-                    *(sbyte*)((byte*)str + (nint)i * (nint)sizeof(byte)) = 32;
+                    *(str + i) = 32;
                 }
                 int k = (ELDENIA_LEN_READY_STR - spStr.Length) / 2;
                 if (k <= 0)
@@ -1118,20 +1101,18 @@ namespace DalnoVan.RdrAccess
                 for (j = 0; j < spStr.Length; j++)
                 {
                     if (center >= ELDENIA_LEN_READY_STR) break;
-                    *(byte*)(str + center) = *(byte*)((byte*)ptr3 + (nint)j * (nint)sizeof(byte));
+                    *(str + center) = *(pAnsi + j);
                     center++;
                 }
-                IntPtr ptr = new IntPtr(ptr3);
-                Marshal.FreeHGlobal(ptr);
+                Marshal.FreeHGlobal(hAnsi);
             }
         }
 
         public unsafe void Dispose()
         {
-            byte* ptr = str;
-            if (ptr != null)
+            if (str != null)
             {
-                Module1.delete(ptr);
+                Module1.delete(str);
                 this.str = null;
             }
             GC.SuppressFinalize(this);
@@ -1150,11 +1131,10 @@ namespace DalnoVan.RdrAccess
         public unsafe ELDENIA_NAME()
         {
             int i;
-            void* vptr0 = Module1.@new((uint)sizeof(byte) * 16u);
-            str = (byte*)vptr0;
+            str = (byte*)Module1.@new((uint)ELDENIA_LEN_USER_NAME);
             for (i = 0; i < ELDENIA_LEN_USER_NAME; i++)
             {
-                *(sbyte*)((byte*)vptr0 + (nint)i * (nint)sizeof(byte)) = 0;
+                *(str + i) = 0;
             }
         }
 
@@ -1171,8 +1151,8 @@ namespace DalnoVan.RdrAccess
             i = 0;
             while (c != 0)
             {
-                c = *(byte*)(str + i);
-                if (c != *(byte*)((byte*)spStr.str + (nint)i * (nint)sizeof(byte)))
+                c = *(str + i);
+                if (c != *(spStr.str + i))
                 {
                     result = false;
                     break;
@@ -1195,30 +1175,28 @@ namespace DalnoVan.RdrAccess
             if (spStr != null)
             {
                 int i;
-                byte* ptr2;
-                IntPtr iptr1;
-                iptr1 = Marshal.StringToHGlobalAnsi(spStr);
-                ptr2 = (byte*)iptr1.ToPointer();
+                byte* pAnsi;
+                IntPtr hAnsi;
+                hAnsi = Marshal.StringToHGlobalAnsi(spStr);
+                pAnsi = (byte*)hAnsi.ToPointer();
                 for (i = 0; i < spStr.Length; i++)
                 {
                     if (i >= ELDENIA_LEN_USER_NAME) break;
-                    *(byte*)(str + i) = *(byte*)((byte*)ptr2 + (nint)i * (nint)sizeof(byte));
+                    *(str + i) = *(pAnsi + i);
                 }
                 if (i < ELDENIA_LEN_USER_NAME)
                 {
-                    *(sbyte*)((byte*)str + (nint)i * (nint)sizeof(byte)) = 0;
+                    *(str + i) = 0;
                 }
-                IntPtr ptr = new IntPtr(ptr2);
-                Marshal.FreeHGlobal(ptr);
+                Marshal.FreeHGlobal(hAnsi);
             }
         }
 
         public unsafe void Dispose()
         {
-            byte* ptr = str;
-            if (ptr != null)
+            if (str != null)
             {
-                Module1.delete(ptr);
+                Module1.delete(str);
                 this.str = null;
             }
             GC.SuppressFinalize(this);
@@ -1241,15 +1219,14 @@ namespace DalnoVan.RdrAccess
         /// </summary>
         public unsafe ELDENIA_RI_RESERVED()
         {
-            str = (byte*)Module1.@new((uint)sizeof(byte) * 50u);
+            str = (byte*)Module1.@new((uint)ELDENIA_LEN_RI_RESERVED);
         }
 
         public unsafe void Dispose()
         {
-            byte* ptr = str;
-            if (ptr != null)
+            if (str != null)
             {
-                Module1.delete(ptr);
+                Module1.delete(str);
                 this.str = null;
             }
             GC.SuppressFinalize(this);
@@ -1271,15 +1248,14 @@ namespace DalnoVan.RdrAccess
         /// </summary>
         public unsafe ELDENIA_DATA_BANK()
         {
-            str = (byte*)Module1.@new((uint)sizeof(byte) * 4096u);
+            str = (byte*)Module1.@new((uint)ELDENIA_LEN_DATA_BANK);
         }
 
         public unsafe void Dispose()
         {
-            byte* ptr = str;
-            if (ptr != null)
+            if (str != null)
             {
-                Module1.delete(ptr);
+                Module1.delete(str);
                 this.str = null;
             }
             GC.SuppressFinalize(this);
@@ -1298,15 +1274,14 @@ namespace DalnoVan.RdrAccess
 
         public unsafe ELDENIA_FKEY_DATA()
         {
-            str = (byte*)Module1.@new((uint)sizeof(byte) * 4096u);
+            str = (byte*)Module1.@new((uint)ELDENIA_LEN_FKEY_DATA);
         }
 
         public unsafe void Dispose()
         {
-            byte* ptr = str;
-            if (ptr != null)
+            if (str != null)
             {
-                Module1.delete(ptr);
+                Module1.delete(str);
                 this.str = null;
             }
             GC.SuppressFinalize(this);
@@ -1325,15 +1300,14 @@ namespace DalnoVan.RdrAccess
 
         public unsafe ELDENIA_PROM_DATE()
         {
-            str = (byte*)Module1.@new((uint)sizeof(byte) * 20u);
+            str = (byte*)Module1.@new((uint)ELDENIA_LEN_PROM_DATE);
         }
 
         public unsafe void Dispose()
         {
-            byte* ptr = str;
-            if (ptr != null)
+            if (str != null)
             {
-                Module1.delete(ptr);
+                Module1.delete(str);
                 this.str = null;
             }
             GC.SuppressFinalize(this);
@@ -1352,15 +1326,14 @@ namespace DalnoVan.RdrAccess
 
         public unsafe ELDENIA_PROM_NAME()
         {
-            str = (byte*)Module1.@new((uint)sizeof(byte) * 17u);
+            str = (byte*)Module1.@new((uint)ELDENIA_LEN_PROM_NAME);
         }
 
         public unsafe void Dispose()
         {
-            byte* ptr = str;
-            if (ptr != null)
+            if (str != null)
             {
-                Module1.delete(ptr);
+                Module1.delete(str);
                 this.str = null;
             }
             GC.SuppressFinalize(this);
@@ -1379,15 +1352,14 @@ namespace DalnoVan.RdrAccess
 
         public unsafe ELDENIA_CONFIG_TEXT()
         {
-            str = (byte*)Module1.@new((uint)sizeof(byte) * 14u);
+            str = (byte*)Module1.@new((uint)ELDENIA_LEN_CONFIG_TEXT);
         }
 
         public unsafe void Dispose()
         {
-            byte* ptr = str;
-            if (ptr != null)
+            if (str != null)
             {
-                Module1.delete(ptr);
+                Module1.delete(str);
                 this.str = null;
             }
             GC.SuppressFinalize(this);

@@ -34,52 +34,52 @@ namespace DalnoVan.RdrAccess
 
 		public CEldeniaFingerReader(CEldeniaComHandle com, byte addr) : base(com, addr)
 		{
-			bool flag = false;
+			bool ctorOk = false;
 			try
 			{
 				this.Init();
-				flag = true;
+				ctorOk = true;
 			}
 			finally
 			{
-				if (!flag)
+				if (!ctorOk)
 				{
-					this.xc();
+					this.CleanUpFailedCtor();
 				}
 			}
 		}
 
 		public CEldeniaFingerReader(CEldeniaNetwork net, byte addr) : base(net, addr)
 		{
-			bool flag = false;
+			bool ctorOk = false;
 			try
 			{
 				this.Init();
 				net.Attach(this);
-				flag = true;
+				ctorOk = true;
 			}
 			finally
 			{
-				if (!flag)
+				if (!ctorOk)
 				{
-					this.xc();
+					this.CleanUpFailedCtor();
 				}
 			}
 		}
 
 		public CEldeniaFingerReader()
 		{
-			bool flag = false;
+			bool ctorOk = false;
 			try
 			{
 				this.Init();
-				flag = true;
+				ctorOk = true;
 			}
 			finally
 			{
-				if (!flag)
+				if (!ctorOk)
 				{
-					this.xc();
+					this.CleanUpFailedCtor();
 				}
 			}
 		}
