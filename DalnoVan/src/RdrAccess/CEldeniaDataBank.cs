@@ -113,7 +113,7 @@ namespace DalnoVan.RdrAccess
                  {
                       byte* pExtUserStatus = data;
                       while (USER_ABSENT !=
-                          (byte)(*(pExtUserStatus + (ELDENIA_EXT_USER_RECORD.ELDENIA_LEN_EXT_USER_REC * userCount))))
+                          *(pExtUserStatus + (ELDENIA_EXT_USER_RECORD.ELDENIA_LEN_EXT_USER_REC * userCount)))
                       {
                            userCount++;
                            if (maxUsers <= userCount)

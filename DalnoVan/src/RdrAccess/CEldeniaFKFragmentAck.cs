@@ -13,7 +13,7 @@ namespace DalnoVan.RdrAccess
         #endregion
 
         public CEldeniaFKFragmentAck(CEldeniaFingerCommands sReader, int sTotalFragments, int sFragmentNum) :
-            base((ushort)0)
+            base(0)
         {
             bool constructorIsOK = false;
             try

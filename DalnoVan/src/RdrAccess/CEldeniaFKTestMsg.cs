@@ -58,7 +58,7 @@ namespace DalnoVan.RdrAccess
         {
              if (this.mpData != null)
              {
-                  eldenia_custom.EldeniaCustom.delete((void*)this.mpData);
+                  eldenia_custom.EldeniaCustom.delete(this.mpData);
                   this.mpData = null;
              }
              GC.SuppressFinalize(this);

@@ -31,7 +31,7 @@ namespace DalnoVan.RdrAccess
         #region Constructor_and_Destructor
 
         public CEldeniaFKUser(ELDENIA_FK_USER sUser, int sHeaderOnly, int sGetNext, int sFKMsgFragMaxDataLen) :
-            base((ushort) 0)
+            base(0)
         {
             // Ctor allocates the message buffer; if it throws, Dispose frees whatever was already
             // set.
@@ -53,7 +53,7 @@ namespace DalnoVan.RdrAccess
         }
 
         public CEldeniaFKUser(ELDENIA_FK_USER sUser, int sHeaderOnly, int sFKMsgFragMaxDataLen) :
-            base((ushort)0)
+            base(0)
         {
             bool constructorIsOK = false;
             try             {
@@ -74,7 +74,7 @@ namespace DalnoVan.RdrAccess
         {
             if (this.mMsgBuf != null)
             {
-                eldenia_custom.EldeniaCustom.delete((void*)this.mMsgBuf);
+                eldenia_custom.EldeniaCustom.delete(this.mMsgBuf);
                 this.mMsgBuf = null;
             }
             GC.SuppressFinalize(this);

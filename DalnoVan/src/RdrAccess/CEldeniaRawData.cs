@@ -98,7 +98,7 @@ namespace DalnoVan.RdrAccess
 		      
 		      for (int i=0; i < sLength; i++)
 		      {
-		          bytesToReturn[i] = (byte)this.data[i];
+		          bytesToReturn[i] = this.data[i];
 		      }
 		      return bytesToReturn;      
 		}
@@ -125,7 +125,7 @@ namespace DalnoVan.RdrAccess
 		      bytes = new byte[lengthOfArray];
 		      for (i = 0; i < lengthOfArray; i++)
 		      {
-		            bytes[i] = (byte)this.data[i];
+		            bytes[i] = this.data[i];
 		      }
 		      return bytes;
 		}

@@ -64,7 +64,7 @@ namespace DalnoVan.RdrAccess
 						{
 							break;
 						}
-						*(byte *)(this.pStr + i) = (byte)*(p + i);
+						*(this.pStr + i) = (byte)*(p + i);
 						i++;
 						if(i >= spStr.Length)
 						{
