@@ -64,7 +64,7 @@ namespace DalnoVan.RdrAccess
     {
         public int CmdDeleteCardFormat(ushort sFormatNum, ELDENIA_FK_STATUS srRsp)
         {
-            CEldeniaFKStatus rsp = new CEldeniaFKStatus(srRsp, 67);
+            CEldeniaFKStatus rsp = new CEldeniaFKStatus(srRsp, (byte)ELDENIA_FK_COMMAND_TYPE.ELDENIA_FK_CMD_DELETE_CARD_FMT);
             CEldeniaFKCardFormatNum cmd = new CEldeniaFKCardFormatNum(sFormatNum);
             return DoCommand(ELDENIA_FK_COMMAND_TYPE.ELDENIA_FK_CMD_DELETE_CARD_FMT, cmd, rsp);
         }

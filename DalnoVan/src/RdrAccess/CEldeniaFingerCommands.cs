@@ -32,15 +32,15 @@ namespace DalnoVan.RdrAccess
     #region FingerCommands
     public int CmdGetStatus(ELDENIA_FK_STATUS srRsp)
     {
-      // The numeric argument to each CEldeniaFKStatus is different for every command, so copy it with
+      // The command type given to each CEldeniaFKStatus is different for every command, so copy it with
       // care when adding a new one.
-      CEldeniaFKStatus rsp = new CEldeniaFKStatus(srRsp, 48);
+      CEldeniaFKStatus rsp = new CEldeniaFKStatus(srRsp, (byte)ELDENIA_FK_COMMAND_TYPE.ELDENIA_FK_CMD_SEND_STATUS_CRC);
       return DoCommand(ELDENIA_FK_COMMAND_TYPE.ELDENIA_FK_CMD_SEND_STATUS_CRC, null, rsp);
     }
 
     public int CmdStatusClear(ELDENIA_FK_STATUS_CLEAR_CODE sClearCode, ELDENIA_FK_STATUS srRsp)
     {
-      CEldeniaFKStatus rsp = new CEldeniaFKStatus(srRsp, 49);
+      CEldeniaFKStatus rsp = new CEldeniaFKStatus(srRsp, (byte)ELDENIA_FK_COMMAND_TYPE.ELDENIA_FK_CMD_STATUS_CLEAR);
       CEldeniaCmdDataSpecial cmd = new CEldeniaCmdDataSpecial((byte)sClearCode);
       return DoCommand(ELDENIA_FK_COMMAND_TYPE.ELDENIA_FK_CMD_STATUS_CLEAR, cmd, rsp);
     }
@@ -51,7 +51,7 @@ namespace DalnoVan.RdrAccess
     }
     public int CmdDeleteUserByID(ELDENIA_FK_ID sID, ELDENIA_FK_STATUS srRsp)
     {
-      CEldeniaFKStatus rsp = new CEldeniaFKStatus(srRsp, 53);
+      CEldeniaFKStatus rsp = new CEldeniaFKStatus(srRsp, (byte)ELDENIA_FK_COMMAND_TYPE.ELDENIA_FK_CMD_DELETE_USER_BY_ID);
       CEldeniaFingerKeyID cmd = new CEldeniaFingerKeyID(sID);
       return DoCommand(ELDENIA_FK_COMMAND_TYPE.ELDENIA_FK_CMD_DELETE_USER_BY_ID, cmd, rsp);
     }
@@ -63,7 +63,7 @@ namespace DalnoVan.RdrAccess
 
     public int CmdClearUserDB(ELDENIA_FK_STATUS srRsp)
     {
-      CEldeniaFKStatus rsp = new CEldeniaFKStatus(srRsp, 54);
+      CEldeniaFKStatus rsp = new CEldeniaFKStatus(srRsp, (byte)ELDENIA_FK_COMMAND_TYPE.ELDENIA_FK_CMD_CLEAR_USER_DB);
       return DoCommand(ELDENIA_FK_COMMAND_TYPE.ELDENIA_FK_CMD_CLEAR_USER_DB, null, rsp);
     }
 
@@ -74,7 +74,7 @@ namespace DalnoVan.RdrAccess
 
     public int CmdSetIdleMode(UInt16 sSeconds, ELDENIA_FK_STATUS srRsp)
     {
-      CEldeniaFKStatus rsp = new CEldeniaFKStatus(srRsp, 57);
+      CEldeniaFKStatus rsp = new CEldeniaFKStatus(srRsp, (byte)ELDENIA_FK_COMMAND_TYPE.ELDENIA_FK_CMD_SET_IDLE_MODE);
       CEldeniaCmdDataSpecial cmd = new CEldeniaCmdDataSpecial(sSeconds, true);
       return DoCommand(ELDENIA_FK_COMMAND_TYPE.ELDENIA_FK_CMD_SET_IDLE_MODE, cmd, rsp);
     }
@@ -86,7 +86,7 @@ namespace DalnoVan.RdrAccess
 
     public int CmdResume(ELDENIA_FK_STATUS srRsp)
     {
-      CEldeniaFKStatus rsp = new CEldeniaFKStatus(srRsp, 58);
+      CEldeniaFKStatus rsp = new CEldeniaFKStatus(srRsp, (byte)ELDENIA_FK_COMMAND_TYPE.ELDENIA_FK_CMD_RESUME);
       return DoCommand(ELDENIA_FK_COMMAND_TYPE.ELDENIA_FK_CMD_RESUME, null, rsp);
     }
 
@@ -103,7 +103,7 @@ namespace DalnoVan.RdrAccess
 
     public int CmdPutSetup(ELDENIA_FK_SETUP sSetup, ELDENIA_FK_STATUS srRsp)
     {
-      CEldeniaFKStatus rsp = new CEldeniaFKStatus(srRsp, 56);
+      CEldeniaFKStatus rsp = new CEldeniaFKStatus(srRsp, (byte)ELDENIA_FK_COMMAND_TYPE.ELDENIA_FK_CMD_PUT_SETUP);
       CEldeniaFKSetup cmd = new CEldeniaFKSetup(sSetup);
       return DoCommand(ELDENIA_FK_COMMAND_TYPE.ELDENIA_FK_CMD_PUT_SETUP, cmd, rsp);
     }
@@ -127,7 +127,7 @@ namespace DalnoVan.RdrAccess
 
     public int CmdSetTime(ELDENIA_TIME_DATE sTime, ELDENIA_FK_STATUS srRsp)
     {
-      CEldeniaFKStatus rsp = new CEldeniaFKStatus(srRsp, 61);
+      CEldeniaFKStatus rsp = new CEldeniaFKStatus(srRsp, (byte)ELDENIA_FK_COMMAND_TYPE.ELDENIA_FK_CMD_SET_TIME);
       CEldeniaTimeDate cmd = new CEldeniaTimeDate(sTime);
       return DoCommand(ELDENIA_FK_COMMAND_TYPE.ELDENIA_FK_CMD_SET_TIME, cmd, rsp);
     }
@@ -139,7 +139,7 @@ namespace DalnoVan.RdrAccess
 
     public int CmdBeeperCtrl(ELDENIA_FK_BEEPER_CTRL sBeeperCtrl, ELDENIA_FK_STATUS srRsp)
     {
-      CEldeniaFKStatus rsp = new CEldeniaFKStatus(srRsp, 64);
+      CEldeniaFKStatus rsp = new CEldeniaFKStatus(srRsp, (byte)ELDENIA_FK_COMMAND_TYPE.ELDENIA_FK_CMD_BEEPER_CTRL);
       CEldeniaFKBeeperCtrl cmd = new CEldeniaFKBeeperCtrl(sBeeperCtrl);
       return DoCommand(ELDENIA_FK_COMMAND_TYPE.ELDENIA_FK_CMD_BEEPER_CTRL, cmd, rsp);
     }
@@ -151,7 +151,7 @@ namespace DalnoVan.RdrAccess
 
     public int CmdLEDCtrl(ELDENIA_FK_LED_CTRL sLEDCtrl, ELDENIA_FK_STATUS srRsp)
     {
-      CEldeniaFKStatus rsp = new CEldeniaFKStatus(srRsp, 65);
+      CEldeniaFKStatus rsp = new CEldeniaFKStatus(srRsp, (byte)ELDENIA_FK_COMMAND_TYPE.ELDENIA_FK_CMD_LED_CTRL);
       CEldeniaFKLedCtrl cmd = new CEldeniaFKLedCtrl(sLEDCtrl);
       return DoCommand(ELDENIA_FK_COMMAND_TYPE.ELDENIA_FK_CMD_LED_CTRL, cmd, rsp);
     }
@@ -167,7 +167,7 @@ namespace DalnoVan.RdrAccess
 
     public int CmdSendTestMsg(CEldeniaFKTestMsg sCmd, ELDENIA_FK_STATUS sStatus)
     {
-      CEldeniaFKStatus status = new CEldeniaFKStatus(sStatus, 126);
+      CEldeniaFKStatus status = new CEldeniaFKStatus(sStatus, (byte)ELDENIA_FK_COMMAND_TYPE.ELDENIA_FK_CMD_TEST_MSG);
       return DoCommand(ELDENIA_FK_COMMAND_TYPE.ELDENIA_FK_CMD_TEST_MSG, sCmd, status);
     }
 
@@ -314,7 +314,7 @@ namespace DalnoVan.RdrAccess
     /// </summary>
     public int CmdPutUser(ELDENIA_FK_USER sUser, int sHeaderOnly, ELDENIA_FK_STATUS srRsp)
     {
-      CEldeniaFKStatus rsp = new CEldeniaFKStatus(srRsp, 52);
+      CEldeniaFKStatus rsp = new CEldeniaFKStatus(srRsp, (byte)ELDENIA_FK_COMMAND_TYPE.ELDENIA_FK_CMD_PUT_USER);
 
       int flashVer = GetFlashVersion();
       int maxMsgLen;
@@ -371,7 +371,7 @@ namespace DalnoVan.RdrAccess
 
     public int CmdPutCardFormat(ELDENIA_FK_WIEGAND_FORMAT sWiegandFormat, ELDENIA_FK_STATUS srRsp)
     {
-      CEldeniaFKStatus rsp = new CEldeniaFKStatus(srRsp, 66);
+      CEldeniaFKStatus rsp = new CEldeniaFKStatus(srRsp, (byte)ELDENIA_FK_COMMAND_TYPE.ELDENIA_FK_CMD_PUT_CARD_FMT);
       CEldeniaFKWiegandFormat cmd = new CEldeniaFKWiegandFormat(sWiegandFormat);
       return DoCommand(ELDENIA_FK_COMMAND_TYPE.ELDENIA_FK_CMD_PUT_CARD_FMT, cmd, rsp);
     }
@@ -383,7 +383,7 @@ namespace DalnoVan.RdrAccess
 
     public int CmdClearCardFormatDB(ELDENIA_FK_STATUS srRsp)
     {
-      CEldeniaFKStatus rsp = new CEldeniaFKStatus(srRsp, 68);
+      CEldeniaFKStatus rsp = new CEldeniaFKStatus(srRsp, (byte)ELDENIA_FK_COMMAND_TYPE.ELDENIA_FK_CMD_CLEAR_CARD_FMT_DB);
       return DoCommand(ELDENIA_FK_COMMAND_TYPE.ELDENIA_FK_CMD_CLEAR_CARD_FMT_DB, null, rsp);
     }
 
@@ -427,7 +427,7 @@ namespace DalnoVan.RdrAccess
 
     public int CmdPutIClassKey(ELDENIA_FK_ICLASS_KEY sIClassKey, ELDENIA_FK_STATUS srRsp)
     {
-      CEldeniaFKStatus rsp = new CEldeniaFKStatus(srRsp, 71);
+      CEldeniaFKStatus rsp = new CEldeniaFKStatus(srRsp, (byte)ELDENIA_FK_COMMAND_TYPE.ELDENIA_FK_CMD_LOAD_ICLASS_KEY);
       CEldeniaFKiClassKey cmd = new CEldeniaFKiClassKey(sIClassKey);
       return DoCommand(ELDENIA_FK_COMMAND_TYPE.ELDENIA_FK_CMD_LOAD_ICLASS_KEY, cmd, rsp);
     }
@@ -439,7 +439,7 @@ namespace DalnoVan.RdrAccess
 
     public int CmdSetSmartCardAutoUpdates(ELDENIA_FK_SMARTCARD_AUTO_UPDATES sAutoUpdates, ELDENIA_FK_STATUS srRsp)
     {
-      CEldeniaFKStatus rsp = new CEldeniaFKStatus(srRsp, 72);
+      CEldeniaFKStatus rsp = new CEldeniaFKStatus(srRsp, (byte)ELDENIA_FK_COMMAND_TYPE.ELDENIA_FK_CMD_SET_SMARTCARD_AUTO_UPDATES);
       CEldeniaFKSmartCardAutoUpdates cmd = new CEldeniaFKSmartCardAutoUpdates(sAutoUpdates);
       return DoCommand(ELDENIA_FK_COMMAND_TYPE.ELDENIA_FK_CMD_SET_SMARTCARD_AUTO_UPDATES, cmd, rsp);
     }
@@ -451,7 +451,7 @@ namespace DalnoVan.RdrAccess
 
     public int CmdPutDESFireKey(ELDENIA_FK_DESFIRE_KEY sDESFireKey, ELDENIA_FK_STATUS srRsp)
     {
-      CEldeniaFKStatus rsp = new CEldeniaFKStatus(srRsp, 73);
+      CEldeniaFKStatus rsp = new CEldeniaFKStatus(srRsp, (byte)ELDENIA_FK_COMMAND_TYPE.ELDENIA_FK_CMD_LOAD_DESFIRE_KEY);
       CEldeniaFKDESFireKey cmd = new CEldeniaFKDESFireKey(sDESFireKey);
       return DoCommand(ELDENIA_FK_COMMAND_TYPE.ELDENIA_FK_CMD_LOAD_DESFIRE_KEY, cmd, rsp);
     }
@@ -463,7 +463,7 @@ namespace DalnoVan.RdrAccess
 
     public int CmdPutMifareKey(ELDENIA_FK_MIFARE_KEY sMifareKey, ELDENIA_FK_STATUS srRsp)
     {
-      CEldeniaFKStatus rsp = new CEldeniaFKStatus(srRsp, 74);
+      CEldeniaFKStatus rsp = new CEldeniaFKStatus(srRsp, (byte)ELDENIA_FK_COMMAND_TYPE.ELDENIA_FK_CMD_LOAD_MIFARE_KEY);
       CEldeniaFKMifareKey cmd = new CEldeniaFKMifareKey(sMifareKey);
       return DoCommand(ELDENIA_FK_COMMAND_TYPE.ELDENIA_FK_CMD_LOAD_MIFARE_KEY, cmd, rsp);
     }
@@ -475,7 +475,7 @@ namespace DalnoVan.RdrAccess
 
     public int CmdMifareStdScanMad(UInt16 timeout, ELDENIA_FK_STATUS srRsp)
     {
-      CEldeniaFKStatus rsp = new CEldeniaFKStatus(srRsp, 75);
+      CEldeniaFKStatus rsp = new CEldeniaFKStatus(srRsp, (byte)ELDENIA_FK_COMMAND_TYPE.ELDENIA_FK_CMD_MIFARE_SCAN_MAD);
       CEldeniaCmdDataSpecial cmd = new CEldeniaCmdDataSpecial(timeout);
       return DoCommand(ELDENIA_FK_COMMAND_TYPE.ELDENIA_FK_CMD_MIFARE_SCAN_MAD, cmd, rsp);
     }
@@ -490,7 +490,7 @@ namespace DalnoVan.RdrAccess
       // The status is kept in a local object, so the caller never sees the reply details, only the
       // return code.
       ELDENIA_FK_STATUS sStatus = new ELDENIA_FK_STATUS();
-      CEldeniaFKStatus status = new CEldeniaFKStatus(sStatus, 77);
+      CEldeniaFKStatus status = new CEldeniaFKStatus(sStatus, (byte)ELDENIA_FK_COMMAND_TYPE.ELDENIA_FK_CMD_MIFARE_PUT_MAD);
 
       return DoCommand(ELDENIA_FK_COMMAND_TYPE.ELDENIA_FK_CMD_MIFARE_PUT_MAD, spBuf, status);
     }
@@ -502,7 +502,7 @@ namespace DalnoVan.RdrAccess
 
     public int CmdEnrollUser(ELDENIA_FK_ID sID, ELDENIA_FK_STATUS pRsp)
     {
-      CEldeniaFKStatus rsp = new CEldeniaFKStatus(pRsp, 62);
+      CEldeniaFKStatus rsp = new CEldeniaFKStatus(pRsp, (byte)ELDENIA_FK_COMMAND_TYPE.ELDENIA_FK_CMD_ENROLL_USER);
       CEldeniaFingerKeyID cmd = new CEldeniaFingerKeyID(sID);
       return DoCommand(ELDENIA_FK_COMMAND_TYPE.ELDENIA_FK_CMD_ENROLL_USER, cmd, rsp);
     }
