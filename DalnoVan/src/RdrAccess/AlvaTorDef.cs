@@ -17,14 +17,14 @@ namespace DalnoVan.RdrAccess
         {
             // The buffer comes from Rdrdef.@new and must be freed with Rdrdef.delete, never with
             // Marshal or the GC.
-            this.pArray = (byte*) Rdrdef.@new(8);
+            this.pArray = (byte*) Rdrdef.@new(ELDENIA_FK_LEN_DATE_TIME);
             int i = 0;
             do
             {
                 this.pArray[i] = 0;
                 i++;
             }
-            while (i < 8);
+            while (i < ELDENIA_FK_LEN_DATE_TIME);
         }
 
         /// <summary>
@@ -56,7 +56,7 @@ namespace DalnoVan.RdrAccess
                 target[i] = this.pArray[i];
                 i++;
             }
-            while (i < 8);
+            while (i < ELDENIA_FK_LEN_DATE_TIME);
             return clone;
         }
 
@@ -73,7 +73,7 @@ namespace DalnoVan.RdrAccess
                     this.pArray[i] = pDateTime.pArray[i];
                     i++;
                 }
-                while (i < 8);
+                while (i < ELDENIA_FK_LEN_DATE_TIME);
             }
         }
 
@@ -121,7 +121,7 @@ namespace DalnoVan.RdrAccess
 
         public ELDENIA_FK_DESFIRE_KEY_VALUE()
         {
-            byte[] array = new byte[0x10];
+            byte[] array = new byte[ELDENIA_FK_LEN_DESFIRE_KEY_VALUE];
             this.pArray = array;
             int i = 0;
             do
@@ -129,7 +129,7 @@ namespace DalnoVan.RdrAccess
                 array[i] = 0;
                 i++;
             }
-            while (i < 0x10);
+            while (i < ELDENIA_FK_LEN_DESFIRE_KEY_VALUE);
         }
 
         /// <summary>
@@ -139,7 +139,7 @@ namespace DalnoVan.RdrAccess
         {
             int i = 0;
             bool equal = true;
-            while (i < 0x10)
+            while (i < ELDENIA_FK_LEN_DESFIRE_KEY_VALUE)
             {
                 equal = this.pArray[i] == spKeyValue.pArray[i];
                 i++;
@@ -157,13 +157,13 @@ namespace DalnoVan.RdrAccess
         public byte[] GetValue()
         {
             int i = 0;
-            byte[] buffer = new byte[0x10];
+            byte[] buffer = new byte[ELDENIA_FK_LEN_DESFIRE_KEY_VALUE];
             do
             {
                 buffer[i] = this.pArray[i];
                 i++;
             }
-            while (i < 0x10);
+            while (i < ELDENIA_FK_LEN_DESFIRE_KEY_VALUE);
             return buffer;
         }
 
@@ -175,7 +175,7 @@ namespace DalnoVan.RdrAccess
         {
             bool result = false;
             int length = aValue.Length;
-            if (length <= 0x10)
+            if (length <= ELDENIA_FK_LEN_DESFIRE_KEY_VALUE)
             {
                 int i = 0;
                 while (i < length)
@@ -183,7 +183,7 @@ namespace DalnoVan.RdrAccess
                     this.pArray[i] = aValue[i];
                     i++;
                 }
-                while (i < 0x10)
+                while (i < ELDENIA_FK_LEN_DESFIRE_KEY_VALUE)
                 {
                     this.pArray[i] = 0;
                     i++;
@@ -220,7 +220,7 @@ namespace DalnoVan.RdrAccess
 
         public ELDENIA_FK_ICLASS_KEY_VALUE()
         {
-            byte[] array = new byte[8];
+            byte[] array = new byte[ELDENIA_FK_LEN_ICLASS_KEY_VALUE];
             this.pArray = array;
             int i = 0;
             do
@@ -228,7 +228,7 @@ namespace DalnoVan.RdrAccess
                 array[i] = 0;
                 i++;
             }
-            while (i < 8);
+            while (i < ELDENIA_FK_LEN_ICLASS_KEY_VALUE);
         }
 
         /// <summary>
@@ -238,7 +238,7 @@ namespace DalnoVan.RdrAccess
         {
             int i = 0;
             bool equal = true;
-            while (i < 8)
+            while (i < ELDENIA_FK_LEN_ICLASS_KEY_VALUE)
             {
                 equal = this.pArray[i] == spKeyValue.pArray[i];
                 i++;
@@ -256,13 +256,13 @@ namespace DalnoVan.RdrAccess
         public byte[] GetValue()
         {
             int i = 0;
-            byte[] buffer = new byte[8];
+            byte[] buffer = new byte[ELDENIA_FK_LEN_ICLASS_KEY_VALUE];
             do
             {
                 buffer[i] = this.pArray[i];
                 i++;
             }
-            while (i < 8);
+            while (i < ELDENIA_FK_LEN_ICLASS_KEY_VALUE);
             return buffer;
         }
 
@@ -274,7 +274,7 @@ namespace DalnoVan.RdrAccess
         {
             bool result = false;
             int length = aValue.Length;
-            if (length <= 8)
+            if (length <= ELDENIA_FK_LEN_ICLASS_KEY_VALUE)
             {
                 int i = 0;
                 while (i < length)
@@ -282,7 +282,7 @@ namespace DalnoVan.RdrAccess
                     this.pArray[i] = aValue[i];
                     i++;
                 }
-                while (i < 8)
+                while (i < ELDENIA_FK_LEN_ICLASS_KEY_VALUE)
                 {
                     this.pArray[i] = 0;
                     i++;
@@ -321,7 +321,7 @@ namespace DalnoVan.RdrAccess
 
         public ELDENIA_FK_MIFARE_KEY_VALUE()
         {
-            byte[] array = new byte[6];
+            byte[] array = new byte[ELDENIA_FK_LEN_MIFARE_KEY_VALUE];
             this.pArray = array;
             int i = 0;
             do
@@ -329,7 +329,7 @@ namespace DalnoVan.RdrAccess
                 array[i] = 0;
                 i++;
             }
-            while (i < 6);
+            while (i < ELDENIA_FK_LEN_MIFARE_KEY_VALUE);
         }
 
         /// <summary>
@@ -339,7 +339,7 @@ namespace DalnoVan.RdrAccess
         {
             int i = 0;
             bool equal = true;
-            while (i < 6)
+            while (i < ELDENIA_FK_LEN_MIFARE_KEY_VALUE)
             {
                 equal = this.pArray[i] == spKeyValue.pArray[i];
                 i++;
@@ -354,13 +354,13 @@ namespace DalnoVan.RdrAccess
         public byte[] GetValue()
         {
             int i = 0;
-            byte[] buffer = new byte[6];
+            byte[] buffer = new byte[ELDENIA_FK_LEN_MIFARE_KEY_VALUE];
             do
             {
                 buffer[i] = this.pArray[i];
                 i++;
             }
-            while (i < 6);
+            while (i < ELDENIA_FK_LEN_MIFARE_KEY_VALUE);
             return buffer;
         }
 
@@ -372,7 +372,7 @@ namespace DalnoVan.RdrAccess
         {
             bool result = false;
             int length = aValue.Length;
-            if (length <= 6)
+            if (length <= ELDENIA_FK_LEN_MIFARE_KEY_VALUE)
             {
                 int i = 0;
                 while (i < length)
@@ -380,7 +380,7 @@ namespace DalnoVan.RdrAccess
                     this.pArray[i] = aValue[i];
                     i++;
                 }
-                while (i < 6)
+                while (i < ELDENIA_FK_LEN_MIFARE_KEY_VALUE)
                 {
                     this.pArray[i] = 0;
                     i++;
@@ -482,7 +482,7 @@ namespace DalnoVan.RdrAccess
                 }
                 i++;
             }
-            while (i < 5);
+            while (i < ELDENIA_FK_PASSWORD.ELDENIA_FK_MAX_PASSWORDS);
             return this.threshold == spSetup.threshold
                 && this.idLength == spSetup.idLength
                 && this.secondaryFingerMode == spSetup.secondaryFingerMode
@@ -572,7 +572,7 @@ namespace DalnoVan.RdrAccess
 
         public unsafe ELDENIA_FK_TEMPLATE()
         {
-            this.str = (byte*) Rdrdef.@new(800);
+            this.str = (byte*) Rdrdef.@new(ELDENIA_LEN_FK_TEMPLATE);
             int i = 0;
             do
             {
@@ -682,14 +682,14 @@ namespace DalnoVan.RdrAccess
         public ELDENIA_FK_USER()
         {
             this.pUserHeader = new ELDENIA_FK_USER_HEADER();
-            this.pUserTemplate = new ELDENIA_FK_TEMPLATE[2];
+            this.pUserTemplate = new ELDENIA_FK_TEMPLATE[ELDENIA_NUM_TEMPLATES];
             int i = 0;
             do
             {
                 this.pUserTemplate[i] = new ELDENIA_FK_TEMPLATE();
                 i++;
             }
-            while (i < 2);
+            while (i < ELDENIA_NUM_TEMPLATES);
         }
     }
 
@@ -751,8 +751,8 @@ namespace DalnoVan.RdrAccess
         public unsafe ELDENIA_FK_WIEGAND_FORMAT()
         {
             this.pFormatName = new ELDENIA_FK_WIEGAND_FORMAT_NAME();
-            this.grid = (byte*) Rdrdef.@new(0x54);
-            this.mapping = (byte*) Rdrdef.@new(0x54);
+            this.grid = (byte*) Rdrdef.@new(ELDENIA_MAX_WIEGAND_FORMAT_LEN);
+            this.mapping = (byte*) Rdrdef.@new(ELDENIA_MAX_WIEGAND_FORMAT_LEN);
             int i = 0;
             do
             {
@@ -760,32 +760,32 @@ namespace DalnoVan.RdrAccess
                 this.mapping[i] = 0;
                 i++;
             }
-            while (i < 0x54);
+            while (i < ELDENIA_MAX_WIEGAND_FORMAT_LEN);
         }
 
         public unsafe byte[] GetGrid()
         {
-            byte[] buffer = new byte[0x54];
+            byte[] buffer = new byte[ELDENIA_MAX_WIEGAND_FORMAT_LEN];
             int i = 0;
             do
             {
                 buffer[i] = this.grid[i];
                 i++;
             }
-            while (i < 0x54);
+            while (i < ELDENIA_MAX_WIEGAND_FORMAT_LEN);
             return buffer;
         }
 
         public unsafe byte[] GetMapping()
         {
-            byte[] buffer = new byte[0x54];
+            byte[] buffer = new byte[ELDENIA_MAX_WIEGAND_FORMAT_LEN];
             int i = 0;
             do
             {
                 buffer[i] = this.mapping[i];
                 i++;
             }
-            while (i < 0x54);
+            while (i < ELDENIA_MAX_WIEGAND_FORMAT_LEN);
             return buffer;
         }
 
@@ -814,7 +814,7 @@ namespace DalnoVan.RdrAccess
         {
             bool result = false;
             int length = aGrid.Length;
-            if (length <= 0x54)
+            if (length <= ELDENIA_MAX_WIEGAND_FORMAT_LEN)
             {
                 int i = 0;
                 while (i < length)
@@ -822,7 +822,7 @@ namespace DalnoVan.RdrAccess
                     this.grid[i] = aGrid[i];
                     i++;
                 }
-                while (i < 0x54)
+                while (i < ELDENIA_MAX_WIEGAND_FORMAT_LEN)
                 {
                     this.grid[i] = 0;
                     i++;
@@ -839,7 +839,7 @@ namespace DalnoVan.RdrAccess
         {
             bool result = false;
             int length = aMapping.Length;
-            if (length <= 0x54)
+            if (length <= ELDENIA_MAX_WIEGAND_FORMAT_LEN)
             {
                 int i = 0;
                 while (i < length)
@@ -847,7 +847,7 @@ namespace DalnoVan.RdrAccess
                     this.mapping[i] = aMapping[i];
                     i++;
                 }
-                while (i < 0x54)
+                while (i < ELDENIA_MAX_WIEGAND_FORMAT_LEN)
                 {
                     this.mapping[i] = 0;
                     i++;

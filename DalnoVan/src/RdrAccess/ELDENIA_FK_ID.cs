@@ -602,7 +602,7 @@ namespace DalnoVan.RdrAccess
 		// constructor
 		public ELDENIA_FK_ICLASS_APP_SCREEN2()
 		{
-			byte[] p = new byte[2];
+			byte[] p = new byte[ELDENIA_FK_LEN_ICLASS_APP_SCREEN2];
 			this.pScreen = p;
 			int i;
 			i = 0;
