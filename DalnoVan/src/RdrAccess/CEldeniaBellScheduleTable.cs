@@ -50,7 +50,7 @@ namespace DalnoVan.RdrAccess
                 Rdrdef.nk(element.dur);
                 i++;
             }
-            while (i < 100);
+            while (i < ELDENIA_BELL_SCHEDULE_TABLE.ELDENIA_NUM_BELL_SCHEDULE_ITEMS);
         }
     }
 }

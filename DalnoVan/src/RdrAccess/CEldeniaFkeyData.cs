@@ -7,7 +7,7 @@ namespace DalnoVan.RdrAccess
     {
         #region Constructors_and_Destructor
         public CEldeniaFkeyData() :
-            base(4096, 4096)
+            base(ELDENIA_FKEY_DATA.ELDENIA_LEN_FKEY_DATA, ELDENIA_FKEY_DATA.ELDENIA_LEN_FKEY_DATA)
         {
         }
         #endregion

@@ -1230,9 +1230,9 @@ namespace DalnoVan.RdrAccess
 		{
 			// Checks 60 time zones with 4 intervals each, so the arrays must hold at least that
 			// many or an index exception is thrown.
-			for (int i = 0; i < 60; ++i)
+			for (int i = 0; i < ELDENIA_TIME_ZONE_TABLE.ELDENIA_NUM_TIME_ZONE_TABLE_ITEMS; ++i)
 			{
-				for (int j = 0; j < 4; ++j)
+				for (int j = 0; j < ELDENIA_TIME_ZONE_ELEMENT.ELDENIA_NUM_TIME_ZONE_INTERVALS; ++j)
 				{
 					ELDENIA_TIME_ZONE_INTERVAL sInt = s.timeZone[i].ptzInterval[j];
 
@@ -1257,9 +1257,9 @@ namespace DalnoVan.RdrAccess
 		public override unsafe int FromBinary(byte* p0)
 		{
 			this.Init(p0);
-			for (int i = 0; i < 60; ++i)
+			for (int i = 0; i < ELDENIA_TIME_ZONE_TABLE.ELDENIA_NUM_TIME_ZONE_TABLE_ITEMS; ++i)
 			{
-				for (int j = 0; j < 4; ++j)
+				for (int j = 0; j < ELDENIA_TIME_ZONE_ELEMENT.ELDENIA_NUM_TIME_ZONE_INTERVALS; ++j)
 				{
 					byte start = this.GetByte();
 					byte stop = this.GetByte();
@@ -1281,9 +1281,9 @@ namespace DalnoVan.RdrAccess
 				this.Skip(720);
 				return 1;
 			}
-			for (int i = 0; i < 60; ++i)
+			for (int i = 0; i < ELDENIA_TIME_ZONE_TABLE.ELDENIA_NUM_TIME_ZONE_TABLE_ITEMS; ++i)
 			{
-				for (int j = 0; j < 4; ++j)
+				for (int j = 0; j < ELDENIA_TIME_ZONE_ELEMENT.ELDENIA_NUM_TIME_ZONE_INTERVALS; ++j)
 				{
 					ELDENIA_TIME_ZONE_INTERVAL sInt = s.timeZone[i].ptzInterval[j];
 					this.Put(sInt.start);
@@ -1338,7 +1338,7 @@ namespace DalnoVan.RdrAccess
 		/// </summary>
 		public CEldeniaUserRecord(
 			ELDENIA_USER_RECORD _s)
-			: base(16)
+			: base(ELDENIA_USER_RECORD.ELDENIA_LEN_USER_REC)
 		{
 			bool bIsControlledTerminationRequested = false;
 			try
@@ -1394,7 +1394,7 @@ namespace DalnoVan.RdrAccess
 				return 1;
 			}
 			this.Get(s.pID.pBCD, 5);
-			this.Get(s.pTemplateVector.str, 9);
+			this.Get(s.pTemplateVector.str, ELDENIA_TEMPLATE.ELDENIA_LEN_TEMPLATE);
 			s.authorityLevel = (ELDENIA_AUTHORITY_LEVEL) this.GetByte();
 			s.timeZone = this.GetByte();
 			return 1;
@@ -1405,11 +1405,11 @@ namespace DalnoVan.RdrAccess
 			this.Init(b);
 			if (s == null)
 			{
-				this.Skip(16);
+				this.Skip(ELDENIA_USER_RECORD.ELDENIA_LEN_USER_REC);
 				return 1;
 			}
 			this.Put(s.pID.pBCD, 5);
-			this.Put(s.pTemplateVector.str, 9);
+			this.Put(s.pTemplateVector.str, ELDENIA_TEMPLATE.ELDENIA_LEN_TEMPLATE);
 			this.Put((byte) s.authorityLevel);
 			this.Put(s.timeZone);
 			return 1;
@@ -1456,7 +1456,7 @@ namespace DalnoVan.RdrAccess
 
 		public CEldeniaSetDatalogIndex(
 			ELDENIA_SET_DATALOG_INDEX _s)
-			: base(2)
+			: base(ELDENIA_SET_DATALOG_INDEX.ELDENIA_LEN_SET_DATALOG_INDEX)
 		{
 			bool bIsControlledTerminationRequested = false;
 			try
@@ -1536,7 +1536,7 @@ namespace DalnoVan.RdrAccess
 
 		public CEldeniaPushHostInfo(
 			ELDENIA_PUSH_HOST_INFO _s)
-			: base(11)
+			: base(ELDENIA_PUSH_HOST_INFO.ELDENIA_LEN_PUSH_HOST_INFO)
 		{
 			bool bIsControlledTerminationRequested = false;
 			try
@@ -1585,7 +1585,7 @@ namespace DalnoVan.RdrAccess
 			this.Init(b);
 			if (s == null)
 			{
-				this.Skip(11);
+				this.Skip(ELDENIA_PUSH_HOST_INFO.ELDENIA_LEN_PUSH_HOST_INFO);
 				return 1;
 			}
 			this.Put(s.pushEnable);
@@ -1742,7 +1742,7 @@ namespace DalnoVan.RdrAccess
 		/// </summary>
 		public CEldeniaFKReaderInfo(
 			ELDENIA_FK_READER_INFO _s)
-			: base(256)
+			: base(ELDENIA_FK_READER_INFO.ELDENIA_FK_LEN_READER_INFO)
 		{
 			bool bIsControlledTerminationRequested = false;
 			try
@@ -1769,9 +1769,9 @@ namespace DalnoVan.RdrAccess
 		/// </summary>
 		public override unsafe int FromBinary(byte* p0)
 		{
-			byte* buf = stackalloc byte[256];
-			int n = (this.rspLen == 0 || this.rspLen > 256) ? 256 : this.rspLen;
-			Buffer.MemoryCopy(p0, buf, 256, n);
+			byte* buf = stackalloc byte[ELDENIA_FK_READER_INFO.ELDENIA_FK_LEN_READER_INFO];
+			int n = (this.rspLen == 0 || this.rspLen > ELDENIA_FK_READER_INFO.ELDENIA_FK_LEN_READER_INFO) ? ELDENIA_FK_READER_INFO.ELDENIA_FK_LEN_READER_INFO : this.rspLen;
+			Buffer.MemoryCopy(p0, buf, ELDENIA_FK_READER_INFO.ELDENIA_FK_LEN_READER_INFO, n);
 			this.Init(buf);
 			if (s == null)
 			{
@@ -1939,7 +1939,7 @@ namespace DalnoVan.RdrAccess
 
 		public CEldeniaFKSetup(
 			ELDENIA_FK_SETUP _s)
-			: base(256)
+			: base(ELDENIA_FK_SETUP.ELDENIA_FK_LEN_SETUP)
 		{
 			bool bIsControlledTerminationRequested = false;
 			try
@@ -2140,10 +2140,10 @@ namespace DalnoVan.RdrAccess
 			}
 			if (s.raw != null)
 			{
-				Buffer.MemoryCopy(p0, s.raw, 256, 256);
+				Buffer.MemoryCopy(p0, s.raw, ELDENIA_FK_SETUP.ELDENIA_FK_LEN_SETUP, ELDENIA_FK_SETUP.ELDENIA_FK_LEN_SETUP);
 			}
 			s.setupDataLen = this.GetWordBE();
-			for (int i = 0; i < 5; i++)
+			for (int i = 0; i < ELDENIA_FK_PASSWORD.ELDENIA_FK_MAX_PASSWORDS; i++)
 			{
 				this.Get(s.passwords[i].pwd, ELDENIA_FK_PASSWORD.ELDENIA_FK_LEN_PASSWORD);
 			}
@@ -2200,11 +2200,11 @@ namespace DalnoVan.RdrAccess
 			this.Init(b);
 			if (s == null)
 			{
-				this.Skip(256);
+				this.Skip(ELDENIA_FK_SETUP.ELDENIA_FK_LEN_SETUP);
 				return 1;
 			}
 			this.PutBE(s.setupDataLen);
-			for (int i = 0; i < 5; i++)
+			for (int i = 0; i < ELDENIA_FK_PASSWORD.ELDENIA_FK_MAX_PASSWORDS; i++)
 			{
 				this.Put(s.passwords[i].pwd, ELDENIA_FK_PASSWORD.ELDENIA_FK_LEN_PASSWORD);
 			}
@@ -2301,7 +2301,7 @@ namespace DalnoVan.RdrAccess
 		/// </summary>
 		public CEldeniaFKWiegandFormat(
 			ELDENIA_FK_WIEGAND_FORMAT _s)
-			: base(194)
+			: base(ELDENIA_FK_WIEGAND_FORMAT.ELDENIA_WIEGAND_FORMAT_MSG_DATA_LEN)
 		{
 			bool bIsControlledTerminationRequested = false;
 			try
@@ -2347,7 +2347,7 @@ namespace DalnoVan.RdrAccess
 			this.Init(b);
 			if (s == null)
 			{
-				this.Skip(194);
+				this.Skip(ELDENIA_FK_WIEGAND_FORMAT.ELDENIA_WIEGAND_FORMAT_MSG_DATA_LEN);
 				return 1;
 			}
 			this.PutBE(s.formatNum);

@@ -20,7 +20,7 @@ namespace DalnoVan.RdrAccess
 		/// </summary>
 		public CEldeniaUserDataField(
 			ELDENIA_UDF _s)
-			: base(24)
+			: base(ELDENIA_UDF.ELDENIA_LEN_USER_DATA)
 		{
 			bool bIsControlledTerminationRequested = false;
 			try
@@ -84,7 +84,7 @@ namespace DalnoVan.RdrAccess
 		/// </summary>
 		public CEldeniaExtUserData(
 			ELDENIA_EXT_USER_DATA _s)
-			: base(61)
+			: base(ELDENIA_EXT_USER_DATA.ELDENIA_LEN_EXT_UD)
 		{
 			bool bIsControlledTerminationRequested = false;
 			try
@@ -204,7 +204,7 @@ namespace DalnoVan.RdrAccess
 		{
 			// Checks the three time intervals of the extended data; each hour must be 0 to 23 and
 			// each minute 0 to 59.
-			for (int i = 0; i < 3; ++i)
+			for (int i = 0; i < ELDENIA_EXT_USER_DATA.ELDENIA_LEN_NUM_XTI; ++i)
 			{
 				ELDENIA_EXT_TIME_INTERVAL sInt = s.pXUD.pTI[i];
 
