@@ -45,9 +45,9 @@ namespace DalnoVan.RdrAccess
             do
             {
                 ELDENIA_BELL_SCHEDULE_ELEMENT element = this.s.bell[i];
-                Rdrdef.ne(element.min);
-                Rdrdef.nf(element.hour);
-                Rdrdef.nk(element.dur);
+                Rdrdef.VerifyBellMinute(element.min);
+                Rdrdef.VerifyBellHour(element.hour);
+                Rdrdef.VerifyBellDuration(element.dur);
                 i++;
             }
             while (i < ELDENIA_BELL_SCHEDULE_TABLE.ELDENIA_NUM_BELL_SCHEDULE_ITEMS);

@@ -494,7 +494,7 @@ namespace DalnoVan.RdrAccess
 			{
 				Module1.lineShutdown(m_hLineApp);
 			}
-			Module1.ta(m_modemID);
+			Module1.FreeModemIDs(m_modemID);
 			m_modemID = null;
 			return 1;
 		}

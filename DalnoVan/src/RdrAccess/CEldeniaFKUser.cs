@@ -82,7 +82,7 @@ namespace DalnoVan.RdrAccess
 
         public override void Verify()
         {
-            eldenia_custom.EldeniaCustom.os(this.mUser.pUserHeader.pID);
+            eldenia_custom.EldeniaCustom.VerifyFKID(this.mUser.pUserHeader.pID);
         }
 
         /// <summary>

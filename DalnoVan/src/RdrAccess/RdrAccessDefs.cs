@@ -106,7 +106,7 @@ namespace DalnoVan.RdrAccess
         }
 
         /// <summary>Frees the modem-id array.</summary>
-        public static void ta(uint* modemIDs)
+        public static void FreeModemIDs(uint* modemIDs)
         {
             delete(modemIDs);
         }
@@ -135,21 +135,21 @@ namespace DalnoVan.RdrAccess
         }
 
         /// <summary>Bell minute 0..59.</summary>
-        public static void ne(byte min)
+        public static void VerifyBellMinute(byte min)
         {
             if (min > 59)
                 throw new CEldeniaErrorBase(CEldeniaErrorBase.CANT_VERIFY_DATA);
         }
 
         /// <summary>Bell hour 0..23.</summary>
-        public static void nf(byte hour)
+        public static void VerifyBellHour(byte hour)
         {
             if (hour > 23)
                 throw new CEldeniaErrorBase(CEldeniaErrorBase.CANT_VERIFY_DATA);
         }
 
         /// <summary>Bell duration in seconds 0..99.</summary>
-        public static void nk(byte dur)
+        public static void VerifyBellDuration(byte dur)
         {
             if (dur > 99)
                 throw new CEldeniaErrorBase(CEldeniaErrorBase.CANT_VERIFY_DATA);
@@ -236,7 +236,7 @@ namespace DalnoVan.RdrAccess.eldenia_custom
         }
 
         /// <summary>Verifies an FK id: its algorithm must be a known one.</summary>
-        public static void os(ELDENIA_FK_ID id)
+        public static void VerifyFKID(ELDENIA_FK_ID id)
         {
             if (id.algorithm > EldeniaApi_cs.ELDENIA_FK_LAST_ID_ALG)
                 throw new CEldeniaErrorBase(CEldeniaErrorBase.CANT_VERIFY_DATA);
