@@ -98,7 +98,7 @@ namespace NORDEVEX.Tests
         }
     }
 
-    // The FCS kind (GlobalVar.ix) is one global: tests that run reader commands share this collection.
+    // The FCS kind (GlobalVar.fcsType) is one global: tests that run reader commands share this collection.
     [Collection("ReaderFcsMode")]
     public class ReaderFrameTests
     {
@@ -128,7 +128,7 @@ namespace NORDEVEX.Tests
         [Fact]
         public void HandStatus_FrameAndReplyInBothFcsModes()
         {
-            GlobalVar.ix = 0;
+            GlobalVar.fcsType = 0;
             var com = new LoopCom();
             var rdr = new CEldeniaHandReader(com, 3);
 
@@ -151,7 +151,7 @@ namespace NORDEVEX.Tests
         [Fact]
         public void HandDataBank_LongFrameCarriesHighLengthByte()
         {
-            GlobalVar.ix = 0;
+            GlobalVar.fcsType = 0;
             var com = new LoopCom();
             var rdr = new CEldeniaHandReader(com, 1);
             com.Reply(HandFrame(1, 0x30, new byte[] { 0, 0, 0 }, false));
@@ -203,7 +203,7 @@ namespace NORDEVEX.Tests
         [Fact]
         public void HandCommand_RetryAfterDamagedReplySucceeds()
         {
-            GlobalVar.ix = 0;
+            GlobalVar.fcsType = 0;
             byte[] bad = HandFrame(4, 0x30, new byte[] { 0, 0x10, 0 }, false);
             bad[bad.Length - 2] ^= 0x01;
             var com = new ScriptCom(bad, HandFrame(4, 0x30, new byte[] { 0, 0x10, 0 }, false));
@@ -249,7 +249,7 @@ namespace NORDEVEX.Tests
         {
             var com = new LoopCom();
             var rdr = new CEldeniaFingerReader(com, 2);
-            GlobalVar.ix = 0;
+            GlobalVar.fcsType = 0;
 
             com.Reply(FingerFrame(2, 1, 1, 0x30, new byte[] { 0x01, 0x02, 0x04 }));
             var st = new ELDENIA_FK_STATUS();

@@ -573,10 +573,10 @@ namespace DalnoVan.RdrAccess
 
         public int CmdGetStatus(ELDENIA_STATUS rsp)
         {
-            // GlobalVar.ix is set to 0 here and to 1 in CmdGetStatus_Checksum, always before
+            // GlobalVar.fcsType is set to 0 here and to 1 in CmdGetStatus_Checksum, always before
             // DoCommand runs. Keep this assignment ahead of the call if the order of steps
             // changes.
-            GlobalVar.ix = 0;
+            GlobalVar.fcsType = 0;
             CEldeniaStatus statusData = new CEldeniaStatus(rsp);
             return DoCommand(ELDENIA_COMMAND_TYPE.ELDENIA_CMD_SEND_STATUS_CRC, null, statusData);
         }
@@ -602,9 +602,9 @@ namespace DalnoVan.RdrAccess
 
         public int CmdGetStatus_Checksum(ELDENIA_STATUS pRsp)
         {
-            // This sets GlobalVar.ix to 1 before the checksum variant of the status request.
+            // This sets GlobalVar.fcsType to 1 before the checksum variant of the status request.
             // CmdGetStatus sets it to 0 for the CRC variant.
-            GlobalVar.ix = 1;
+            GlobalVar.fcsType = 1;
             CEldeniaStatus statusData = new CEldeniaStatus(pRsp);
             return DoCommand(ELDENIA_COMMAND_TYPE.ELDENIA_CMD_SEND_STATUS_CHECKSUM, null, statusData);
         }

@@ -350,7 +350,7 @@ namespace DalnoVan.RdrAccess
 				eldeniaFC.Update(numPointer, len1);
 				numPointer = numPointer + len1;
 			}
-			switch (Module1.ix)
+			switch (Module1.fcsType)
 			{
 				case 0:
 				{
@@ -414,7 +414,7 @@ namespace DalnoVan.RdrAccess
 				eldeniaFC.Update(numPointer, (uint)len1);
 				numPointer = cmd.GetLen() + numPointer;
 			}
-			switch (Module1.ix)
+			switch (Module1.fcsType)
 			{
 				case 0:
 				{

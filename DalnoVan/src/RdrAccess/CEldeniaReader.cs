@@ -174,7 +174,7 @@ namespace DalnoVan.RdrAccess
 
         public ELDENIA_FCS_TYPE LibGetFCS()
         {
-            return (ELDENIA_FCS_TYPE)Module1.ix;
+            return (ELDENIA_FCS_TYPE)Module1.fcsType;
         }
 
         /// <summary>

@@ -217,7 +217,7 @@ namespace DalnoVan.RdrAccess
                             m_scanState = SCAN_STATE.FCSL;
                         break;
                     case SCAN_STATE.FCSL:
-                        if (Module1.ix == 1)
+                        if (Module1.fcsType == 1)
                         {
                             fcsOk = (byte)(fcsCheck.Checksum() + b) == 0;
                             m_scanState = SCAN_STATE.DONE;
@@ -395,7 +395,7 @@ namespace DalnoVan.RdrAccess
                             mScanState = FK_SCAN_STATE.FK_FCSH;
                         break;
                     case FK_SCAN_STATE.FK_FCSH:
-                        if (Module1.ix == 1)
+                        if (Module1.fcsType == 1)
                         {
                             fcsOk = (byte)(fcsCheck.Checksum() + b) == 0;
                             mScanState = FK_SCAN_STATE.FK_DONE;

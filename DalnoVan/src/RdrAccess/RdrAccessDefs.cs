@@ -82,8 +82,8 @@ namespace DalnoVan.RdrAccess
     /// <summary>Native helpers of the port: allocation, the FCS selector and the Win32 calls (stubs/Win32).</summary>
     public static unsafe partial class Module1
     {
-        /// <summary>FCS kind of the next frames: 0 CRC, 1 checksum (set through GlobalVar.ix).</summary>
-        public static int ix;
+        /// <summary>FCS kind of the next frames: 0 CRC, 1 checksum (set through GlobalVar.fcsType).</summary>
+        public static int fcsType;
 
         public static void* @new(uint size)
         {
@@ -114,11 +114,11 @@ namespace DalnoVan.RdrAccess
 
     public static class GlobalVar
     {
-        /// <summary>The same field as Module1.ix.</summary>
-        public static int ix
+        /// <summary>The same field as Module1.fcsType.</summary>
+        public static int fcsType
         {
-            get { return Module1.ix; }
-            set { Module1.ix = value; }
+            get { return Module1.fcsType; }
+            set { Module1.fcsType = value; }
         }
     }
 
