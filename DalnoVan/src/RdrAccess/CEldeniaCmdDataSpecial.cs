@@ -50,14 +50,14 @@ namespace DalnoVan.RdrAccess
         /// <summary>
         /// The base length is 4, matching the size of the dword.
         /// </summary>
-        public unsafe CEldeniaCmdDataSpecial(uint b) :
+        public unsafe CEldeniaCmdDataSpecial(uint dw) :
             base(4)
         {
             bool constructorIsOK = false;
             try
             {
                 this.wordData = INVALID_WORD;
-                this.dwordData = b;
+                this.dwordData = dw;
                 this.byteData = INVALID_BYTE;
                 this.data = null;
                 this.dataType = ELDENIA_SPECIAL_DATA_TYPE.ELDENIA_DWORD;
@@ -77,13 +77,13 @@ namespace DalnoVan.RdrAccess
         /// <summary>
         /// Same as the byte-order constructor, but the word is always marked little-endian.
         /// </summary>
-        public unsafe CEldeniaCmdDataSpecial(ushort b) :
+        public unsafe CEldeniaCmdDataSpecial(ushort w) :
             base(2)
         {
             bool constructorIsOK = false;
             try
             {
-                this.wordData = b;
+                this.wordData = w;
                 this.dwordData = INVALID_DWORD;
                 this.byteData = INVALID_BYTE;
                 this.data = null;
@@ -127,10 +127,10 @@ namespace DalnoVan.RdrAccess
 
 	        /// <summary>
 	        /// Keeps the pointer without copying, so the caller's buffer must stay alive while this
-	        /// object uses it; c gives its length in bytes.
+	        /// object uses it; dataLen gives its length in bytes.
 	        /// </summary>
-	        public unsafe CEldeniaCmdDataSpecial(byte* b, ushort c) :
-		          base(c)
+	        public unsafe CEldeniaCmdDataSpecial(byte* pData, ushort dataLen) :
+		          base(dataLen)
 	        {
 		          bool constructorIsOK = false;
 		          try
@@ -138,7 +138,7 @@ namespace DalnoVan.RdrAccess
 			         this.wordData = INVALID_WORD;
                      this.dwordData = INVALID_DWORD;
 			         this.byteData = INVALID_BYTE;
-			         this.data = b;
+			         this.data = pData;
 					 this.dataType = ELDENIA_SPECIAL_DATA_TYPE.ELDENIA_VOIDP;
 		             this.mbBigEndean = false;
 			         constructorIsOK = true;
@@ -154,10 +154,10 @@ namespace DalnoVan.RdrAccess
 	        }
 
 	        /// <summary>
-	        /// Keeps the object by reference; c gives the length it is sent as.
+	        /// Keeps the object by reference; dataLen gives the length it is sent as.
 	        /// </summary>
-	        public unsafe CEldeniaCmdDataSpecial(object b, ushort c) :
-		          base(c)
+	        public unsafe CEldeniaCmdDataSpecial(object obj, ushort dataLen) :
+		          base(dataLen)
 	        {
 		          bool constructorIsOK = false;
 		          try
@@ -166,7 +166,7 @@ namespace DalnoVan.RdrAccess
                      this.dwordData = INVALID_DWORD;
 			         this.byteData = INVALID_BYTE;
 			         this.data = null;
-					 this.@object = b;
+					 this.@object = obj;
 					 this.dataType = ELDENIA_SPECIAL_DATA_TYPE.ELDENIA_OBJECT;
 		             this.mbBigEndean = false;
 			         constructorIsOK = true;
