@@ -182,7 +182,7 @@ namespace DalnoVan.RdrAccess
 	       }
         #endregion
 
-        #region CEldeniaAsciiRsp_virtual_methods 
+        #region CEldeniaRspData_virtual_methods
 
          /// <summary>
          /// Writes the valid field: a byte, a word (big-endian when asked), a dword, len bytes of
