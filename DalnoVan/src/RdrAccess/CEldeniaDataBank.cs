@@ -30,9 +30,9 @@ namespace DalnoVan.RdrAccess
                 mReaderFamily = ELDENIA_FAMILY.ELDENIA_FAMILY_UNKNOWN;
                 // Fill every byte with USER_ABSENT so a new bank counts as empty for both
                 // families.
-                for (int p = 0; p < LEN_DATA_BANK; p++)
+                for (int i = 0; i < LEN_DATA_BANK; i++)
                 {
-                    this.data[p] = USER_ABSENT;
+                    this.data[i] = USER_ABSENT;
                 }
                 constructorIsOK = true;
             }
@@ -320,9 +320,9 @@ namespace DalnoVan.RdrAccess
             bool result = false;
             if (aDataBank.Length == LEN_DATA_BANK)
             {
-                for (int p = 0; p < LEN_DATA_BANK; p++)
+                for (int i = 0; i < LEN_DATA_BANK; i++)
                 {
-                    this.data[p] = aDataBank[p];
+                    this.data[i] = aDataBank[i];
                 }
                 result = true;
             }
@@ -335,9 +335,9 @@ namespace DalnoVan.RdrAccess
         public unsafe byte[] Get()
         {
             byte[] newDataBank = new byte[LEN_DATA_BANK];
-            for (int p = 0; p < LEN_DATA_BANK; p++)
+            for (int i = 0; i < LEN_DATA_BANK; i++)
             {
-                newDataBank[p] = this.data[p];
+                newDataBank[i] = this.data[i];
             }
             return newDataBank;
         }

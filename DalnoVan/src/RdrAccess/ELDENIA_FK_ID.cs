@@ -261,18 +261,18 @@ namespace DalnoVan.RdrAccess
 			// "02.15" gives 215, while "2.5" gives 205 because the fraction is read as a plain
 			// number.
 			int b;
-			int val;
+			int index;
 			int hundredths;
 			int retVal = 0;
 			hundredths = 0;
 			bool hitDecimalPoint = false; // init
 
 			b = 255; /* != 0 */
-			val = 0;
+			index = 0;
 
 			while(b!= 0)
 			{
-				b = *(byte *)(pStr + val);
+				b = *(byte *)(pStr + index);
 				if ( b == 46 ) // is a '.'
 				{
 					hitDecimalPoint = true;
@@ -288,9 +288,9 @@ namespace DalnoVan.RdrAccess
 						hundredths = b + hundredths * 10 - 48;
 					}
 				}
-				++val;
+				++index;
 				// only the first five characters (xx.xx) are examined
-				if(val >= 5)
+				if(index >= 5)
 				{
 					break;
 				}
