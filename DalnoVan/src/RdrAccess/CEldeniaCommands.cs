@@ -120,8 +120,7 @@ namespace DalnoVan.RdrAccess
         {
             CEldeniaStatus rStat = new CEldeniaStatus(rsp);
             CEldeniaCmdData cData = new CEldeniaCmdDataSpecial(pID.pBCD, 5);
-            int rc = DoCommand(ELDENIA_COMMAND_TYPE.ELDENIA_CMD_EMIT_KEYPAD_TEST_DATA, cData, rStat);
-            return rc;
+            return DoCommand(ELDENIA_COMMAND_TYPE.ELDENIA_CMD_EMIT_KEYPAD_TEST_DATA, cData, rStat);
         }
 
         public int CmdEnrollUser(ELDENIA_PROMPT aPrompt)
@@ -134,8 +133,7 @@ namespace DalnoVan.RdrAccess
             CEldeniaStatus rStat = new CEldeniaStatus(rsp);
             // The prompt enum is sent as a 16-bit value. Its enum values must fit in UInt16.
             CEldeniaCmdData cData = new CEldeniaCmdDataSpecial((UInt16)aPrompt);
-            int rc = DoCommand(ELDENIA_COMMAND_TYPE.ELDENIA_CMD_ENROLL_USER, cData, rStat);
-            return rc;
+            return DoCommand(ELDENIA_COMMAND_TYPE.ELDENIA_CMD_ENROLL_USER, cData, rStat);
         }
 
         public int CmdEnterIdleMode()
@@ -187,8 +185,7 @@ namespace DalnoVan.RdrAccess
         {
             CEldeniaStatus rStat = new CEldeniaStatus(rsp);
             CEldeniaCmdData cData = new CEldeniaCmdDataSpecial(bankNum);
-            int rc = DoCommand(ELDENIA_COMMAND_TYPE.ELDENIA_CMD_HERE_IS_BANK_NUMBER, cData, rStat);
-            return rc;
+            return DoCommand(ELDENIA_COMMAND_TYPE.ELDENIA_CMD_HERE_IS_BANK_NUMBER, cData, rStat);
         }
 
         public int LibCmdPutDataBank(CEldeniaDataBank pDataBank)
@@ -355,8 +352,7 @@ namespace DalnoVan.RdrAccess
             CEldeniaStatus rStat = new CEldeniaStatus(rsp);
             // The LED control enum is narrowed to one byte. Values above 255 would be truncated.
             CEldeniaCmdData cData = new CEldeniaCmdDataSpecial((Byte)ledCtrl);
-            int rc = DoCommand(ELDENIA_COMMAND_TYPE.ELDENIA_CMD_LED_CONTROL, cData, rStat);
-            return rc;
+            return DoCommand(ELDENIA_COMMAND_TYPE.ELDENIA_CMD_LED_CONTROL, cData, rStat);
         }
 
         public int CmdNextMessageIsBellScheduleTable()
@@ -391,8 +387,7 @@ namespace DalnoVan.RdrAccess
             CEldeniaStatus rStat = new CEldeniaStatus(rsp);
             // The output state is sent as a single byte, so enum values must stay within 0 to 255.
             CEldeniaCmdData cData = new CEldeniaCmdDataSpecial((Byte)outState);
-            int rc = DoCommand(ELDENIA_COMMAND_TYPE.ELDENIA_CMD_OUTPUT_CONTROL, cData, rStat);
-            return rc;
+            return DoCommand(ELDENIA_COMMAND_TYPE.ELDENIA_CMD_OUTPUT_CONTROL, cData, rStat);
         }
 
         public int CmdPrinterPassThrough(string str)
@@ -455,8 +450,7 @@ namespace DalnoVan.RdrAccess
         {
             CEldeniaStatus rStat = new CEldeniaStatus(rsp);
             CEldeniaCmdData cData = new CEldeniaCmdDataSpecial(pID.pBCD, 5);
-            int rc = DoCommand(ELDENIA_COMMAND_TYPE.ELDENIA_CMD_REMOVE_USER_RECORD, cData, rStat);
-            return rc;
+            return DoCommand(ELDENIA_COMMAND_TYPE.ELDENIA_CMD_REMOVE_USER_RECORD, cData, rStat);
         }
 
         public int CmdExitIdleMode()
@@ -727,8 +721,7 @@ namespace DalnoVan.RdrAccess
         {
             CEldeniaStatus rStat = new CEldeniaStatus(rsp);
             CEldeniaCmdData cData = new CEldeniaCmdDataSpecial(pID.pBCD, 5);
-            int rc = DoCommand(ELDENIA_COMMAND_TYPE.ELDENIA_CMD_VERIFY_USER_INTERNAL, cData, rStat);
-            return rc;
+            return DoCommand(ELDENIA_COMMAND_TYPE.ELDENIA_CMD_VERIFY_USER_INTERNAL, cData, rStat);
         }
 
         /// <summary>

@@ -249,15 +249,12 @@ namespace DalnoVan.RdrAccess
         {
             this.mUser = sUser;
             // Only the value 1 counts as true; 2 or -1 mean false.
-            int headerOnly = 1 == sHeaderOnly ? 1 : 0;
-            this.mbHeaderOnly = headerOnly > 0 ? true : false;
-            int getNext = 1 == sGetNext ? 1 : 0;
-            this.mbGetNext = getNext > 0 ? true : false;
+            this.mbHeaderOnly = 1 == sHeaderOnly ? true : false;
+            this.mbGetNext = 1 == sGetNext ? true : false;
             this.mbMessageBuilt = false;
 
             // Two bytes more than the fixed user length, leaving room beyond the record itself.
-            byte* buf = (byte*) eldenia_custom.EldeniaCustom.@new((uint)ELDENIA_FK_USER.ELDENIA_LEN_FK_USER + 2);
-            this.mMsgBuf = buf;
+            this.mMsgBuf = (byte*) eldenia_custom.EldeniaCustom.@new((uint)ELDENIA_FK_USER.ELDENIA_LEN_FK_USER + 2);
             this.mOverallMsgLen = 0;
             this.mBytesTransferred = 0;
             this.mFKMsgFragMaxDataLen = sFKMsgFragMaxDataLen;
