@@ -334,13 +334,13 @@ namespace DalnoVan.RdrAccess
         do
         {
           if (rtnVal != 1) break;
-          byte tot = user.mTotalFragments;
-          byte num = user.mFragmentNum;
+          byte totalFragments = user.mTotalFragments;
+          byte fragmentNum = user.mFragmentNum;
           // Every fragment except the last is answered by a fragment acknowledgement; only the
           // final one fills the caller's status response.
-          if (tot > num)
+          if (totalFragments > fragmentNum)
           {
-            CEldeniaFKFragmentAck fragAck = new CEldeniaFKFragmentAck(this, tot, num);
+            CEldeniaFKFragmentAck fragAck = new CEldeniaFKFragmentAck(this, totalFragments, fragmentNum);
             rtnVal = DoCommand(ELDENIA_FK_COMMAND_TYPE.ELDENIA_FK_CMD_PUT_USER, user, fragAck);
             int ticks = net.GetLastCommandTicks();
             if (ticks > lastCmdTicks)

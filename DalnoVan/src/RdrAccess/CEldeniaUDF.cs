@@ -119,11 +119,11 @@ namespace DalnoVan.RdrAccess
 			for (int i = 0; i < ELDENIA_EXT_USER_DATA.ELDENIA_LEN_NUM_XTI; i++)
 			{
 				ELDENIA_EXT_TIME_INTERVAL ti = s.pTI[i];
-				int be = this.GetByte() | (this.GetByte() << 8) | (this.GetByte() << 16);
-				ti.hour_beg = (byte) ((be & 0xFFF) / 60);
-				ti.minute_beg = (byte) ((be & 0xFFF) % 60);
-				ti.hour_end = (byte) ((be >> 12) / 60);
-				ti.minute_end = (byte) ((be >> 12) % 60);
+				int begEnd = this.GetByte() | (this.GetByte() << 8) | (this.GetByte() << 16);
+				ti.hour_beg = (byte) ((begEnd & 0xFFF) / 60);
+				ti.minute_beg = (byte) ((begEnd & 0xFFF) % 60);
+				ti.hour_end = (byte) ((begEnd >> 12) / 60);
+				ti.minute_end = (byte) ((begEnd >> 12) % 60);
 				ti.dow = this.GetByte();
 			}
 			s.fkmask = this.GetWord();
@@ -145,10 +145,10 @@ namespace DalnoVan.RdrAccess
 			for (int i = 0; i < ELDENIA_EXT_USER_DATA.ELDENIA_LEN_NUM_XTI; i++)
 			{
 				ELDENIA_EXT_TIME_INTERVAL ti = s.pTI[i];
-				int be = (ti.hour_beg * 60 + ti.minute_beg) | ((ti.hour_end * 60 + ti.minute_end) << 12);
-				this.Put((byte) be);
-				this.Put((byte) (be >> 8));
-				this.Put((byte) (be >> 16));
+				int begEnd = (ti.hour_beg * 60 + ti.minute_beg) | ((ti.hour_end * 60 + ti.minute_end) << 12);
+				this.Put((byte) begEnd);
+				this.Put((byte) (begEnd >> 8));
+				this.Put((byte) (begEnd >> 16));
 				this.Put(ti.dow);
 			}
 			this.Put(s.fkmask);
