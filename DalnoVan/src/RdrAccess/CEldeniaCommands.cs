@@ -119,7 +119,7 @@ namespace DalnoVan.RdrAccess
         unsafe public int CmdSendCardReaderOutput(ELDENIA_ID pID, ELDENIA_STATUS rsp)
         {
             CEldeniaStatus rStat = new CEldeniaStatus(rsp);
-            CEldeniaCmdData cData = new CEldeniaCmdDataSpecial(pID.pBCD, 5);
+            CEldeniaCmdData cData = new CEldeniaCmdDataSpecial(pID.pBCD, ELDENIA_ID.ELDENIA_LEN_ID);
             return DoCommand(ELDENIA_COMMAND_TYPE.ELDENIA_CMD_EMIT_KEYPAD_TEST_DATA, cData, rStat);
         }
 
@@ -449,7 +449,7 @@ namespace DalnoVan.RdrAccess
         unsafe public int CmdRemoveUser(ELDENIA_ID pID, ELDENIA_STATUS rsp)
         {
             CEldeniaStatus rStat = new CEldeniaStatus(rsp);
-            CEldeniaCmdData cData = new CEldeniaCmdDataSpecial(pID.pBCD, 5);
+            CEldeniaCmdData cData = new CEldeniaCmdDataSpecial(pID.pBCD, ELDENIA_ID.ELDENIA_LEN_ID);
             return DoCommand(ELDENIA_COMMAND_TYPE.ELDENIA_CMD_REMOVE_USER_RECORD, cData, rStat);
         }
 
@@ -644,7 +644,7 @@ namespace DalnoVan.RdrAccess
         /// </summary>
         unsafe public int CmdGetUser(ELDENIA_ID pID, ELDENIA_USER_RECORD pUser)
         {
-            CEldeniaCmdData cData = new CEldeniaCmdDataSpecial(pID.pBCD, 5);
+            CEldeniaCmdData cData = new CEldeniaCmdDataSpecial(pID.pBCD, ELDENIA_ID.ELDENIA_LEN_ID);
             CEldeniaUserRecord user = new CEldeniaUserRecord(pUser);
             int rc = DoCommand(ELDENIA_COMMAND_TYPE.ELDENIA_CMD_SEND_USER_RECORD, cData, user);
             int i = 0;
@@ -652,7 +652,7 @@ namespace DalnoVan.RdrAccess
             {
                 // Each byte is checked in turn, and the loop stops at the first differing byte
                 // because rc has dropped from 1.
-                for (i = 0; i < 5; i++)
+                for (i = 0; i < ELDENIA_ID.ELDENIA_LEN_ID; i++)
                 {
                     if (pUser.pID.pBCD[i] != pID.pBCD[i])
                     {
@@ -720,7 +720,7 @@ namespace DalnoVan.RdrAccess
         unsafe public int CmdVerifyWithReaderTemplate(ELDENIA_ID pID, ELDENIA_STATUS rsp)
         {
             CEldeniaStatus rStat = new CEldeniaStatus(rsp);
-            CEldeniaCmdData cData = new CEldeniaCmdDataSpecial(pID.pBCD, 5);
+            CEldeniaCmdData cData = new CEldeniaCmdDataSpecial(pID.pBCD, ELDENIA_ID.ELDENIA_LEN_ID);
             return DoCommand(ELDENIA_COMMAND_TYPE.ELDENIA_CMD_VERIFY_USER_INTERNAL, cData, rStat);
         }
 
@@ -839,13 +839,13 @@ namespace DalnoVan.RdrAccess
         /// </summary>
         unsafe public int CmdGetExtUser(ELDENIA_ID pID, ELDENIA_EXT_USER_RECORD pExtUser)
         {
-            CEldeniaCmdData cData = new CEldeniaCmdDataSpecial(pID.pBCD, 5);
+            CEldeniaCmdData cData = new CEldeniaCmdDataSpecial(pID.pBCD, ELDENIA_ID.ELDENIA_LEN_ID);
             CEldeniaExtUserRecord extUser = new CEldeniaExtUserRecord(pExtUser);
             int rc = DoCommand(ELDENIA_COMMAND_TYPE.ELDENIA_CMD_SEND_EXT_USER_RECORD, cData, extUser);
             int i = 0;
             if (1 == rc)
             {
-                for (i = 0; i < 5; i++)
+                for (i = 0; i < ELDENIA_ID.ELDENIA_LEN_ID; i++)
                 {
                     if (pExtUser.pID.pBCD[i] != pID.pBCD[i])
                     {
@@ -890,7 +890,7 @@ namespace DalnoVan.RdrAccess
         {
             ELDENIA_ID id = new ELDENIA_ID();
             id.SetID(psID);
-            CEldeniaCmdData cData = new CEldeniaCmdDataSpecial(id.pBCD, 5);
+            CEldeniaCmdData cData = new CEldeniaCmdDataSpecial(id.pBCD, ELDENIA_ID.ELDENIA_LEN_ID);
             CEldeniaStatus rStat = new CEldeniaStatus(rsp);
             return DoCommand(ELDENIA_COMMAND_TYPE.ELDENIA_CMD_REMOVE_USER_MESSAGES, cData, rStat);
         }

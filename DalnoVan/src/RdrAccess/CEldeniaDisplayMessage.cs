@@ -8,7 +8,7 @@ namespace DalnoVan.RdrAccess
         protected ELDENIA_DISPLAY_MESSAGE s;
 
         public CEldeniaDisplayMessage(ELDENIA_DISPLAY_MESSAGE _s)
-            : base(1 + 5 + ELDENIA_MESSAGE_TEXT.ELDENIA_LEN_MESSAGE)
+            : base(1 + ELDENIA_ID.ELDENIA_LEN_ID + ELDENIA_MESSAGE_TEXT.ELDENIA_LEN_MESSAGE)
         {
             this.s = _s;
         }
@@ -28,7 +28,7 @@ namespace DalnoVan.RdrAccess
             this.Put((byte) (this.s.userSpecific != 0 ? 1 : 0));
             if (this.s.userSpecific != 0)
             {
-                this.Put(this.s.pUserSpecificUnion.pID.pBCD, 5);
+                this.Put(this.s.pUserSpecificUnion.pID.pBCD, ELDENIA_ID.ELDENIA_LEN_ID);
             }
             else
             {

@@ -226,7 +226,7 @@ namespace DalnoVan.RdrAccess
 			this.Init(p0);
 			if (s != null)
 			{
-				this.Get(s.pID.pBCD, 5);
+				this.Get(s.pID.pBCD, ELDENIA_ID.ELDENIA_LEN_ID);
 				s.score = this.GetWord();
 			}
 			return 1;

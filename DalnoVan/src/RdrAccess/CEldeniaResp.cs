@@ -611,16 +611,16 @@ namespace DalnoVan.RdrAccess
 			switch (UnionKind(s.format))
 			{
 				case 1:
-					this.Get(s.pOperand.pBCD, 5);
-					this.Get(s.pOperator.pBCD, 5);
+					this.Get(s.pOperand.pBCD, ELDENIA_ID.ELDENIA_LEN_ID);
+					this.Get(s.pOperator.pBCD, ELDENIA_ID.ELDENIA_LEN_ID);
 					break;
 				case 2:
-					this.Get(s.pOperand.pBCD, 5);
+					this.Get(s.pOperand.pBCD, ELDENIA_ID.ELDENIA_LEN_ID);
 					s.taCode = this.GetByte();
 					this.Get(s.taCode == (byte) ELDENIA_DATALOG_DATA_TYPE.ELDENIA_DATA_DEPARTMENT ? s.pDepartment.pBCD : s.pMenuData.pBCD, 4);
 					break;
 				case 3:
-					this.Get(s.pOperand.pBCD, 5);
+					this.Get(s.pOperand.pBCD, ELDENIA_ID.ELDENIA_LEN_ID);
 					s.newThreshold = this.GetWord();
 					this.Get(null, 3);
 					break;
@@ -1393,7 +1393,7 @@ namespace DalnoVan.RdrAccess
 			{
 				return 1;
 			}
-			this.Get(s.pID.pBCD, 5);
+			this.Get(s.pID.pBCD, ELDENIA_ID.ELDENIA_LEN_ID);
 			this.Get(s.pTemplateVector.str, ELDENIA_TEMPLATE.ELDENIA_LEN_TEMPLATE);
 			s.authorityLevel = (ELDENIA_AUTHORITY_LEVEL) this.GetByte();
 			s.timeZone = this.GetByte();
@@ -1408,7 +1408,7 @@ namespace DalnoVan.RdrAccess
 				this.Skip(ELDENIA_USER_RECORD.ELDENIA_LEN_USER_REC);
 				return 1;
 			}
-			this.Put(s.pID.pBCD, 5);
+			this.Put(s.pID.pBCD, ELDENIA_ID.ELDENIA_LEN_ID);
 			this.Put(s.pTemplateVector.str, ELDENIA_TEMPLATE.ELDENIA_LEN_TEMPLATE);
 			this.Put((byte) s.authorityLevel);
 			this.Put(s.timeZone);

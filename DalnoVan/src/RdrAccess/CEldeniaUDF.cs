@@ -279,7 +279,7 @@ namespace DalnoVan.RdrAccess
 			try
 			{
 				this.mpID = spID;
-				this.len = 5 + ELDENIA_UDF.ELDENIA_LEN_USER_DATA;
+				this.len = ELDENIA_ID.ELDENIA_LEN_ID + ELDENIA_UDF.ELDENIA_LEN_USER_DATA;
 				bIsControlledTerminationRequested = true;
 			}
 			finally
@@ -299,8 +299,8 @@ namespace DalnoVan.RdrAccess
 		public override unsafe int ToBinary(byte* b)
 		{
 			this.Init(b);
-			this.Put(mpID == null ? null : mpID.pBCD, 5);
-			base.ToBinary(b + 5);
+			this.Put(mpID == null ? null : mpID.pBCD, ELDENIA_ID.ELDENIA_LEN_ID);
+			base.ToBinary(b + ELDENIA_ID.ELDENIA_LEN_ID);
 			this.count = (uint) this.GetLen();
 			return 1;
 		}
@@ -346,7 +346,7 @@ namespace DalnoVan.RdrAccess
 			try
 			{
 				this.mpID = spID;
-				this.len = 5 + ELDENIA_EXT_USER_DATA.ELDENIA_LEN_EXT_UD;
+				this.len = ELDENIA_ID.ELDENIA_LEN_ID + ELDENIA_EXT_USER_DATA.ELDENIA_LEN_EXT_UD;
 				bIsControlledTerminationRequested = true;
 			}
 			finally
@@ -364,8 +364,8 @@ namespace DalnoVan.RdrAccess
 		public override unsafe int ToBinary(byte* b)
 		{
 			this.Init(b);
-			this.Put(mpID == null ? null : mpID.pBCD, 5);
-			base.ToBinary(b + 5);
+			this.Put(mpID == null ? null : mpID.pBCD, ELDENIA_ID.ELDENIA_LEN_ID);
+			base.ToBinary(b + ELDENIA_ID.ELDENIA_LEN_ID);
 			this.count = (uint) this.GetLen();
 			return 1;
 		}

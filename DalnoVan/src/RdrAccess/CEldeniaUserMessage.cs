@@ -8,7 +8,7 @@ namespace DalnoVan.RdrAccess
         protected ELDENIA_USER_MESSAGE s;
 
         public CEldeniaUserMessage(ELDENIA_USER_MESSAGE _s)
-            : base(5 + ELDENIA_MESSAGE_TEXT.ELDENIA_LEN_MESSAGE)
+            : base(ELDENIA_ID.ELDENIA_LEN_ID + ELDENIA_MESSAGE_TEXT.ELDENIA_LEN_MESSAGE)
         {
             this.s = _s;
         }
@@ -19,7 +19,7 @@ namespace DalnoVan.RdrAccess
         public override unsafe int ToBinary(byte* b)
         {
             this.Init(b);
-            this.Put(this.s == null ? null : this.s.pID.pBCD, 5);
+            this.Put(this.s == null ? null : this.s.pID.pBCD, ELDENIA_ID.ELDENIA_LEN_ID);
             this.Put(this.s == null ? null : this.s.pMsg.str, ELDENIA_MESSAGE_TEXT.ELDENIA_LEN_MESSAGE);
             return 1;
         }
