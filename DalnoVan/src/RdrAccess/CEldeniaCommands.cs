@@ -119,9 +119,8 @@ namespace DalnoVan.RdrAccess
         unsafe public int CmdSendCardReaderOutput(ELDENIA_ID pID, ELDENIA_STATUS rsp)
         {
             CEldeniaStatus rStat = new CEldeniaStatus(rsp);
-            CEldeniaCmdData cData = new CEldeniaCmdDataSpecial(pID.pBCD, 5);
-            int rc = DoCommand(ELDENIA_COMMAND_TYPE.ELDENIA_CMD_EMIT_KEYPAD_TEST_DATA, cData, rStat);
-            return rc;
+            CEldeniaCmdData cData = new CEldeniaCmdDataSpecial(pID.pBCD, ELDENIA_ID.ELDENIA_LEN_ID);
+            return DoCommand(ELDENIA_COMMAND_TYPE.ELDENIA_CMD_EMIT_KEYPAD_TEST_DATA, cData, rStat);
         }
 
         public int CmdEnrollUser(ELDENIA_PROMPT aPrompt)
@@ -134,8 +133,7 @@ namespace DalnoVan.RdrAccess
             CEldeniaStatus rStat = new CEldeniaStatus(rsp);
             // The prompt enum is sent as a 16-bit value. Its enum values must fit in UInt16.
             CEldeniaCmdData cData = new CEldeniaCmdDataSpecial((UInt16)aPrompt);
-            int rc = DoCommand(ELDENIA_COMMAND_TYPE.ELDENIA_CMD_ENROLL_USER, cData, rStat);
-            return rc;
+            return DoCommand(ELDENIA_COMMAND_TYPE.ELDENIA_CMD_ENROLL_USER, cData, rStat);
         }
 
         public int CmdEnterIdleMode()
@@ -187,8 +185,7 @@ namespace DalnoVan.RdrAccess
         {
             CEldeniaStatus rStat = new CEldeniaStatus(rsp);
             CEldeniaCmdData cData = new CEldeniaCmdDataSpecial(bankNum);
-            int rc = DoCommand(ELDENIA_COMMAND_TYPE.ELDENIA_CMD_HERE_IS_BANK_NUMBER, cData, rStat);
-            return rc;
+            return DoCommand(ELDENIA_COMMAND_TYPE.ELDENIA_CMD_HERE_IS_BANK_NUMBER, cData, rStat);
         }
 
         public int LibCmdPutDataBank(CEldeniaDataBank pDataBank)
@@ -355,8 +352,7 @@ namespace DalnoVan.RdrAccess
             CEldeniaStatus rStat = new CEldeniaStatus(rsp);
             // The LED control enum is narrowed to one byte. Values above 255 would be truncated.
             CEldeniaCmdData cData = new CEldeniaCmdDataSpecial((Byte)ledCtrl);
-            int rc = DoCommand(ELDENIA_COMMAND_TYPE.ELDENIA_CMD_LED_CONTROL, cData, rStat);
-            return rc;
+            return DoCommand(ELDENIA_COMMAND_TYPE.ELDENIA_CMD_LED_CONTROL, cData, rStat);
         }
 
         public int CmdNextMessageIsBellScheduleTable()
@@ -391,8 +387,7 @@ namespace DalnoVan.RdrAccess
             CEldeniaStatus rStat = new CEldeniaStatus(rsp);
             // The output state is sent as a single byte, so enum values must stay within 0 to 255.
             CEldeniaCmdData cData = new CEldeniaCmdDataSpecial((Byte)outState);
-            int rc = DoCommand(ELDENIA_COMMAND_TYPE.ELDENIA_CMD_OUTPUT_CONTROL, cData, rStat);
-            return rc;
+            return DoCommand(ELDENIA_COMMAND_TYPE.ELDENIA_CMD_OUTPUT_CONTROL, cData, rStat);
         }
 
         public int CmdPrinterPassThrough(string str)
@@ -454,9 +449,8 @@ namespace DalnoVan.RdrAccess
         unsafe public int CmdRemoveUser(ELDENIA_ID pID, ELDENIA_STATUS rsp)
         {
             CEldeniaStatus rStat = new CEldeniaStatus(rsp);
-            CEldeniaCmdData cData = new CEldeniaCmdDataSpecial(pID.pBCD, 5);
-            int rc = DoCommand(ELDENIA_COMMAND_TYPE.ELDENIA_CMD_REMOVE_USER_RECORD, cData, rStat);
-            return rc;
+            CEldeniaCmdData cData = new CEldeniaCmdDataSpecial(pID.pBCD, ELDENIA_ID.ELDENIA_LEN_ID);
+            return DoCommand(ELDENIA_COMMAND_TYPE.ELDENIA_CMD_REMOVE_USER_RECORD, cData, rStat);
         }
 
         public int CmdExitIdleMode()
@@ -573,10 +567,10 @@ namespace DalnoVan.RdrAccess
 
         public int CmdGetStatus(ELDENIA_STATUS rsp)
         {
-            // GlobalVar.ix is set to 0 here and to 1 in CmdGetStatus_Checksum, always before
+            // GlobalVar.fcsType is set to 0 here and to 1 in CmdGetStatus_Checksum, always before
             // DoCommand runs. Keep this assignment ahead of the call if the order of steps
             // changes.
-            GlobalVar.ix = 0;
+            GlobalVar.fcsType = 0;
             CEldeniaStatus statusData = new CEldeniaStatus(rsp);
             return DoCommand(ELDENIA_COMMAND_TYPE.ELDENIA_CMD_SEND_STATUS_CRC, null, statusData);
         }
@@ -602,9 +596,9 @@ namespace DalnoVan.RdrAccess
 
         public int CmdGetStatus_Checksum(ELDENIA_STATUS pRsp)
         {
-            // This sets GlobalVar.ix to 1 before the checksum variant of the status request.
+            // This sets GlobalVar.fcsType to 1 before the checksum variant of the status request.
             // CmdGetStatus sets it to 0 for the CRC variant.
-            GlobalVar.ix = 1;
+            GlobalVar.fcsType = 1;
             CEldeniaStatus statusData = new CEldeniaStatus(pRsp);
             return DoCommand(ELDENIA_COMMAND_TYPE.ELDENIA_CMD_SEND_STATUS_CHECKSUM, null, statusData);
         }
@@ -650,7 +644,7 @@ namespace DalnoVan.RdrAccess
         /// </summary>
         unsafe public int CmdGetUser(ELDENIA_ID pID, ELDENIA_USER_RECORD pUser)
         {
-            CEldeniaCmdData cData = new CEldeniaCmdDataSpecial(pID.pBCD, 5);
+            CEldeniaCmdData cData = new CEldeniaCmdDataSpecial(pID.pBCD, ELDENIA_ID.ELDENIA_LEN_ID);
             CEldeniaUserRecord user = new CEldeniaUserRecord(pUser);
             int rc = DoCommand(ELDENIA_COMMAND_TYPE.ELDENIA_CMD_SEND_USER_RECORD, cData, user);
             int i = 0;
@@ -658,7 +652,7 @@ namespace DalnoVan.RdrAccess
             {
                 // Each byte is checked in turn, and the loop stops at the first differing byte
                 // because rc has dropped from 1.
-                for (i = 0; i < 5; i++)
+                for (i = 0; i < ELDENIA_ID.ELDENIA_LEN_ID; i++)
                 {
                     if (pUser.pID.pBCD[i] != pID.pBCD[i])
                     {
@@ -726,9 +720,8 @@ namespace DalnoVan.RdrAccess
         unsafe public int CmdVerifyWithReaderTemplate(ELDENIA_ID pID, ELDENIA_STATUS rsp)
         {
             CEldeniaStatus rStat = new CEldeniaStatus(rsp);
-            CEldeniaCmdData cData = new CEldeniaCmdDataSpecial(pID.pBCD, 5);
-            int rc = DoCommand(ELDENIA_COMMAND_TYPE.ELDENIA_CMD_VERIFY_USER_INTERNAL, cData, rStat);
-            return rc;
+            CEldeniaCmdData cData = new CEldeniaCmdDataSpecial(pID.pBCD, ELDENIA_ID.ELDENIA_LEN_ID);
+            return DoCommand(ELDENIA_COMMAND_TYPE.ELDENIA_CMD_VERIFY_USER_INTERNAL, cData, rStat);
         }
 
         /// <summary>
@@ -846,13 +839,13 @@ namespace DalnoVan.RdrAccess
         /// </summary>
         unsafe public int CmdGetExtUser(ELDENIA_ID pID, ELDENIA_EXT_USER_RECORD pExtUser)
         {
-            CEldeniaCmdData cData = new CEldeniaCmdDataSpecial(pID.pBCD, 5);
+            CEldeniaCmdData cData = new CEldeniaCmdDataSpecial(pID.pBCD, ELDENIA_ID.ELDENIA_LEN_ID);
             CEldeniaExtUserRecord extUser = new CEldeniaExtUserRecord(pExtUser);
             int rc = DoCommand(ELDENIA_COMMAND_TYPE.ELDENIA_CMD_SEND_EXT_USER_RECORD, cData, extUser);
             int i = 0;
             if (1 == rc)
             {
-                for (i = 0; i < 5; i++)
+                for (i = 0; i < ELDENIA_ID.ELDENIA_LEN_ID; i++)
                 {
                     if (pExtUser.pID.pBCD[i] != pID.pBCD[i])
                     {
@@ -897,7 +890,7 @@ namespace DalnoVan.RdrAccess
         {
             ELDENIA_ID id = new ELDENIA_ID();
             id.SetID(psID);
-            CEldeniaCmdData cData = new CEldeniaCmdDataSpecial(id.pBCD, 5);
+            CEldeniaCmdData cData = new CEldeniaCmdDataSpecial(id.pBCD, ELDENIA_ID.ELDENIA_LEN_ID);
             CEldeniaStatus rStat = new CEldeniaStatus(rsp);
             return DoCommand(ELDENIA_COMMAND_TYPE.ELDENIA_CMD_REMOVE_USER_MESSAGES, cData, rStat);
         }

@@ -345,7 +345,7 @@ namespace DalnoVan.RdrAccess
 				fcs.Update(p, cmdLen);
 				p = p + cmdLen;
 			}
-			switch (Module1.ix)
+			switch (Module1.fcsType)
 			{
 				case 0:
 				{
@@ -408,7 +408,7 @@ namespace DalnoVan.RdrAccess
 				fcs.Update(p, (uint)cmdLen);
 				p = cmd.GetLen() + p;
 			}
-			switch (Module1.ix)
+			switch (Module1.fcsType)
 			{
 				case 0:
 				{

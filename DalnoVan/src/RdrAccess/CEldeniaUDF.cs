@@ -20,7 +20,7 @@ namespace DalnoVan.RdrAccess
 		/// </summary>
 		public CEldeniaUserDataField(
 			ELDENIA_UDF _s)
-			: base(24)
+			: base(ELDENIA_UDF.ELDENIA_LEN_USER_DATA)
 		{
 			bool bIsControlledTerminationRequested = false;
 			try
@@ -84,7 +84,7 @@ namespace DalnoVan.RdrAccess
 		/// </summary>
 		public CEldeniaExtUserData(
 			ELDENIA_EXT_USER_DATA _s)
-			: base(61)
+			: base(ELDENIA_EXT_USER_DATA.ELDENIA_LEN_EXT_UD)
 		{
 			bool bIsControlledTerminationRequested = false;
 			try
@@ -119,11 +119,11 @@ namespace DalnoVan.RdrAccess
 			for (int i = 0; i < ELDENIA_EXT_USER_DATA.ELDENIA_LEN_NUM_XTI; i++)
 			{
 				ELDENIA_EXT_TIME_INTERVAL ti = s.pTI[i];
-				int be = this.GetByte() | (this.GetByte() << 8) | (this.GetByte() << 16);
-				ti.hour_beg = (byte) ((be & 0xFFF) / 60);
-				ti.minute_beg = (byte) ((be & 0xFFF) % 60);
-				ti.hour_end = (byte) ((be >> 12) / 60);
-				ti.minute_end = (byte) ((be >> 12) % 60);
+				int begEnd = this.GetByte() | (this.GetByte() << 8) | (this.GetByte() << 16);
+				ti.hour_beg = (byte) ((begEnd & 0xFFF) / 60);
+				ti.minute_beg = (byte) ((begEnd & 0xFFF) % 60);
+				ti.hour_end = (byte) ((begEnd >> 12) / 60);
+				ti.minute_end = (byte) ((begEnd >> 12) % 60);
 				ti.dow = this.GetByte();
 			}
 			s.fkmask = this.GetWord();
@@ -145,10 +145,10 @@ namespace DalnoVan.RdrAccess
 			for (int i = 0; i < ELDENIA_EXT_USER_DATA.ELDENIA_LEN_NUM_XTI; i++)
 			{
 				ELDENIA_EXT_TIME_INTERVAL ti = s.pTI[i];
-				int be = (ti.hour_beg * 60 + ti.minute_beg) | ((ti.hour_end * 60 + ti.minute_end) << 12);
-				this.Put((byte) be);
-				this.Put((byte) (be >> 8));
-				this.Put((byte) (be >> 16));
+				int begEnd = (ti.hour_beg * 60 + ti.minute_beg) | ((ti.hour_end * 60 + ti.minute_end) << 12);
+				this.Put((byte) begEnd);
+				this.Put((byte) (begEnd >> 8));
+				this.Put((byte) (begEnd >> 16));
 				this.Put(ti.dow);
 			}
 			this.Put(s.fkmask);
@@ -204,7 +204,7 @@ namespace DalnoVan.RdrAccess
 		{
 			// Checks the three time intervals of the extended data; each hour must be 0 to 23 and
 			// each minute 0 to 59.
-			for (int i = 0; i < 3; ++i)
+			for (int i = 0; i < ELDENIA_EXT_USER_DATA.ELDENIA_LEN_NUM_XTI; ++i)
 			{
 				ELDENIA_EXT_TIME_INTERVAL sInt = s.pXUD.pTI[i];
 
@@ -279,7 +279,7 @@ namespace DalnoVan.RdrAccess
 			try
 			{
 				this.mpID = spID;
-				this.len = 5 + ELDENIA_UDF.ELDENIA_LEN_USER_DATA;
+				this.len = ELDENIA_ID.ELDENIA_LEN_ID + ELDENIA_UDF.ELDENIA_LEN_USER_DATA;
 				bIsControlledTerminationRequested = true;
 			}
 			finally
@@ -299,8 +299,8 @@ namespace DalnoVan.RdrAccess
 		public override unsafe int ToBinary(byte* b)
 		{
 			this.Init(b);
-			this.Put(mpID == null ? null : mpID.pBCD, 5);
-			base.ToBinary(b + 5);
+			this.Put(mpID == null ? null : mpID.pBCD, ELDENIA_ID.ELDENIA_LEN_ID);
+			base.ToBinary(b + ELDENIA_ID.ELDENIA_LEN_ID);
 			this.count = (uint) this.GetLen();
 			return 1;
 		}
@@ -346,7 +346,7 @@ namespace DalnoVan.RdrAccess
 			try
 			{
 				this.mpID = spID;
-				this.len = 5 + ELDENIA_EXT_USER_DATA.ELDENIA_LEN_EXT_UD;
+				this.len = ELDENIA_ID.ELDENIA_LEN_ID + ELDENIA_EXT_USER_DATA.ELDENIA_LEN_EXT_UD;
 				bIsControlledTerminationRequested = true;
 			}
 			finally
@@ -364,8 +364,8 @@ namespace DalnoVan.RdrAccess
 		public override unsafe int ToBinary(byte* b)
 		{
 			this.Init(b);
-			this.Put(mpID == null ? null : mpID.pBCD, 5);
-			base.ToBinary(b + 5);
+			this.Put(mpID == null ? null : mpID.pBCD, ELDENIA_ID.ELDENIA_LEN_ID);
+			base.ToBinary(b + ELDENIA_ID.ELDENIA_LEN_ID);
 			this.count = (uint) this.GetLen();
 			return 1;
 		}
