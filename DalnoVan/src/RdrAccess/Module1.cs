@@ -511,13 +511,12 @@ namespace DalnoVan.RdrAccess
                 if (nIndex < n)
                 {
                     int i = nIndex;
-                    int i2;
+                    int next;
                     while (i < nAvgTmplSet - 1)
                     {
-                        ELDENIA_TEMPLATE[] pAARef = ppAvgTmplArray;
-                        i2 = i + 1;
-                        pAARef[i] = pAARef[i2];
-                        i = i2;
+                        next = i + 1;
+                        ppAvgTmplArray[i] = ppAvgTmplArray[next];
+                        i = next;
                     }
                     if (nAvgTmplSet > 0)
                     {
