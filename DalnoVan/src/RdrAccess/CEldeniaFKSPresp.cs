@@ -43,9 +43,9 @@ namespace DalnoVan.RdrAccess
 		/// <summary>
 		/// exposure, row, col: three little-endian words.
 		/// </summary>
-		public override unsafe int FromBinary(byte* p0)
+		public override unsafe int FromBinary(byte* b)
 		{
-			this.Init(p0);
+			this.Init(b);
 			ushort exposure = this.GetWord();
 			short row = (short) this.GetWord();
 			short col = (short) this.GetWord();
@@ -109,9 +109,9 @@ namespace DalnoVan.RdrAccess
 		/// <summary>
 		/// score, then the 9-byte template.
 		/// </summary>
-		public override unsafe int FromBinary(byte* p0)
+		public override unsafe int FromBinary(byte* b)
 		{
-			this.Init(p0);
+			this.Init(b);
 			ushort score = this.GetWord();
 			if (s != null)
 			{
@@ -164,9 +164,9 @@ namespace DalnoVan.RdrAccess
 			}
 		} // CEldeniaOemCode
 
-		public override unsafe int FromBinary(byte* p0)
+		public override unsafe int FromBinary(byte* b)
 		{
-			this.Init(p0);
+			this.Init(b);
 			ushort oem = this.GetWord();
 			if (s != null)
 			{
@@ -221,9 +221,9 @@ namespace DalnoVan.RdrAccess
 		/// <summary>
 		/// The 5 BCD ID bytes, then the score.
 		/// </summary>
-		public override unsafe int FromBinary(byte* p0)
+		public override unsafe int FromBinary(byte* b)
 		{
-			this.Init(p0);
+			this.Init(b);
 			if (s != null)
 			{
 				this.Get(s.pID.pBCD, ELDENIA_ID.ELDENIA_LEN_ID);
@@ -283,13 +283,13 @@ namespace DalnoVan.RdrAccess
 		/// Refuses a reply that does not echo the command this status answers; then sysStat0..2,
 		/// whose bits give the flags in declared order (sysStat0 bits 0..7, cmd_bsy sysStat1 bit 0).
 		/// </summary>
-		public override unsafe int FromBinary(byte* p0)
+		public override unsafe int FromBinary(byte* b)
 		{
 			if (this.rspType != this.mRequiredResponseType)
 			{
 				return 0;
 			}
-			this.Init(p0);
+			this.Init(b);
 			byte s0 = this.GetByte();
 			byte s1 = this.GetByte();
 			byte s2 = this.GetByte();

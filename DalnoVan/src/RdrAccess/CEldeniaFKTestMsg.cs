@@ -37,10 +37,10 @@ namespace DalnoVan.RdrAccess
         /// <summary>
         /// The reply, rspLen bytes at most mDataLength, goes to mpData.
         /// </summary>
-        public override unsafe int FromBinary(byte* p0)
+        public override unsafe int FromBinary(byte* b)
         {
             int n = this.rspLen < this.mDataLength ? this.rspLen : this.mDataLength;
-            Buffer.MemoryCopy(p0, this.mpData, this.mDataLength, n);
+            Buffer.MemoryCopy(b, this.mpData, this.mDataLength, n);
             return 1;
         }
 

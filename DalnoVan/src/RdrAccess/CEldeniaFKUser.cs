@@ -217,7 +217,7 @@ namespace DalnoVan.RdrAccess
         /// Appends one received fragment (rspLen data bytes) to the message; an empty fragment is
         /// refused, so a transfer cannot stall.
         /// </summary>
-        public override unsafe int FromBinary(byte* p0)
+        public override unsafe int FromBinary(byte* b)
         {
             if (0 == this.mOverallMsgLen)
             {
@@ -229,7 +229,7 @@ namespace DalnoVan.RdrAccess
             {
                 return 0;
             }
-            Buffer.MemoryCopy(p0, this.mMsgBuf + this.mBytesTransferred, room, n);
+            Buffer.MemoryCopy(b, this.mMsgBuf + this.mBytesTransferred, room, n);
             this.mBytesTransferred += n;
             return 1;
         }

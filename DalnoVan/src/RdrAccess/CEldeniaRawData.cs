@@ -60,10 +60,10 @@ namespace DalnoVan.RdrAccess
 		/// <summary>
 		/// Copies the reply, rspLen bytes at most mMaxBufLen, into data.
 		/// </summary>
-		public override unsafe int FromBinary(byte* p0)
+		public override unsafe int FromBinary(byte* b)
 		{
 			int n = this.rspLen < this.mMaxBufLen ? this.rspLen : this.mMaxBufLen;
-			Buffer.MemoryCopy(p0, this.data, this.mMaxBufLen, n);
+			Buffer.MemoryCopy(b, this.data, this.mMaxBufLen, n);
 			return 1;
 		}
 

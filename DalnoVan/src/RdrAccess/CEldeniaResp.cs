@@ -68,9 +68,9 @@ namespace DalnoVan.RdrAccess
 		/// <summary>
 		/// sysStat0, sysStat1 and monStat, then each flag from its bit (ELDENIA_MONSTAT).
 		/// </summary>
-		public override unsafe int FromBinary(byte* p0)
+		public override unsafe int FromBinary(byte* b)
 		{
-			this.Init(p0);
+			this.Init(b);
 			byte s0 = this.GetByte();
 			byte s1 = this.GetByte();
 			byte mon = this.GetByte();
@@ -175,9 +175,9 @@ namespace DalnoVan.RdrAccess
 		/// <summary>
 		/// tID, then the 18-byte datalog of CEldeniaDatalog.
 		/// </summary>
-		public override unsafe int FromBinary(byte* p0)
+		public override unsafe int FromBinary(byte* b)
 		{
-			this.Init(p0);
+			this.Init(b);
 			ushort tID = this.GetWord();
 			ELDENIA_DATALOG d = new ELDENIA_DATALOG();
 			new CEldeniaDatalog(d).FromBinary(this.p);
@@ -286,9 +286,9 @@ namespace DalnoVan.RdrAccess
 		{
 		} // Verify
 
-		public override unsafe int FromBinary(byte* p0)
+		public override unsafe int FromBinary(byte* b)
 		{
-			this.Init(p0);
+			this.Init(b);
 			byte pushStat = this.GetByte();
 			byte lastError = this.GetByte();
 			if (s != null)
@@ -367,10 +367,10 @@ namespace DalnoVan.RdrAccess
 		/// <summary>
 		/// The same 11 bytes as CEldeniaPushHostInfo, which decodes them.
 		/// </summary>
-		public override unsafe int FromBinary(byte* p0)
+		public override unsafe int FromBinary(byte* b)
 		{
 			ELDENIA_PUSH_HOST_INFO h = new ELDENIA_PUSH_HOST_INFO();
-			new CEldeniaPushHostInfo(h).FromBinary(p0);
+			new CEldeniaPushHostInfo(h).FromBinary(b);
 			if (s != null)
 			{
 				s.pushEnable = h.pushEnable;
@@ -452,9 +452,9 @@ namespace DalnoVan.RdrAccess
 		{
 		} // Verify
 
-		public override unsafe int FromBinary(byte* p0)
+		public override unsafe int FromBinary(byte* b)
 		{
-			this.Init(p0);
+			this.Init(b);
 			ushort head = this.GetWord();
 			ushort tail = this.GetWord();
 			if (s != null)
@@ -598,9 +598,9 @@ namespace DalnoVan.RdrAccess
 		/// <summary>
 		/// address, time (6), format, then the 10-byte union chosen by the format: 18 bytes.
 		/// </summary>
-		public override unsafe int FromBinary(byte* p0)
+		public override unsafe int FromBinary(byte* b)
 		{
-			this.Init(p0);
+			this.Init(b);
 			if (s == null)
 			{
 				return 1;
@@ -792,16 +792,16 @@ namespace DalnoVan.RdrAccess
 		/// Fields in declared order (51 bytes), the rest of the 128 reserved; raw keeps the whole
 		/// reply.
 		/// </summary>
-		public override unsafe int FromBinary(byte* p0)
+		public override unsafe int FromBinary(byte* b)
 		{
-			this.Init(p0);
+			this.Init(b);
 			if (s == null)
 			{
 				return 1;
 			}
 			if (s.raw != null)
 			{
-				Buffer.MemoryCopy(p0, s.raw, 128, 128);
+				Buffer.MemoryCopy(b, s.raw, 128, 128);
 			}
 			this.Get(s.pReadyStr.str, ELDENIA_READY_STRING.ELDENIA_LEN_READY_STR);
 			s.serMode = this.GetByte();
@@ -1073,16 +1073,16 @@ namespace DalnoVan.RdrAccess
 		/// Fields in declared order, flags as one byte each, the five passwords last (104 bytes);
 		/// the rest of the 128 is reserved and raw keeps the whole reply.
 		/// </summary>
-		public override unsafe int FromBinary(byte* p0)
+		public override unsafe int FromBinary(byte* b)
 		{
-			this.Init(p0);
+			this.Init(b);
 			if (s == null)
 			{
 				return 1;
 			}
 			if (s.raw != null)
 			{
-				Buffer.MemoryCopy(p0, s.raw, 128, 128);
+				Buffer.MemoryCopy(b, s.raw, 128, 128);
 			}
 			s.threshold = this.GetWord();
 			s.auxFlag = this.GetByte();
@@ -1254,9 +1254,9 @@ namespace DalnoVan.RdrAccess
 		/// <summary>
 		/// 60 zones x 4 intervals x (start, stop, days of week): 720 bytes. Holidays are not sent.
 		/// </summary>
-		public override unsafe int FromBinary(byte* p0)
+		public override unsafe int FromBinary(byte* b)
 		{
-			this.Init(p0);
+			this.Init(b);
 			for (int i = 0; i < ELDENIA_TIME_ZONE_TABLE.ELDENIA_NUM_TIME_ZONE_TABLE_ITEMS; ++i)
 			{
 				for (int j = 0; j < ELDENIA_TIME_ZONE_ELEMENT.ELDENIA_NUM_TIME_ZONE_INTERVALS; ++j)
@@ -1386,9 +1386,9 @@ namespace DalnoVan.RdrAccess
 		/// <summary>
 		/// ID (5 BCD), template (9), authority level, time zone: 16 bytes.
 		/// </summary>
-		public override unsafe int FromBinary(byte* p0)
+		public override unsafe int FromBinary(byte* b)
 		{
-			this.Init(p0);
+			this.Init(b);
 			if (s == null)
 			{
 				return 1;
@@ -1477,9 +1477,9 @@ namespace DalnoVan.RdrAccess
 		{
 		} // Verify
 
-		public override unsafe int FromBinary(byte* p0)
+		public override unsafe int FromBinary(byte* b)
 		{
-			this.Init(p0);
+			this.Init(b);
 			ushort head = this.GetWord();
 			if (s != null)
 			{
@@ -1560,9 +1560,9 @@ namespace DalnoVan.RdrAccess
 		/// <summary>
 		/// enable, IP x4, port, frequency, ACK timeout, retry period, protocol: 11 bytes.
 		/// </summary>
-		public override unsafe int FromBinary(byte* p0)
+		public override unsafe int FromBinary(byte* b)
 		{
-			this.Init(p0);
+			this.Init(b);
 			if (s == null)
 			{
 				return 1;
@@ -1684,9 +1684,9 @@ namespace DalnoVan.RdrAccess
 		/// <summary>
 		/// second, minute, hour, day, month, year: 6 bytes, the same for hand and finger readers.
 		/// </summary>
-		public override unsafe int FromBinary(byte* p0)
+		public override unsafe int FromBinary(byte* b)
 		{
-			this.Init(p0);
+			this.Init(b);
 			this.Get(s == null ? new ELDENIA_TIME_DATE() : s);
 			return 1;
 		}
@@ -1767,11 +1767,11 @@ namespace DalnoVan.RdrAccess
 		/// Big-endian fields in order (113 bytes, the rest reserved). A shorter reply reads as if
 		/// padded with zeros.
 		/// </summary>
-		public override unsafe int FromBinary(byte* p0)
+		public override unsafe int FromBinary(byte* b)
 		{
 			byte* buf = stackalloc byte[ELDENIA_FK_READER_INFO.ELDENIA_FK_LEN_READER_INFO];
 			int n = (this.rspLen == 0 || this.rspLen > ELDENIA_FK_READER_INFO.ELDENIA_FK_LEN_READER_INFO) ? ELDENIA_FK_READER_INFO.ELDENIA_FK_LEN_READER_INFO : this.rspLen;
-			Buffer.MemoryCopy(p0, buf, ELDENIA_FK_READER_INFO.ELDENIA_FK_LEN_READER_INFO, n);
+			Buffer.MemoryCopy(b, buf, ELDENIA_FK_READER_INFO.ELDENIA_FK_LEN_READER_INFO, n);
 			this.Init(buf);
 			if (s == null)
 			{
@@ -1869,16 +1869,16 @@ namespace DalnoVan.RdrAccess
 		/// Keeps the whole 102 bytes in raw, then the fields in order; the bytes after UNumExtByte
 		/// are reserved.
 		/// </summary>
-		public override unsafe int FromBinary(byte* p0)
+		public override unsafe int FromBinary(byte* b)
 		{
-			this.Init(p0);
+			this.Init(b);
 			if (s == null)
 			{
 				return 1;
 			}
 			if (s.raw != null)
 			{
-				Buffer.MemoryCopy(p0, s.raw, 102, 102);
+				Buffer.MemoryCopy(b, s.raw, 102, 102);
 			}
 			s.model = (ELDENIA_MODEL) this.GetByte();
 			s.memory = (ELDENIA_MEMORY_OPTIONS) this.GetByte();
@@ -2131,16 +2131,16 @@ namespace DalnoVan.RdrAccess
 		/// Big-endian fields in declared order (168 bytes) and 88 reserved: 256 bytes; raw keeps
 		/// the whole reply.
 		/// </summary>
-		public override unsafe int FromBinary(byte* p0)
+		public override unsafe int FromBinary(byte* b)
 		{
-			this.Init(p0);
+			this.Init(b);
 			if (s == null)
 			{
 				return 1;
 			}
 			if (s.raw != null)
 			{
-				Buffer.MemoryCopy(p0, s.raw, ELDENIA_FK_SETUP.ELDENIA_FK_LEN_SETUP, ELDENIA_FK_SETUP.ELDENIA_FK_LEN_SETUP);
+				Buffer.MemoryCopy(b, s.raw, ELDENIA_FK_SETUP.ELDENIA_FK_LEN_SETUP, ELDENIA_FK_SETUP.ELDENIA_FK_LEN_SETUP);
 			}
 			s.setupDataLen = this.GetWordBE();
 			for (int i = 0; i < ELDENIA_FK_PASSWORD.ELDENIA_FK_MAX_PASSWORDS; i++)
@@ -2326,9 +2326,9 @@ namespace DalnoVan.RdrAccess
 		/// Big-endian: format number, name (21), flags, bit count, grid (84), mapping (84), one
 		/// reserved byte: 194 bytes.
 		/// </summary>
-		public override unsafe int FromBinary(byte* p0)
+		public override unsafe int FromBinary(byte* b)
 		{
-			this.Init(p0);
+			this.Init(b);
 			if (s == null)
 			{
 				return 1;

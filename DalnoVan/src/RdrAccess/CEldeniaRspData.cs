@@ -151,6 +151,6 @@ namespace DalnoVan.RdrAccess
             return printable;
         }
 
-        public abstract unsafe int FromBinary(byte* p0);
+        public abstract unsafe int FromBinary(byte* b);
     }
 }

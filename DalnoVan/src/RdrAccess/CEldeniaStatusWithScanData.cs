@@ -28,9 +28,9 @@ namespace DalnoVan.RdrAccess
         /// The 3 status bytes, the scan length in bits and in bytes, then 31 bytes of scan data:
         /// 36 bytes. scanData is allocated on first use.
         /// </summary>
-        public override unsafe int FromBinary(byte* p0)
+        public override unsafe int FromBinary(byte* b)
         {
-            base.FromBinary(p0);
+            base.FromBinary(b);
             ELDENIA_STATUS_WITH_DATA d = this.s as ELDENIA_STATUS_WITH_DATA;
             byte bits = this.GetByte();
             byte bytes = this.GetByte();

@@ -44,9 +44,9 @@ namespace DalnoVan.RdrAccess
 		/// <summary>
 		/// The 24 bytes of the field as they are held.
 		/// </summary>
-		public override unsafe int FromBinary(byte* p0)
+		public override unsafe int FromBinary(byte* b)
 		{
-			this.Init(p0);
+			this.Init(b);
 			this.Get(s == null ? null : s.pData, ELDENIA_UDF.ELDENIA_LEN_USER_DATA);
 			return 1;
 		}
@@ -109,9 +109,9 @@ namespace DalnoVan.RdrAccess
 		/// Three packed intervals (begin and end minute in 12 bits each, then the days of week),
 		/// FK mask, name (16), user data field (24), amnesty, standoff end, 2 reserved: 61 bytes.
 		/// </summary>
-		public override unsafe int FromBinary(byte* p0)
+		public override unsafe int FromBinary(byte* b)
 		{
-			this.Init(p0);
+			this.Init(b);
 			if (s == null)
 			{
 				return 1;
@@ -233,10 +233,10 @@ namespace DalnoVan.RdrAccess
 		/// <summary>
 		/// The 16-byte user record followed by the 61 bytes of extended user data.
 		/// </summary>
-		public override unsafe int FromBinary(byte* p0)
+		public override unsafe int FromBinary(byte* b)
 		{
-			new CEldeniaUserRecord(s).FromBinary(p0);
-			return new CEldeniaExtUserData(s == null ? null : s.pXUD).FromBinary(p0 + ELDENIA_USER_RECORD.ELDENIA_LEN_USER_REC);
+			new CEldeniaUserRecord(s).FromBinary(b);
+			return new CEldeniaExtUserData(s == null ? null : s.pXUD).FromBinary(b + ELDENIA_USER_RECORD.ELDENIA_LEN_USER_REC);
 		}
 
 		public override unsafe int ToBinary(byte* b)
